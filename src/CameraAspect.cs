@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CameraAspect : MonoBehaviour {
+
+    public CameraAspect() {
+
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CommanderShield : MonoBehaviour
+{
+    /// <summary>
+    /// Empty marker component.
+    /// </summary>
+    public CommanderShield()
+    {
+    }
+}

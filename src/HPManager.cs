@@ -1,0 +1,30 @@
+/*
+ * Create switches on only the first pooled health bar and hands it to the given object through its
+ * BundleHP message.
+ */
+using UnityEngine;
+using System.Collections.Generic;
+
+public class HPManager : MonoBehaviour {
+	public GameObject HP_Prefab;
+	public List<GameObject> HP_List;
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+	void Create(GameObject obj){
+		HP_List[0].active=true;
+		obj.SendMessage("BundleHP",HP_List[0]);
+	}
+
+	void RecoverHP(){
+
+	}
+}

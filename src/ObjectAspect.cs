@@ -1,0 +1,9 @@
+/*
+ * Declares an empty MonoBehaviour subclass with no fields or Unity callbacks.
+ */
+using UnityEngine;
+
+public class ObjectAspect : MonoBehaviour {
+	public ObjectAspect() {
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Tutorial_BattleManager : MonoBehaviour 
+{
+
+	void Start () 
+	{
+	
+	}
+
+	void Update () 
+	{
+	
+	}
+
+}
