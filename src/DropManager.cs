@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using EasyMotion2D;
+using SpriteRenderer = EasyMotion2D.SpriteRenderer;
 /// <summary>
 /// Singleton drop controller: each Drop call plays the drop animation at a point, then flies a box
 /// of the given rarity to the next of four fixed slots.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using EasyMotion2D;
+using SpriteRenderer = EasyMotion2D.SpriteRenderer;
 
 /// <summary>
 /// Swaps the hero's sprite parts for the set that matches the chosen character.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using EasyMotion2D;
+using SpriteRenderer = EasyMotion2D.SpriteRenderer;
 using CombatState;
 
 /// <summary>

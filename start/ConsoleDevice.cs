@@ -1,0 +1,148 @@
+/*
+ * The console device: stands in for the phone's touch screen and display. It reads one command a
+ * line (tap NAME, touch X Y, release, key escape, type NAME TEXT, wait SECONDS, screen, quit) and
+ * prints what the screen shows on standard output.
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class ConsoleDevice
+{
+	readonly TextWriter output;
+
+	public ConsoleDevice(TextWriter output)
+	{
+		this.output = output;
+	}
+
+	/// <summary>Runs one command; false when the game should end.</summary>
+	public bool Execute(string line)
+	{
+		string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0 || parts[0].StartsWith("#")) return true;
+		switch (parts[0])
+		{
+			case "tap":
+				if (parts.Length < 2) { output.WriteLine("usage: tap NAME"); break; }
+				Tap(line.Trim().Substring(4).Trim());
+				break;
+			case "touch":
+				if (parts.Length < 3) { output.WriteLine("usage: touch X Y"); break; }
+				Input.Press(new Vector2(Parse(parts[1]), Parse(parts[2])));
+				EngineLoop.Frame();
+				break;
+			case "release":
+				Input.Release();
+				EngineLoop.Frame();
+				break;
+			case "key":
+				if (parts.Length < 2 || parts[1] != "escape") { output.WriteLine("usage: key escape"); break; }
+				Input.PressKey(KeyCode.Escape);
+				EngineLoop.Frame();
+				break;
+			case "type":
+				if (parts.Length < 3) { output.WriteLine("usage: type NAME TEXT"); break; }
+				Type(parts[1], parts[2]);
+				break;
+			case "wait":
+				EngineLoop.Run(parts.Length > 1 ? Parse(parts[1]) : 1f);
+				break;
+			case "screen":
+				output.Write(Screen());
+				break;
+			case "quit":
+				return false;
+			default:
+				output.WriteLine("unknown command: " + parts[0] + " (tap, touch, release, key, type, wait, screen, quit)");
+				break;
+		}
+		output.Flush();
+		return !EngineLoop.QuitRequested;
+	}
+
+	static float Parse(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static IEnumerable<GameObject> Active()
+	{
+		return EngineLoop.SceneObjects().Where(go => go.activeInHierarchy);
+	}
+
+	static GameObject FindActive(string name)
+	{
+		if (name.Contains("/")) return GameObject.Find(name);
+		return Active().FirstOrDefault(go => go.name == name && go.GetComponent<ITappable>() != null)
+			?? Active().FirstOrDefault(go => go.name == name);
+	}
+
+	/// <summary>Touches an active button or collider named NAME, or an on-screen (IMGUI) button with that label.</summary>
+	public void Tap(string name)
+	{
+		GameObject go = FindActive(name);
+		ITappable button = go == null ? null : go.GetComponent<ITappable>();
+		if (button != null)
+		{
+			button.Tap();
+			EngineLoop.Frame();
+			return;
+		}
+		if (go != null && go.GetComponent<Collider>() != null && Camera.main != null)
+		{
+			Vector3 point = Camera.main.WorldToScreenPoint(go.transform.position);
+			Input.Press(new Vector2(point.x, point.y));
+			EngineLoop.Frame();
+			Input.Release();
+			EngineLoop.Frame();
+			return;
+		}
+		if (GUI.Shown.Contains("[button] " + name))
+		{
+			GUI.PendingTap = name;
+			EngineLoop.Frame();
+			return;
+		}
+		output.WriteLine("no active button named " + name);
+	}
+
+	void Type(string name, string text)
+	{
+		GameObject go = FindActive(name);
+		UITextField field = go == null ? null : go.GetComponent<UITextField>();
+		if (field != null)
+		{
+			field.Text = text;
+			EngineLoop.Frame();
+			return;
+		}
+		GUI.PendingText[name] = text;
+		EngineLoop.Frame();
+	}
+
+	/// <summary>What the screen shows: the scene, the active buttons, texts and values.</summary>
+	public static string Screen()
+	{
+		var sb = new System.Text.StringBuilder();
+		sb.AppendLine("scene: " + Application.loadedLevelName);
+		var buttons = new List<string>();
+		var texts = new List<string>();
+		foreach (GameObject go in Active())
+		{
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				if (c is ITappable && (!(c is Behaviour) || ((Behaviour)c).enabled)) buttons.Add(go.name);
+				if (c is SpriteText && !string.IsNullOrEmpty(((SpriteText)c).Text)) texts.Add(go.name + ": " + ((SpriteText)c).Text.Replace("\n", " "));
+				else if (c is UIProgressBar) texts.Add(go.name + " = " + ((UIProgressBar)c).Value.ToString("0.##", CultureInfo.InvariantCulture));
+				else if (c is UISlider) texts.Add(go.name + " = " + ((UISlider)c).Value.ToString("0.##", CultureInfo.InvariantCulture));
+				else if (c is UITextField) texts.Add(go.name + " [field]: " + ((UITextField)c).Text);
+				else if (c is UIStateToggleBtn) texts.Add(go.name + " state " + ((UIStateToggleBtn)c).StateNum);
+			}
+		}
+		sb.AppendLine("buttons: " + string.Join(", ", buttons.Distinct()));
+		foreach (string t in texts) sb.AppendLine("  " + t);
+		foreach (string g in GUI.Shown) sb.AppendLine("  gui " + g);
+		return sb.ToString();
+	}
+}

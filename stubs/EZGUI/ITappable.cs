@@ -1,0 +1,50 @@
+/*
+ * Stand-in for a finger's tap on the UI kit's controls: ITappable is what the console taps, and
+ * EZInvoke calls a control's target method by name, as the kit's buttons do.
+ */
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>A control that a tap reaches (buttons, toggles, radio buttons, list items, custom controls).</summary>
+public interface ITappable
+{
+	void Tap();
+}
+
+/// <summary>Calls "Method" or the project's "Method(arg)" form on a script, any visibility.</summary>
+internal static class EZInvoke
+{
+	internal static void Call(MonoBehaviour script, string methodName)
+	{
+		if (script == null || string.IsNullOrEmpty(methodName)) return;
+		MethodInfo m = Messages.Find(script.GetType(), methodName);
+		if (m == null)
+		{
+			Debug.LogWarning("Trying to invoke method " + methodName + " on " + script.GetType().Name + ", which has none.");
+			return;
+		}
+		Messages.Call(script, m, null, false);
+	}
+
+	/// <summary>"Invoke_Select(12)" calls Invoke_Select with the one string argument "12".</summary>
+	internal static void CallWithParam(MonoBehaviour script, string call)
+	{
+		if (script == null || string.IsNullOrEmpty(call)) return;
+		int open = call.IndexOf('(');
+		if (open < 0)
+		{
+			Call(script, call);
+			return;
+		}
+		int close = call.LastIndexOf(')');
+		string name = call.Substring(0, open).Trim();
+		string arg = close > open ? call.Substring(open + 1, close - open - 1) : call.Substring(open + 1);
+		MethodInfo m = Messages.Find(script.GetType(), name);
+		if (m == null)
+		{
+			Debug.LogWarning("Trying to invoke method " + name + " on " + script.GetType().Name + ", which has none.");
+			return;
+		}
+		Messages.Call(script, m, arg, true);
+	}
+}
