@@ -8,7 +8,7 @@ public class BattleLogicManager : MonoBehaviour {
 	public static BattleLogicManager instance;
 	public EnemyManager m_pEnemyManager;
 
-    public ResultUIController m_ResultManager;
+    public ResultManager m_ResultManager;
     public GameOverManager m_GameOverManager;
 
 	public Fence fence;
@@ -137,7 +137,7 @@ public class BattleLogicManager : MonoBehaviour {
 
 		// The prefab field is replaced by its spawned copy, so a second call clones the copy
 		// instead of the prefab.
-		m_ResultManager = (ResultUIController)Instantiate (m_ResultManager , m_ResultManager.transform.position , Quaternion.identity);
+		m_ResultManager = (ResultManager)Instantiate (m_ResultManager , m_ResultManager.transform.position , Quaternion.identity);
 		m_ResultManager.EnterResult (true);
 		BattleUI.SetActive (false);
 	
@@ -157,7 +157,7 @@ public class BattleLogicManager : MonoBehaviour {
 		    player.anim.SetBool ("move", false);
         }
 
-        m_ResultManager = (ResultUIController)Instantiate(m_ResultManager, m_ResultManager.transform.position, Quaternion.identity);
+        m_ResultManager = (ResultManager)Instantiate(m_ResultManager, m_ResultManager.transform.position, Quaternion.identity);
         m_ResultManager.EnterResult(false);
         BattleUI.SetActive(false);
 	}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 角色商城View
 /// </summary>
-public class CharacterShop_View : MonoBehaviour {
+public class CharacterShop_View : CharacerInteractiveEvent {
 
 	public static CharacterShop_View instance = null;
 

@@ -284,6 +284,7 @@ public enum ENEMY_TYPE
     ENEMY_THROW,                                // 疾风
     ENEMY_NURSE,                                // 护士
     ENEMY_ZOMBIE_11,                            // 概率类怪A
+    ENEMY_BOSS_01,                              // 持盾的Boss(盾牌的主人)
 }
 
 /// <summary>
@@ -569,36 +570,6 @@ public enum HitType
     LowDamage
 }
 
-public enum UIGashaponButton
-{
-    LotteryDraw = 0,                            // 抽卡
-    OpenBox,                                    // 打开宝箱
-    ClickScreen,                                // 点击屏幕跳转下一步
-    ShakeScreen,                                // 摇晃手机按钮
-    Skip,                                       // 打开宝箱动画跳过按钮
-    Back,                                       // 返回
-    DetailInfo,                                 // 武器详情
-}
-
-/// <summary>
-/// Gashapon界面状态
-/// </summary>
-public enum UIGashaponState
-{
-    None = 0,                                   // 未知状态
-    DefaultPanel,                               // 抽卡界面
-    Prepare_OpenBox,                            // 扭蛋动画，准备开箱
-    Popup_WeaponFrame,                          // 武器弹出界面 
-    TotalWeaponFrames,                          // 8个武器展示框界面
-    WeaponDetail,                               // 武器详情界面
-    Anim_CloseDoor,                             // 门关闭动画界面
-    Anim_BoxLanding,                            // 扔箱子动画界面
-    Anim_BoxOpening,                            // 宝箱打开的动画界面
-    Anim_ScreenWhite,                           // 屏幕闪白动画界面  
-    Anim_AppearWeapon,                          // 武器出现动画界面
-    Anim_DisappearWeapon,                       // 武器消失动画界面
-}
-
 /// <summary>
 /// Equip界面状态
 /// </summary>
@@ -793,7 +764,8 @@ public enum ItemsType
 }
 public enum LansquenetType
 {
-    Recruit, Veteran_3Star, Veteran_4Star,SpecialTroop
+    Recruit, Veteran_3Star, Veteran_4Star,SpecialTroop,
+    Initial = Recruit,  // 免费的新兵
 }
 
 public enum Item_Type

@@ -146,6 +146,12 @@ public enum DialogLovelyFace
     Face_Cry = 2,
 }
 
+public enum DialogLovelyState_Type
+{
+    State_None = 0,
+    State_Show = 1,
+}
+
 public enum DialogContentShow_Type
 {
     ContentShoe_All = 0,
@@ -194,7 +200,6 @@ public enum DataSort
 
 public delegate void DropCallBack();
 public delegate void DelayCallBack();
-public delegate void AfterShowCircle(Vector2 position);
 public delegate void AfterLevelUpAnim();
 
 public enum Area

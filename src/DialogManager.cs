@@ -60,6 +60,14 @@ public class DialogManager : MonoBehaviour {
 		SetTipContent(_title,_content);
 	}
 	
+	public void Init(string _title,string _content){
+		dialogPanel.SetActiveRecursively(true);
+		dialogConfirm = null;
+		dialogRefuse = null;
+		SetBtnPos(1,false);
+		SetTipContent(_title,_content);
+	}
+	
 	public void Init(string _title,string _content, DialogConfirmCallback _confirm){
 		dialogPanel.SetActiveRecursively(true);
 		dialogConfirm = _confirm;

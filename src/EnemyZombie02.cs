@@ -81,7 +81,7 @@ public class EnemyZombie02 : EnemyBase
         {
             return;
         }
-        if (m_CurrentState != EnemyBase.ENEMY_STATE.ENEMY_MOVE)
+        if (m_CurrentState != ENEMY_STATE.ENEMY_MOVE)
         {
             return;
         }

@@ -563,6 +563,8 @@ public class GameRunningData : MonoBehaviour
     /// </summary>
     public void Init()
     {
+        // The date this run began (yyyyMMdd); the menu tutorials and the slot machines compare it with today.
+        userInfo.gameruningtime = DateTime.Now.ToString("yyyyMMdd");
         SetCurEquipWeapon();
 
         MAX_STAGE = 106;

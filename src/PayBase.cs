@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum PAY_CHANNEL{
-	PC_GOOGLE,
-	PC_APPLE
-}
 
 public class PayBase {	
 	

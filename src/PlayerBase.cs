@@ -288,6 +288,20 @@ public class PlayerBase : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// 枪口转向点击的位置，角度限制在 Min_Angle..Max_Angle，dir 为枪口方向
+	/// </summary>
+	public float changeWeaponDir (Vector3 _point, out Vector2 dir)
+	{
+		point = _point;
+		Vector3 aim = new Vector3 (_point.x - weaponObj.transform.position.x, _point.y - weaponObj.transform.position.y, 0f);
+		float angle = aim.y < 0 ? -Vector3.Angle (Vector3.right, aim) : Vector3.Angle (Vector3.right, aim);
+		angle = angle > Max_Angle ? Max_Angle : (angle < Min_Angle ? Min_Angle : angle);
+		dir = new Vector2 (Mathf.Cos (angle * Mathf.Deg2Rad), Mathf.Sin (angle * Mathf.Deg2Rad));
+		weaponObj.transform.localEulerAngles = new Vector3 (0f, 0f, angle);
+		return angle;
+	}
+
+	/// <summary>
 	/// 玩家角色站立的动画
 	/// </summary>
 	public void StopMoveAnim ()

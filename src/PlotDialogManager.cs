@@ -121,8 +121,8 @@ public class PlotDialogManager : MonoBehaviour
 		// nothing else.
 		dialogViewController.StopCameraShake();
 
-		// A tap while the text is still being shown is ignored, except for Text_Right lines.
-		if (curSingleDialogContent.contentShowWay != DialogContentText_Type.Text_Right && 
+		// A tap while the text is still being shown is ignored, except for lines shown whole at once.
+		if (curSingleDialogContent.contentShowWay != DialogContentShow_Type.ContentShoe_All && 
 		    !CharacterBehavior.singleton.IsDiaplayTextEnding())
 		{
 			return;
@@ -171,6 +171,7 @@ public class PlotDialogManager : MonoBehaviour
 		{
 			Debug.LogError("AudioManager is null!");
 		}
+		Application.LoadLevel(nextScene);
 	}
 
 	public void HandleTriggerEvent(DialogTriggerEvent_Type _eventType)

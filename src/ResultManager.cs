@@ -221,8 +221,19 @@ public class ResultManager : MonoBehaviour
     private int clickTime;
     #region Event
 
-    public void EnterResult()
+    /// <summary>
+    /// isSuccess is false for a lost battle (BattleLogicManager.EnterGameOver): it earns nothing,
+    /// and the game-over screen takes over.
+    /// </summary>
+    public void EnterResult(bool isSuccess)
     {
+        isFinishSuccess = isSuccess;
+        if (!isFinishSuccess)
+        {
+            BattleLogicManager.instance.m_GameOverManager.GameOver();
+            return;
+        }
+
         AudioManager.m_pIns.SetPause(false);
 
         GameRunningData.m_pIns.curUsingScene = "Battle";

@@ -46,7 +46,7 @@ public class ScrollList : MonoBehaviour
 
     public bool isEnableMoving;
 
-    public ScrollList_DragType dragType = ScrollList_DragType.normal;
+    public ScrollList_DragType dragType = ScrollList_DragType.horizontal;
 
     public float dragSpeed;
     Vector2 pointIncrement = new Vector2();

@@ -120,10 +120,24 @@ public class ShopWeaponManager : MonoBehaviour
         isMove = false;
     }
 
+    /// <summary>
+    /// Buys the centred weapon: the success callback gets its catalog index (the sprite's index)
+    /// and charges by the catalog entry; a full bag refuses the purchase.
+    /// </summary>
     public void BuyWeapon(EventResult BuyWeaponSuccess, EventResult BuyWeaponFailed)
     {
         // Ignored while the carousel is sliding.
         if (isMove)
             return;
+
+        WeaponShopSprite sprite = weaponShopSprites[GetIndex(index)];
+        Package package = GameRunningData.m_pIns.package;
+        UserInfo user = GameRunningData.m_pIns.userInfo;
+        if (package.weapons.Count + package.materials.Count >= GameConstant.GetPackage_UpperLimit(user.level, user.bagEnlageTimes))
+        {
+            BuyWeaponFailed(sprite.index);
+            return;
+        }
+        BuyWeaponSuccess(sprite.index);
     }
 }

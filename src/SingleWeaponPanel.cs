@@ -189,4 +189,72 @@ public class SingleWeaponPanel : MonoBehaviour {
 	{
 		return button_Upgrade.gameObject;
 	}
+
+	#region 按钮事件 (the buttons' methodWithParam carry the bag id)
+	/// <summary>
+	/// Unlocks a weapon before its unlock stage for UnlockPrice. Real-money prices are not taken
+	/// here (no store product sells weapons).
+	/// </summary>
+	private void Invoke_UnlockWeapon(string _bagid)
+	{
+		int bagId = int.Parse(_bagid);
+		Weapon weapon = GameRunningData.m_pIns.package.weapons[bagId];
+		if (weapon.DoesTheWeaponUnlocked(GameRunningData.m_pIns.userInfo.Days) || weapon.unlockStageSpendType == COSTTYPE.RMB)
+		{
+			return;
+		}
+		if (!GameConstant_StandAlone.DoesDeductCurrency(weapon.unlockStageSpendType, weapon.UnlockPrice))
+		{
+			return;
+		}
+		weapon.SetWeaponUnlock();
+		ProfileManager.GetSingleton().SavePackageInfo();
+		AfterWeaponBought(bagId);
+	}
+
+	/// <summary>
+	/// Buys an unlocked weapon for PurchasePrice and puts it into a free slot.
+	/// </summary>
+	private void Invoke_WeaponPurchase(string _bagid)
+	{
+		int bagId = int.Parse(_bagid);
+		Weapon weapon = GameRunningData.m_pIns.package.weapons[bagId];
+		if (weapon.IsWeaponPurchased() || weapon.purchaseSpendType == COSTTYPE.RMB)
+		{
+			return;
+		}
+		if (!GameConstant_StandAlone.DoesDeductCurrency(weapon.purchaseSpendType, weapon.PurchasePrice))
+		{
+			return;
+		}
+		weapon.SetWeaponPurchase();
+		ProfileManager.GetSingleton().SavePackageInfo();
+		AfterWeaponBought(bagId);
+		// Shows the full-bar warning instead when three weapons are equipped.
+		WeaponEquipedManager.instance.EquipedWeaponAutomatically(bagId);
+		SomeTipsManager.m_pIns.RefreshData();
+	}
+
+	private void Invoke_UpgradeWeapon(string _bagid)
+	{
+		SoundController.m_pIns.PlaySoundByName("Select");
+		WeaponUpgradeManager.instance.OpenUpgradePanel(int.Parse(_bagid));
+	}
+
+	/// <summary>
+	/// Equips the weapon into the first free slot, or takes it off if it is equipped.
+	/// </summary>
+	private void Invoke_EquipWeapon(string _bagid)
+	{
+		SoundController.m_pIns.PlaySoundByName("Equip");
+		WeaponEquipedManager.instance.ChangeEquipedLogic(int.Parse(_bagid));
+	}
+
+	private void AfterWeaponBought(int _bagId)
+	{
+		SoundController.m_pIns.PlaySoundByName("Buy");
+		WeaponListManager.instance.RefreshListItem(_bagId);
+		Init(_bagId, GameRunningData.m_pIns.package.weapons[_bagId]);
+	}
+	#endregion
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void PressEventCallback(string _flagKey);
 
 public class SpriteButton : ControlBase
 {

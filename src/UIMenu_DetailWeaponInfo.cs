@@ -698,7 +698,7 @@ public class UIMenu_DetailWeaponInfo : MonoBehaviour
         }
     }
 
-    public void SetWeaponNamePrefix(SpriteText _nameText, WEAPON_NAME _weaponName, int _star, bool _isDetail, bool _needPos)
+    public void SetWeaponNamePrefix(SpriteText _nameText, WEAPON_NAME _weaponName, int _star, bool _isDetail = false, bool _needPos = false)
     {
 
         string tempWeaponNamePrex = string.Empty;

@@ -870,7 +870,7 @@ public class UIMenu_Equip : MonoBehaviour {
 		
 		// The picked list entry is marked as equipped. GetItem is keyed by the weapon index as a
 		// string, and the cast assumes the package list holds WeaponSpirit items.
-		Spirit spirit = ScrollListManager.instance.packageList.GetItem (curIndex+"");
+		DisplaySpirit spirit = ScrollListManager.instance.packageList.GetItem (curIndex+"");
 		WeaponSpirit w = (WeaponSpirit)spirit;
 		w.isEquip = true;
 		StateTranslation(EquipUIButton.SelectWeapon);

@@ -74,15 +74,20 @@ public class ConsoleDevice
 	static GameObject FindActive(string name)
 	{
 		if (name.Contains("/")) return GameObject.Find(name);
-		return Active().FirstOrDefault(go => go.name == name && go.GetComponent<ITappable>() != null)
+		return Active().FirstOrDefault(go => go.name == name && Tappable(go) != null)
 			?? Active().FirstOrDefault(go => go.name == name);
+	}
+
+	static ITappable Tappable(GameObject go)
+	{
+		return go.GetComponents<Component>().OfType<ITappable>().FirstOrDefault();
 	}
 
 	/// <summary>Touches an active button or collider named NAME, or an on-screen (IMGUI) button with that label.</summary>
 	public void Tap(string name)
 	{
 		GameObject go = FindActive(name);
-		ITappable button = go == null ? null : go.GetComponent<ITappable>();
+		ITappable button = go == null ? null : Tappable(go);
 		if (button != null)
 		{
 			button.Tap();

@@ -20,7 +20,7 @@ public static class Program
 		string data = null, server = null;
 		for (int i = 0; i < args.Length; i++)
 		{
-			if (args[i] == "--server-run") { GameServerHost.RunForever(new[] { args[i + 1], args[i + 2] }); return 0; }
+			if (args[i] == "--server-run") { return GameServerHost.RunForever(new[] { "--server", args[i + 1], args[i + 2] }); }
 			if (args[i] == "--data") data = args[++i];
 			else if (args[i] == "--server") server = args[++i];
 		}

@@ -1,0 +1,75 @@
+/*
+ * The scene and prefab registry: one builder per scene that the code loads by name and per prefab
+ * it loads by path. Each builder creates the project's own classes on GameObjects as the scene
+ * would hold them, with the children the code finds by name; art is left blank.
+ */
+using UnityEngine;
+using EasyMotion2D;
+using static SceneKit;
+
+public static partial class Scenes
+{
+	/// <summary>Sound names the code plays through SoundController.</summary>
+	public static readonly string[] SoundNames =
+	{
+		"Back", "BigBirdAttack", "BigBirdSkill", "BigWeaponReload", "BossDropGold", "BoxOpen", "BoxShake", "Button_Menu",
+		"Buy", "CD", "CloseDoor", "DropBox", "EnemyAttack", "EnemyShield", "EnhancedSuccess", "Equip", "EvoultionSuccess",
+		"ExpAdd", "Final Wave", "Fire", "GainGems", "GainGold", "GameOver", "GoldAK_Skill", "GoldAdd", "HeadShot",
+		"Hit_HighDamage", "Hit_LowDamage", "Ice", "LaserReloading", "LevelUp", "Locked", "Music", "Recover", "Select",
+		"SelectCard", "ShowCards", "SmallWeaponReload", "Sniper_1stAttack", "Sniper_2stAttack", "SpendGold", "Text",
+		"TextType", "Thunder", "Update-Skill", "Victory", "WeaponSwitch", "Wind", "buff", "hit1", "sound-Shotguns",
+		"sound-Shotguns Loading"
+	};
+
+	public static void RegisterAll()
+	{
+		EngineLoop.RegisterScene("Preload", Preload);
+	}
+
+	static void MainCamera()
+	{
+		GameObject cam = Obj("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0, 0, -10);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<Animation>();
+	}
+
+	/// <summary>The logo and login screen, with the managers that live for the whole run.</summary>
+	static void Preload()
+	{
+		MainCamera();
+		Managers();
+
+		LogoScene logo = Make<LogoScene>("LogoScene");
+		logo.startButton = Button("StartButton", logo.transform, logo, "Invoke_LoadNextScene").gameObject;
+		logo.LogoAnim.AddClip(Clip("animation-LOGO", 2f));
+		logo.LogoAnim.AddClip(Clip("animation-LOGO1", 2f));
+	}
+
+	/// <summary>The objects the first scene keeps alive across scenes (DontDestroyOnLoad).</summary>
+	static void Managers()
+	{
+		Make<GameRunningData>("GameRunningData");
+		Make<LoadingTipsManager>("LoadingTipsManager");
+
+		GameObject sound = Obj("SoundController");
+		for (int i = 0; i < 4; i++) sound.AddComponent<AudioSource>();
+		SoundController soundController = Add<SoundController>(sound);
+		soundController.soundArray = new AudioClip[SoundNames.Length];
+		for (int i = 0; i < SoundNames.Length; i++) soundController.soundArray[i] = AudioClip.Create(SoundNames[i], 1f);
+
+		AudioManager audio = Make<AudioManager>("AudioManager");
+		audio.musicSource.clip = AudioClip.Create("Music", 60f);
+
+		Make<PGIAPManager>("PGIAPManager");
+		Make<ServerTime>("ServerTime");
+		Make<DailyTime>("DailyTime");
+		Make<C2SManager>("C2SManager");
+		Make<PGHighScoreBinding>("PGHighScoreBinding");
+		Make<ServerLoading>("ServerLoading");
+		Make<CombatData>("CombatData");
+		Make<SkillData>("SkillData");
+		Make<CharactorAnimation>("CharactorAnimation");
+	}
+}
