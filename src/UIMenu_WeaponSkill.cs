@@ -332,6 +332,8 @@ public class UIMenu_WeaponSkill : MonoBehaviour {
 			// Only weapons of the same skill are offered, never the weapon itself.
 			Weapon weapon = GameRunningData.m_pIns.package.weapons[baseIndex];
 			ScrollListManager.instance.OnlyLeaveSameSkillWeapons(baseIndex, weapon);
+			// Also lays the remaining cards out again, which GetItem needs after hiding.
+			ScrollListManager.instance.SameSkillWeaponAtHead(list, weapon);
 			foreach (int index in itemIndexs) {
 				WeaponSpirit spirit = list.GetItem(index + string.Empty) as WeaponSpirit;
 				spirit.isSelected = true;

@@ -3,9 +3,28 @@
  * it loads by path. Each builder creates the project's own classes on GameObjects as the scene
  * would hold them, with the children the code finds by name; art is left blank.
  */
+using System;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 using EasyMotion2D;
 using static SceneKit;
+
+/// <summary>Marks a builder of the scene that the code loads by this name.</summary>
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public sealed class SceneAttribute : Attribute
+{
+	public readonly string Name;
+	public SceneAttribute(string name) { Name = name; }
+}
+
+/// <summary>Marks a builder of the prefab that the code loads by this Resources path.</summary>
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public sealed class PrefabAttribute : Attribute
+{
+	public readonly string Path;
+	public PrefabAttribute(string path) { Path = path; }
+}
 
 public static partial class Scenes
 {
@@ -21,9 +40,23 @@ public static partial class Scenes
 		"sound-Shotguns Loading"
 	};
 
+	/// <summary>Registers every builder marked [Scene] or [Prefab] (the builders live in the files beside this one).</summary>
 	public static void RegisterAll()
 	{
-		EngineLoop.RegisterScene("Preload", Preload);
+		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			MethodInfo method = m;
+			foreach (SceneAttribute scene in m.GetCustomAttributes<SceneAttribute>())
+				EngineLoop.RegisterScene(scene.Name, () => Call(method));
+			foreach (PrefabAttribute prefab in m.GetCustomAttributes<PrefabAttribute>())
+				EngineLoop.RegisterPrefab(prefab.Path, () => (GameObject)Call(method));
+		}
+	}
+
+	static object Call(MethodInfo m)
+	{
+		try { return m.Invoke(null, null); }
+		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 	}
 
 	static void MainCamera()
@@ -36,6 +69,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>The logo and login screen, with the managers that live for the whole run.</summary>
+	[Scene("Preload")]
 	static void Preload()
 	{
 		MainCamera();

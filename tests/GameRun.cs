@@ -1,0 +1,56 @@
+/*
+ * Test harness: runs the game as the start does (the start's scene builders, the engine stand-in,
+ * the console device) in a fresh data folder, with the server stand-in on this machine.
+ */
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class GameRun : IDisposable
+{
+	static GameServerHost s_Server;
+
+	public readonly string DataPath;
+	public readonly StringWriter Output = new StringWriter();
+	public readonly ConsoleDevice Device;
+
+	/// <summary>Starts the game at its first scene; a data folder from an earlier run resumes that player.</summary>
+	public GameRun(string dataPath = null)
+	{
+		if (s_Server == null)
+			s_Server = GameServerHost.Start(0, Path.Combine(Path.GetTempPath(), "game-tests-server-" + Guid.NewGuid().ToString("N")));
+		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		EngineLoop.Reset();
+		Application.persistentDataPath = DataPath;
+		EngineLoop.ServerUrl = s_Server.Url;
+		Scenes.RegisterAll();
+		EngineLoop.LoadSceneNow(Program.FirstScene);
+		EngineLoop.Run(1f);
+		Device = new ConsoleDevice(Output);
+	}
+
+	/// <summary>Runs console commands, one a line.</summary>
+	public GameRun Do(params string[] commands)
+	{
+		foreach (string c in commands) Device.Execute(c);
+		return this;
+	}
+
+	public string Screen() { return ConsoleDevice.Screen(); }
+
+	/// <summary>Leaves the game (pause and quit, as the start does) and starts it again on the same data.</summary>
+	public GameRun Restart()
+	{
+		EngineLoop.ApplicationQuit();
+		return new GameRun(DataPath);
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.ApplicationQuit();
+		EngineLoop.Reset();
+	}
+}
