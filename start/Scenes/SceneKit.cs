@@ -4,6 +4,8 @@
  * set get blank placeholders named after the field, as children of the object.
  */
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using EasyMotion2D;
@@ -25,6 +27,15 @@ public static class SceneKit
 	{
 		GameObject go = Obj(name, parent);
 		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	/// <summary>A blank piece of art: an object with a renderer and an animation, as UI art has.</summary>
+	public static GameObject Art(string name, Transform parent = null)
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<Animation>();
 		return go;
 	}
 
@@ -56,9 +67,27 @@ public static class SceneKit
 		}
 	}
 
+	/// <summary>How many placeholders fill an unset list or array of art.</summary>
+	public const int ListLength = 6;
+
 	static object Placeholder(Type type, string name, Transform parent)
 	{
-		if (type == typeof(GameObject)) return Obj(name, parent);
+		Type element = type.IsArray ? type.GetElementType()
+			: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+		if (element != null)
+		{
+			bool art = IsArt(element);
+			if (!art && !(element.IsPrimitive || element.IsEnum || element == typeof(string))) return null;
+			int n = art ? ListLength : 0;
+			IList list = type.IsArray ? (IList)Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < n; i++)
+			{
+				object item = Placeholder(element, name + (i + 1), parent);
+				if (type.IsArray) list[i] = item; else list.Add(item);
+			}
+			return list;
+		}
+		if (type == typeof(GameObject)) return Art(name, parent);
 		if (type == typeof(Transform)) return Obj(name, parent).transform;
 		if (type == typeof(AudioClip)) return AudioClip.Create(name, 1f);
 		if (type == typeof(Material)) return new Material();
@@ -68,6 +97,12 @@ public static class SceneKit
 		if (type == typeof(Collider)) type = typeof(BoxCollider);
 		if (type.IsAbstract) return null;
 		return Obj(name, parent).AddComponent(type);
+	}
+
+	static bool IsArt(Type type)
+	{
+		return type == typeof(GameObject) || type == typeof(Transform) || type == typeof(AudioClip)
+			|| (typeof(Component).IsAssignableFrom(type) && type.Assembly == s_Stubs && (!type.IsAbstract || type == typeof(Renderer) || type == typeof(Collider)));
 	}
 
 	/// <summary>A button that calls target.method (or method(param), as the project's methodWithParam does).</summary>

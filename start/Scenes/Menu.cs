@@ -1,0 +1,115 @@
+/*
+ * The menu scene "NewMenu": the header (level, exp, gold, gems, AP), the five tab buttons with
+ * their bright and dark states, the panels the tabs open (built in the Menu*.cs files beside this
+ * one), the scroll lists, dialogs and the managers the menu code reaches through singletons.
+ */
+using UnityEngine;
+using static SceneKit;
+
+public static partial class Scenes
+{
+	/// <summary>What the menu's parts share while the scene is built.</summary>
+	public class MenuParts
+	{
+		public Transform uiRoot;
+		public UIMenuControl menu;
+	}
+
+	static partial void MenuStagePanel(MenuParts parts);
+	static partial void MenuWeaponShopPanel(MenuParts parts);
+	static partial void MenuRewardPanel(MenuParts parts);
+	static partial void MenuShops(MenuParts parts);
+	static partial void MenuTutorial(MenuParts parts);
+
+	[Scene("NewMenu")]
+	static void NewMenu()
+	{
+		MainCamera();
+		MenuParts parts = new MenuParts();
+		parts.uiRoot = Obj("UIRoot").transform;
+
+		UIMenuControl menu = Obj("UIMenuControl", parts.uiRoot).AddComponent<UIMenuControl>();
+		parts.menu = menu;
+		menu.obj_UIRoot = parts.uiRoot.gameObject;
+		// The tab buttons: the dark one opens the tab, the bright one (the open tab) re-enters it.
+		TabButtons(menu, "Stage", "Invoke_StagePanel", "Invoke_Stage_Bright");
+		TabButtons(menu, "Equip", "Invoke_EquipPanel", "Invoke_Equip_Bright");
+		TabButtons(menu, "Lottery", "Invoke_LotteryPanel", "Invoke_Lottery_Bright");
+		TabButtons(menu, "Social", "Invoke_SocialPanel", "Invoke_Social_Bright");
+		TabButtons(menu, "Others", "Invoke_OthersPanel", "Invoke_Other_Bright");
+		Fill(menu);
+		// The equip, lottery and other panels are built from their prefabs on first use.
+		menu.Panel_Equip = menu.Panel_Lottery = menu.Panel_Others = null;
+		Button("Button_Reward", menu.transform, menu, "Invoke_RewardSystem");
+		Button("Button_GemShop", menu.transform, menu, "Invoke_DisplayShop");
+		Button("Button_CoinShop", menu.transform, menu, "Invoke_DisplayCoinShop");
+		Button("Button_Comment5Star", menu.comment5StarPoppup.transform, menu, "Invoke_Comment5Star");
+		Button("Button_Refuse5Star", menu.comment5StarPoppup.transform, menu, "Invoke_Refuse5Star");
+		menu.comment5StarPoppup.SetActive(false);
+
+		ScrollListManager lists = Obj("ScrollListManager", parts.uiRoot).AddComponent<ScrollListManager>();
+		menu.normalWeaponSrollList = lists.packageList = WeaponList("PackageList", lists.transform);
+		menu.LotteryWeaponScrolllist = lists.lotteryList = WeaponList("LotteryList", lists.transform);
+		menu.MyFriendWeaponScrollList = lists.friendList = WeaponList("FriendList", lists.transform);
+		menu.FriendRequestWeaponScrollList = lists.friendRequestList = WeaponList("FriendRequestList", lists.transform);
+		menu.friendHelpWeaponScrollList = lists.helpPartnerList = WeaponList("HelpPartnerList", lists.transform);
+		menu.MaterialsScrollist = lists.materialsList = WeaponList("MaterialsList", lists.transform);
+		lists.displayItem = Prefab(() => WeaponCard("WeaponSpirit").gameObject);
+		lists.Pre_WeaponInfo_Lansquenet = Prefab(() => WeaponCard("WeaponSpirit_Lansquenet").gameObject);
+		lists.materialSprite = Prefab(() => Make<MaterialSprite>("MaterialSprite").gameObject).GetComponent<MaterialSprite>();
+		lists.materialSprite2 = lists.materialSprite;
+		Fill(lists);
+
+		UIMenu_DetailWeaponInfo detail = Make<UIMenu_DetailWeaponInfo>("WeaponInfoPlane", parts.uiRoot);
+		menu.WeaponInfoPlane = detail.gameObject;
+
+		MenuWeaponManager(parts.uiRoot);
+		Make<DialogManager>("DialogManager", parts.uiRoot);
+		Make<State_ManagerTransition>("State_ViewPanel", parts.uiRoot);
+		Make<GoldAndGemShow>("GoldAndGemShow", parts.uiRoot);
+		Make<SomeTipsManager>("SomeTipsManager", parts.uiRoot);
+		Make<NewMenuUIController>("NewMenuUIController", parts.uiRoot);
+		Make<PlotDialogManager>("PlotDialogManager", parts.uiRoot);
+
+		MenuStagePanel(parts);
+		MenuWeaponShopPanel(parts);
+		MenuRewardPanel(parts);
+		MenuShops(parts);
+		MenuTutorial(parts);
+	}
+
+	/// <summary>A scrolling grid of cards: two rows of 120x150 cards in a 700x320 window.</summary>
+	static ScrollList WeaponList(string name, Transform parent)
+	{
+		ScrollList list = Obj(name, parent).AddComponent<ScrollList>();
+		list.row = 2;
+		list.ItemWidth = 120;
+		list.ItemHeight = 150;
+		list.width = 700;
+		list.height = 320;
+		list.margin_horizontal = 10;
+		list.margin_vertical = 10;
+		list.dragSpeed = 1;
+		Fill(list);
+		return list;
+	}
+
+	/// <summary>The weapon look manager: one base sprite clip per weapon name, which the cards copy and tint.</summary>
+	static WeaponManager MenuWeaponManager(Transform parent)
+	{
+		WeaponManager weapons = Make<WeaponManager>("WeaponManager", parent);
+		string[] names = System.Enum.GetNames(typeof(WEAPON_NAME));
+		weapons.AnimationClips = new EasyMotion2D.SpriteAnimationClip[names.Length];
+		for (int i = 0; i < names.Length; i++) weapons.AnimationClips[i] = Clip(names[i], 1f);
+		return weapons;
+	}
+
+	static void TabButtons(UIMenuControl menu, string tab, string open, string reenter)
+	{
+		System.Type t = typeof(UIMenuControl);
+		GameObject dark = Button("Button_" + tab + "_Dark", menu.transform, menu, open).gameObject;
+		GameObject bright = Button("Button_" + tab + "_Bright", menu.transform, menu, reenter).gameObject;
+		t.GetField("Button_" + tab + "_Dark").SetValue(menu, dark);
+		t.GetField("Button_" + tab + "_Bright").SetValue(menu, bright);
+	}
+}
