@@ -92,7 +92,7 @@ public class BattleLogicManager : MonoBehaviour {
 
 		TutorialStageUI ();
 
-		GameRunningData.m_pIns.currentSceen = "battle";
+		GameRunningData.m_pIns.currentScene = "Battle";
 
 		LoadingTipsManager.singleton.StartLoadingNextScene (GameConstant_StandAlone.MenuSceneName);
 	}

@@ -28,7 +28,7 @@ public class GameRunningData : MonoBehaviour
 	public bool						isLoginIn;
 
 	/// <summary>
-	/// Set to "preload" in Awake; LoadScene updates lastScene, not this field.
+	/// Set to "preload" in Awake; LoadScene records the scene it leaves here.
 	/// </summary>
 	public string                   lastSceen;
 
@@ -332,7 +332,7 @@ public class GameRunningData : MonoBehaviour
 	public string lastScene = string.Empty;
 	
 	/// <summary>
-	/// Records the scene being left in lastScene before switching. The async branch discards the
+	/// Records the scene being left in lastSceen before switching. The async branch discards the
 	/// AsyncOperation, so callers get no completion signal. The flag is cleared before this
 	/// synchronous method returns, so it only rejects calls that arrive while this call is still
 	/// running.
@@ -346,7 +346,7 @@ public class GameRunningData : MonoBehaviour
 		
         isLoadingScene = true;
 		
-		lastScene = currentScene;
+		lastSceen = currentScene;
 		currentScene = sceneName;
 		
 		if (isAsync)

@@ -66,6 +66,7 @@ public class GameUIController : MonoBehaviour
 	void Start ()
 	{
 		LodingGroup.SetActiveRecursively(false) ;
+		GameRunningData.m_pIns.gLoading = false ;
 		
 		isGameOver = false ;
 		bShowResult = false ;

@@ -14,7 +14,6 @@ public class LoadingManager1 : MonoBehaviour {
             return;
         }
         Debug.Log(":  GameRunningData.m_pIns.NextScene  " + GameRunningData.m_pIns.NextScene);
-        Application.LoadLevelAsync(GameRunningData.m_pIns.NextScene);
         GameRunningData.m_pIns.LoadScene(GameRunningData.m_pIns.NextScene, true);
 	}
 	

@@ -117,7 +117,7 @@ public class UIMenuControl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameRunningData.m_pIns.currentSceen = "menu";
+        GameRunningData.m_pIns.currentScene = GameConstant_StandAlone.MenuSceneName;
         AudioManager.m_pIns.UpdateMusicVolume(GameRunningData.m_pIns.volume_Music);
         AudioManager.m_pIns.soundVolume = GameRunningData.m_pIns.volum_Audio;
 
@@ -187,6 +187,7 @@ public class UIMenuControl : MonoBehaviour
         ///添加通知管理
         GameConstant.CancelNotificationAction();
         RefreshWeaponDamage();
+        StartCoroutine(GetGameControl());
     }
 
     void Init()
@@ -1394,7 +1395,7 @@ public class UIMenuControl : MonoBehaviour
 
         // Other failures show a retry prompt only in the menu scene. Retry clears the stop flag
         // and restarts the 30 s polling loop.
-        if (GameRunningData.m_pIns.currentSceen == "menu")
+        if (GameRunningData.m_pIns.currentScene == GameConstant_StandAlone.MenuSceneName)
         {
             ServerLoading.instance.ShowError((param) =>
                {

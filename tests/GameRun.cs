@@ -41,6 +41,27 @@ public sealed class GameRun : IDisposable
 
 	public string Screen() { return ConsoleDevice.Screen(); }
 
+	/// <summary>Taps the logo screen's start button and waits for the menu.</summary>
+	public GameRun EnterMenu()
+	{
+		return Do("tap StartButton", "wait 3");
+	}
+
+	/// <summary>
+	/// Makes this data folder's player one who has finished the tutorials (and whatever else setup
+	/// changes), saved as the game saves it, then enters the menu.
+	/// </summary>
+	public GameRun EnterMenuPastTutorial(Action<GameRunningData> setup = null)
+	{
+		GameRunningData data = GameRunningData.m_pIns;
+		ProfileManager.GetSingleton().GetUserData();
+		data.userInfo.tutorialProgress = -1;
+		data.tutorial.SetAllTutorialOver();
+		if (setup != null) setup(data);
+		ProfileManager.GetSingleton().SaveAll();
+		return EnterMenu();
+	}
+
 	/// <summary>Leaves the game (pause and quit, as the start does) and starts it again on the same data.</summary>
 	public GameRun Restart()
 	{

@@ -64,7 +64,7 @@ public static partial class Scenes
 		menu.WeaponInfoPlane = detail.gameObject;
 
 		MenuWeaponManager(parts.uiRoot);
-		Make<DialogManager>("DialogManager", parts.uiRoot);
+		Dialog(parts.uiRoot);
 		Make<State_ManagerTransition>("State_ViewPanel", parts.uiRoot);
 		Make<GoldAndGemShow>("GoldAndGemShow", parts.uiRoot);
 		Make<SomeTipsManager>("SomeTipsManager", parts.uiRoot);
@@ -92,6 +92,34 @@ public static partial class Scenes
 		list.dragSpeed = 1;
 		Fill(list);
 		return list;
+	}
+
+	/// <summary>The message dialog (DialogManager): title, text and its yes/no/OK or three buttons, under one panel.</summary>
+	public static DialogManager Dialog(Transform parent)
+	{
+		DialogManager dialog = Obj("DialogManager", parent).AddComponent<DialogManager>();
+		Transform panel = Art("dialogPanel", dialog.transform).transform;
+		dialog.dialogPanel = panel.gameObject;
+		dialog.obj_HeadTex = Art("obj_HeadTex", panel);
+		dialog.text_Head = Text("Dialog_Title", panel);
+		dialog.text_Content = Text("Dialog_Text", panel);
+		dialog.text_Content_English = Text("Dialog_Text_English", panel);
+		dialog.obj_OldBtnParent = Obj("obj_OldBtnParent", panel);
+		dialog.confirmBtn = Button("Dialog_Confirm", dialog.obj_OldBtnParent.transform, dialog, "Invoke_Confirm").gameObject;
+		dialog.middleBtn = Button("Dialog_Middle", dialog.obj_OldBtnParent.transform, dialog, "Invoke_Middle").gameObject;
+		dialog.refuseBtn = Button("Dialog_Refuse", dialog.obj_OldBtnParent.transform, dialog, "Invoke_Refuse").gameObject;
+		dialog.text_Confirm = Text("text_Confirm", dialog.confirmBtn.transform);
+		dialog.text_Middle = Text("text_Middle", dialog.middleBtn.transform);
+		dialog.text_Refuse = Text("text_Refuse", dialog.refuseBtn.transform);
+		dialog.obj_NewBtnParent = Obj("obj_NewBtnParent", panel);
+		dialog.button_NewYes = Button("Dialog_Yes", dialog.obj_NewBtnParent.transform, dialog, "Invoke_Confirm").gameObject;
+		dialog.button_NewNo = Button("Dialog_No", dialog.obj_NewBtnParent.transform, dialog, "Invoke_Refuse").gameObject;
+		dialog.button_NewOK = Button("Dialog_OK", dialog.obj_NewBtnParent.transform, dialog, "Invoke_Confirm").gameObject;
+		dialog.obj_OneLineShader = Art("obj_OneLineShader", panel);
+		dialog.obj_TwoLineShader = Art("obj_TwoLineShader", panel);
+		dialog.obj_ThreeLineShader = Art("obj_ThreeLineShader", panel);
+		dialog.anim_Dialog = panel.GetComponent<Animation>();
+		return dialog;
 	}
 
 	/// <summary>The weapon look manager: one base sprite clip per weapon name, which the cards copy and tint.</summary>

@@ -397,8 +397,10 @@ public class GameServerHost
 	{
 		GameServerStore.Upload upload = new GameServerStore.Upload { Script = script, Game = Field(f, "idg"), Env = Field(f, "env"),
 			Type = Field(f, "type"), Data = Field(f, "data"), Time = DateTime.Now };
-		// The latest upload of a table replaces the one before it.
-		m_Store.Uploads.RemoveAll(u => u.Script == upload.Script && u.Type == upload.Type && u.Game == upload.Game);
+		// The latest upload of a table replaces the one before it; a stage row names no stage, so
+		// each is kept unless the same row comes again.
+		m_Store.Uploads.RemoveAll(u => u.Script == upload.Script && u.Type == upload.Type && u.Game == upload.Game
+			&& (script != "stage_xml2db.php" || u.Data == upload.Data));
 		m_Store.Uploads.Add(upload);
 		return "OK " + script + " stored " + upload.Data.Length + " chars";
 	}
