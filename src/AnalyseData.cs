@@ -182,7 +182,7 @@ public class AnalyseData
         }
     }
 
-    private void AnalyseUserFriend(ArrayList t_friendInfoArr)
+    public void AnalyseUserFriend(ArrayList t_friendInfoArr)
     {
         GameRunningData.m_pIns.friends.Clear();
         GameRunningData.m_pIns.friendsDic.Clear();
@@ -373,13 +373,15 @@ public class AnalyseData
             }
             else
             {
-                // Unlike the string overload, this weapon is created but added to neither the
-                // package nor the scroll list.
+                // As the string overload, the weapon goes into both the package and the scroll list.
                 Weapon newWeapon = WeaponFactory.Instance().CreateWeapon(item.weaponID);
+                GameRunningData.m_pIns.package.weapons.Add(int.Parse(item.bagID), newWeapon);
+                ScrollListManager.instance.AddWeapon(int.Parse(item.bagID), newWeapon);
                 lotteryItemList.Add(new LotteryItemInfo(0, item.weaponID));
             }
             index++;
         }
+        ProfileManager.GetSingleton().SavePackageInfo();
         //更新免费转盘 
         GashaponManager.singleton.LotteryConsume();
 
@@ -479,7 +481,7 @@ public class AnalyseData
     }
 
 
-    private void AnalyseFriendRequest(string message)
+    public void AnalyseFriendRequest(string message)
     {
         GameRunningData.m_pIns.friendsRequest.Clear();
         List<Dictionary<string, string>> info = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(message);

@@ -113,15 +113,12 @@ public class Character_Slider : MonoBehaviour {
     private void EquipWeapon()
     {
         Package t_package = GameRunningData.m_pIns.package;
-        // Whichever weapon is picked above, index 4 always overwrites it, so the package needs at
-        // least 5 weapons.
         Weapon t_weapon = t_package.weapons[2];
         //优先装备已购买
         if (t_package.currentEquips.Count > 0)
         {
             t_weapon = t_package.weapons[t_package.currentEquips[0]];
         }
-        t_weapon = t_package.weapons[4];
         foreach (CharacterAnim _item in anim_Characters)
         {
             _item.ChangeWeapon(t_weapon);

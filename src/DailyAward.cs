@@ -134,8 +134,8 @@ public class DailyAward : MonoBehaviour
         int monthLoginDays = GameRunningData.m_pIns.userInfo.monthLoginDays;
 
         // Rewards grow with consecutive days up to a cap: 0 days gives coin 100 and bonus 350, 6
-        // days gives 400 and 650, and 7 or more days jumps to a flat 600 and 1000. These values
-        // are only written to the labels here.
+        // days gives 400 and 650, and 7 or more days jumps to a flat 600 and 1000. The coins are
+        // given here (below); the bonus is only written to its label.
         if (persistenceLoginDays < 7)
         {
             coin = 100 + persistenceLoginDays * 50;
@@ -170,13 +170,16 @@ public class DailyAward : MonoBehaviour
         text_GetGoldCoins_2.Text = coin.ToString();
         text_MonthLoginDays.Text = GlobalText.DailyLogin_MonthDays_1 + monthLoginDays + GlobalText.DailyLogin_MonthDays_2;
 
+        GameRunningData.m_pIns.userInfo.gold += coin;
+
         obj_DailyLogin.SetActive(true);
-        UIMenuControl.singleton.UpdateMenuLottery();
+        UIMenuControl.singleton.RefreshUserInfoData();
     }
 
     private void Invoke_ConfirmReward()
     {
         SoundController.m_pIns.PlaySoundByName("Select");
+        obj_DailyLogin.SetActive(false);
         OpenOtherTutorials();
     }
 

@@ -89,7 +89,8 @@ public class DialogViewController : MonoBehaviour
 
 	public void InitCurDialogContent()
 	{
-		if (GameRunningData.m_pIns != null)
+		// Skipping leaves the scene (ChangeCurScene), so only the story scene offers it.
+		if (GameRunningData.m_pIns != null && StoryPlotSceneLogic.singleton == null)
 		{
 			obj_Skip.SetActive(false);
 		}

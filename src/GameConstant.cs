@@ -506,7 +506,7 @@ public class GameConstant
         string result = string.Empty;
         for (int i = 0; i < helperTimes.Length - 1; i++)
         {
-            string cacheStr = PlayerPrefs.GetString("HelperTime" + helperTimes[i], "null");
+            string cacheStr = PlayerPrefs.GetString(userId + "HelperTime" + helperTimes[i], "null");
             if (!"null".Equals(cacheStr))
             {
                 try
@@ -515,13 +515,13 @@ public class GameConstant
                     System.TimeSpan ts = System.DateTime.Now.Subtract(dt);
                     if (ts.TotalMinutes > GameRunningData.m_pIns.friendHelperMaxCd)
                     {
-                        PlayerPrefs.DeleteKey("HelperTime" + helperTimes[i]);
+                        PlayerPrefs.DeleteKey(userId + "HelperTime" + helperTimes[i]);
                         helperTimes[i] = "null";
                     }
                 }
                 catch
                 {
-                    PlayerPrefs.DeleteKey("HelperTime" + helperTimes[i]);
+                    PlayerPrefs.DeleteKey(userId + "HelperTime" + helperTimes[i]);
                     helperTimes[i] = "null";
                 }
             }
@@ -531,7 +531,7 @@ public class GameConstant
             }
             result = result + helperTimes[i] + "|";
         }
-        PlayerPrefs.SetString("HelperList", result);
+        PlayerPrefs.SetString(userId + "HelperList", result);
     }
 
     /// <summary>

@@ -127,17 +127,11 @@ public class GameConstant_StandAlone : MonoBehaviour
 
     /// <summary>
     /// 看当前关卡选择的章节
-    /// 每章节6个关卡
+    /// 章节划分与菜单的章节地图相同 (GameConstant.GetChapterByStage)
     /// </summary>
     public static int GetCurrentSelectChapter(int _stage)
     {
-        // Six stages per chapter, counting from 1: stages 1 to 6 give chapter 1 and stage 7 gives
-        // chapter 2. Stage 0 gives chapter 0.
-        if (_stage % 6 == 0)
-        {
-            return _stage / 6;
-        }
-        return _stage / 6 + 1;
+        return GameConstant.GetChapterByStage(_stage);
     }
 
     /// <summary>

@@ -159,6 +159,7 @@ public class GameOverManager : MonoBehaviour {
 		GameRunningData.m_pIns.lastSceen = "Battle";
 		GameRunningData.m_pIns.currentScene = GameConstant_StandAlone.MenuSceneName;
 		LoadingTipsManager.singleton.StartLoadingNextScene(GameConstant_StandAlone.MenuSceneName);	
+		LoadingTipsManager.singleton.DoesGoNextScene();
 	}
 
 	public void Invoke_Lottry ()

@@ -524,6 +524,9 @@ public class GameRunningData : MonoBehaviour
         weaponUnlock = new List<int>();
         // PlayerPrefs returns 0 when the key has never been saved.
         isBuyRemAds = PlayerPrefs.GetInt("isBuyRemAds",0);
+        // The settings panel's volumes (UIMenu_Other saves them), read by the menu at its start.
+        volume_Music = PlayerPrefs.GetFloat("volume_Music", GameConstant_StandAlone.Music_DefaultVolume);
+        volum_Audio = PlayerPrefs.GetFloat("volum_Audio", GameConstant_StandAlone.Audio_DefaultVolume);
     }
 
     void Start()
@@ -563,8 +566,6 @@ public class GameRunningData : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        // The date this run began (yyyyMMdd); the menu tutorials and the slot machines compare it with today.
-        userInfo.gameruningtime = DateTime.Now.ToString("yyyyMMdd");
         SetCurEquipWeapon();
 
         MAX_STAGE = 106;
@@ -572,6 +573,7 @@ public class GameRunningData : MonoBehaviour
 
         UserLevelUpXmlInfo userLevelUpXmlInfo = new UserLevelUpXmlInfo();
         userLevelUPExp = userLevelUpXmlInfo.GetLevelUpInfo();
+        RefreshDailyAwardInfo();
     }
 
 	public void ChangeMusic(bool bState)
@@ -651,16 +653,16 @@ public class GameRunningData : MonoBehaviour
     /// </summary>
     public void RefreshDailyAwardInfo()
     {
-        // The length test comes first, and || short-circuits, so Convert.ToDateTime never parses
-        // an empty string.
-        if (userInfo.lastLoginTime.Length <= 0 || Convert.ToDateTime(userInfo.lastLoginTime).DayOfYear != DateTime.Now.DayOfYear)
+        // The length test and the never-logged-in mark (NativeInitData's all-zero time) come
+        // first, and || short-circuits, so Convert.ToDateTime never parses either.
+        if (userInfo.lastLoginTime.Length <= 0 || "0000-00-00 00:00:00" == userInfo.lastLoginTime || Convert.ToDateTime(userInfo.lastLoginTime).DayOfYear != DateTime.Now.DayOfYear)
         {
             StatisticsDialyAwardData.ClearAwardInfo_Daily();
-            // Rolls a fresh set from GameConstant.DailyAward_TotalTasks, then stamps the current
-            // time and saves both user info and reward config. A restart later the same day
-            // therefore takes the else branch.
+            // Rolls a fresh set from GameConstant.DailyAward_TotalTasks and saves the reward
+            // config. The login time is stamped by DailyAward.DistinguishDailyReward, which
+            // compares the same time for the login award on the menu; a restart later the same
+            // day then takes the else branch.
             RewardAnalyseDataSource.GetSingleton().AnalyseDailyTaskAward(dailyTaskAwardsXMLInfo.RefreshDailyTask(GameConstant.DailyAward_TotalTasks));
-            userInfo.lastLoginTime = DateTime.Now.ToString();
           ProfileManager.GetSingleton().SaveUserInfo();
           ProfileManager.GetSingleton().SaveRewardSystem_ConfigData();
 

@@ -333,12 +333,10 @@ public class GashaponManager : MonoBehaviour
     {
 		ServerLoading.instance.Hidden();
         UIMenu_Gashapon.singleton.text_CurFriendValue.Text = GameRunningData.m_pIns.userInfo.friendPoint + string.Empty;
-        List<LotteryItemInfo> _sns = new List<LotteryItemInfo>();
         string id_MST = "12220100000001";
-        _sns.Add(new LotteryItemInfo(0, id_MST));
-        this.LotteryConsume();
-        this.DesignGashaponList(_sns);
-        UIMenu_Gashapon.singleton.StartGasahpon();
+        // The tutorial's draw is this weapon in a new bag slot, handed on as a lottery's answer is.
+        int bagID = GameConstant.GetMaxBagID(GameRunningData.m_pIns.package.weapons) + 1;
+        AnalyseData.getSingleton().AnalyseLottery(new List<BagIDWeaponID> { new BagIDWeaponID(bagID.ToString(), id_MST) });
     }
 
     void UploadTutorialFriendValueFailed(params string[] str)

@@ -52,6 +52,7 @@ public class LoadingScene : MonoBehaviour
 		GameRunningData.m_pIns.lastSceen = lastSceneName;
 		
 		LoadingTipsManager.singleton.StartLoadingNextScene(curSelectSceneName);
+		LoadingTipsManager.singleton.DoesGoNextScene();
 	}
 	
 	#endregion

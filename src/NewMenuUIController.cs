@@ -68,6 +68,15 @@ public class NewMenuUIController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Opens the slot machines (State_ViewPanel's panel_Plot) with their free-spin marks.
+	/// </summary>
+	public void Invoke_Slot()
+	{
+		State_ViewPanel.instance.GoToPlot();
+		UISlot.m_pIns.StartSlot();
+	}
+
+	/// <summary>
 	/// Opens the shop on its gem and gold page.
 	/// </summary>
 	public void Invoke_Shop()

@@ -48,6 +48,11 @@ public class PGIAPManager : MonoBehaviour {
 		payInfo = new PayGoogle();
 		
 		string key = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";
+		// The plug-in's answers: billing supported, a purchase paid or failed, the owned products (restore).
+		GoogleIAB.BillingSupported = () => billingSupported = true;
+		GoogleIAB.PurchaseSucceeded = PurchaseSuccess;
+		GoogleIAB.PurchaseFailed = (sku) => PurchaseFailed();
+		GoogleIAB.QueryInventorySucceeded = (owned) => RestoreResult(System.Array.IndexOf(owned, payInfo.GetProduct(1).id) >= 0);
 		GoogleIAB.init(key);
 		GoogleIAB.enableLogging(true); 
 	}
@@ -176,6 +181,7 @@ public class PGIAPManager : MonoBehaviour {
 		if (!canMakePayments()){
 			return;
 		}
+		RequestProductData();
 	}
 	
 	//from callback

@@ -155,7 +155,7 @@ public class ProfileManager
 	/// <summary>
 	/// 新玩家: NativeInitData gives the user record and the three starting weapons and picks bag 0
 	/// as the primary weapon; the equip list, skills (all at level 0) and characters (level 1, the
-	/// selected one owned) are set up here, and the run date starts the menu tutorials today.
+	/// selected one owned) are set up here.
 	/// </summary>
 	private void CreateNewPlayer()
 	{
@@ -163,7 +163,6 @@ public class ProfileManager
 
 		AnalyseData.getSingleton().NativeInitData();
 
-		data.userInfo.gameruningtime = DateTime.Now.ToString("yyyyMMdd");
 		if (data.package.currentEquips.Count == 0 && data.package.weapons.ContainsKey(data.curPriWeaponIndex))
 		{
 			data.package.currentEquips.Add(data.curPriWeaponIndex);

@@ -46,7 +46,7 @@ public class RewardAnalyseDataSource : MonoBehaviour {
 
         //击败模式——
         {1803, new TempType( GET_DATA_INFO_TYPE.DailyAward_Task_BossPatternCounts,GlobalText_StandAlone.DailyTask_Pattern, GlobalText_StandAlone.DailyTask_Pattern_Boss,35)},
-        {1802, new TempType( GET_DATA_INFO_TYPE.DailyAward_Task_KillPatternCounts,GlobalText_StandAlone.DailyTask_Pattern, GlobalText_StandAlone.DailyTask_Pattern_Defend,35)},
+        {1802, new TempType( GET_DATA_INFO_TYPE.DailyAward_Task_KillPatternCounts,GlobalText_StandAlone.DailyTask_Pattern, GlobalText_StandAlone.DailyTask_Pattern_Kill,35)},
         //原版固守模式—— 守
         {1801, new TempType( GET_DATA_INFO_TYPE.DailyAward_Task_DefendPatternCounts,GlobalText_StandAlone.DailyTask_Pattern, GlobalText_StandAlone.DailyTask_Pattern_Defend,35)},
         //原版限时模式——得分

@@ -18,11 +18,18 @@ public class ServerLoading : MonoBehaviour {
         ErrorPanel.SetActive(false);
 	}
 	
+	/// <summary>
+	/// The overlay with its turning animation, over the screen while a server call runs.
+	/// </summary>
 	public void  Show  () {
+        RootPanel.SetActive(true);
+        ServerButtle.Play();
 	}
 
     public void Hidden()
     {
+        ServerButtle.Stop();
+        RootPanel.SetActive(false);
     }
 
     public void JustShow()
@@ -30,8 +37,15 @@ public class ServerLoading : MonoBehaviour {
 
     }
 
+	/// <summary>
+	/// Replaces the overlay by the error panel; its confirm button retries with _error, its cancel
+	/// button quits.
+	/// </summary>
 	public void ShowError(EventResult _error)
     {
+        ErrorCallBack = _error;
+        Hidden();
+        ErrorPanel.SetActive(true);
 	}
 
     void Invoke_ErrorConfirm()

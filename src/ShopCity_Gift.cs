@@ -27,7 +27,7 @@ public class ShopCity_Gift : MonoBehaviour {
     {
         // Any nonzero saved value means the new-player gift was bought; the gift then stays
         // visible but cannot be bought again.
-        isBuyNewGift = ProfileManager.GetSingleton().GetInt("IsGettingNewPlayerGift", 0) == 0 ? false : true;
+        isBuyNewGift = GameRunningData.m_pIns.userInfo.isBugNewGift == 0 ? false : true;
         if (isBuyNewGift)
         {
             obj_GenericGift.SetActive(true);

@@ -148,7 +148,7 @@ public class ShopController : MonoBehaviour
                 Items[i].SetActive(false);
             }
         }
-        bool _firstInitGift = (ProfileManager.GetSingleton().GetInt("IsGettingNewPlayerGift", 0) == 0);
+        bool _firstInitGift = (GameRunningData.m_pIns.userInfo.isBugNewGift == 0);
         obj_NewPlayerParent.SetActive(false);
         obj_GenericGiftPar.SetActive(false);
         if (_firstInitGift)
@@ -362,10 +362,10 @@ public class ShopController : MonoBehaviour
         GameRunningData.m_pIns.userInfo.gem += GameConstant.NewPlayerGift_Gems;
         GameRunningData.m_pIns.userInfo.gold += GameConstant.NewPlayerGift_Coins;
         GameRunningData.m_pIns.userInfo.DoubleReward += GameConstant.NewPlayerGift_AwardDTimes;
+        GameRunningData.m_pIns.userInfo.isBugNewGift = 1;
 
         ProfileManager.GetSingleton().SaveUserInfo();
 
-        ProfileManager.GetSingleton().SetInt("IsGettingNewPlayerGift", 1);
         try
         {
             UIMenuControl.singleton.RefreshUserInfoData();

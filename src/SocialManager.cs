@@ -1,5 +1,8 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using Prime31;
 using UnityEngine;
 
 public class SocialManager : MonoBehaviour
@@ -39,6 +42,38 @@ public class SocialManager : MonoBehaviour
 
     void Start()
     {
+    }
+
+    /// <summary>
+    /// 登录服务器取回好友和好友请求 (单机版只有好友系统用到服务器账号)。还没有账号时用空名字登录，
+    /// 服务器新建一个账号；回复 "0|玩家IDstr:玩家str:武器str:好友…str:好友请求…" 里只用玩家ID、好友和好友请求
+    /// </summary>
+    public void LoginServer()
+    {
+        string id = GameRunningData.m_pIns.userInfo.userId;
+        C2SManager.m_pIns.LoginWithName(id, string.Empty, id.Length > 0 ? 1 : 0, LoginServerSuccess, LoginServerFailed);
+    }
+
+    private void LoginServerSuccess(params string[] strs)
+    {
+        ServerLoading.instance.Hidden();
+        string[] datas = strs[0].Split('|')[1].Split(new string[] { "str:" }, StringSplitOptions.None);
+        GameRunningData.m_pIns.userInfo.userId = datas[0];
+        ProfileManager.GetSingleton().SaveUserInfo();
+        AnalyseData.getSingleton().AnalyseUserFriend(Json.jsonDecode(datas[3]) as ArrayList);
+        AnalyseData.getSingleton().AnalyseFriendRequest(datas[6]);
+        //好友列表按新数据重建
+        ScrollListManager.instance.friendList.RemoveAll();
+        ScrollListManager.instance.friendRequestList.RemoveAll();
+        ScrollListManager.instance.HandleFriendInfo(WayToWeaponList.Social_MyFriend, GameRunningData.m_pIns.friends, ScrollListManager.instance.friendList);
+        ScrollListManager.instance.HandleFriendInfo(WayToWeaponList.Social_FriendRequset, GameRunningData.m_pIns.friendsRequest, ScrollListManager.instance.friendRequestList);
+        UIMenuControl.singleton.RefreshRequestCount();
+        UIMenu_Social.singleton.DoesTipNoneFriendRequest();
+    }
+
+    private void LoginServerFailed(params string[] strs)
+    {
+        ServerLoading.instance.Hidden();
     }
 
     public void RefreshFriendsCount()

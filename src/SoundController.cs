@@ -27,7 +27,13 @@ public class SoundController : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Mutes every source of this object (the ones playing and the ones to come).
+	/// </summary>
 	public void SetMute(bool _isMute){
+		isMute = _isMute;
+		for(int i=0 ; i<soundSources.Length ; i++)
+			soundSources[i].mute = isMute;
 	}
 
 	public void PlaySoundByName(string _soundName){

@@ -64,10 +64,10 @@ public class StagePopupFram : MonoBehaviour
 	    var t = GlobalText_StandAlone.Text_StageDescribe[StageEntryLogic.instance.gameMode];
         var gameMode = (CLEAR_MODE)StageEntryLogic.instance.gameMode;
         
-        // Every "X" in the description becomes the mode's number. Slaughter text is left as it is.
+        // Every "X" in the description becomes the mode's number. Boss text has none.
         switch (gameMode)
         {
-            case CLEAR_MODE.BossMode:
+            case CLEAR_MODE.Slaugther:
 		        t = t.Replace("X", string.Empty + config.mode.killNum);
                 break;
             case CLEAR_MODE.TimeLimit:
@@ -76,7 +76,7 @@ public class StagePopupFram : MonoBehaviour
             case CLEAR_MODE.Defence:
                 t = t.Replace("X", string.Empty + config.mode.DefenceTime);
                 break;
-            case CLEAR_MODE.Slaugther:
+            case CLEAR_MODE.BossMode:
                 break;
         }
         StageEntryLogic.instance.Icon_Entry[StageEntryLogic.instance.entryIndex].SetActive(true);

@@ -116,19 +116,101 @@ public class StatisticsDialyAwardData : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// 出售武器 (UIMenu_Sell): one count per sold weapon of its colour. The ids are Weapon.id
+	/// ("NNcs": name, colour, star).
+	/// </summary>
 	public static void DailyInfo_SellWeapon(List<string> _weaponIndexes)
 	{
+		DailyTaskBase task = GameRunningData.m_pIns.taskSchedule;
+		foreach (string id in _weaponIndexes)
+		{
+			switch (StatisticsDialyAwardData.ColorOf(id))
+			{
+			case WEAPON_COLOR.RED:
+				task.sell_FireWeapon_Times++;
+				break;
+			case WEAPON_COLOR.BLUE:
+				task.sell_WaterWeapon_Times++;
+				break;
+			case WEAPON_COLOR.GREEN:
+				task.sell_WoodWeapon_Times++;
+				break;
+			}
+		}
+		StatisticsDialyAwardData.SaveAwardInfo_Daily();
 	}
 
+	/// <summary>
+	/// 强化武器 (UIMenu_DetailWeaponInfo, after the level-up animation): counts by colour and star,
+	/// then the upgrade counter of the daily task and the achievement.
+	/// </summary>
 	public static void DailyInfo_StrengthWeapon(string _upgradeID, int _level)
 	{
+		DailyTaskBase task = GameRunningData.m_pIns.taskSchedule;
+		switch (StatisticsDialyAwardData.ColorOf(_upgradeID))
+		{
+		case WEAPON_COLOR.RED:
+			task.strength_FireWeapon_Times++;
+			break;
+		case WEAPON_COLOR.BLUE:
+			task.strength_WaterWeapon_Times++;
+			break;
+		case WEAPON_COLOR.GREEN:
+			task.strength_WoodWeapon_Times++;
+			break;
+		}
+		switch (_upgradeID.Substring(3, 1))
+		{
+		case "3":
+			task.strength_3Star_WeaponTimes++;
+			break;
+		case "4":
+			task.strength_4Star_WeaponTimes++;
+			break;
+		case "5":
+			task.strength_5Star_WeaponTimes++;
+			break;
+		}
+		StatisticsDialyAwardData.Calc_UpgradeWeapon();
 	}
 
+	/// <summary>
+	/// 扭蛋 (the gashapon): friend-value draws and gem draws (every other egg costs gems).
+	/// </summary>
 	public static void DailyInfo_Gashapon(EggType _type, int _counts)
 	{
+		if (_type == EggType.FriendValues_One || _type == EggType.FriendValues_Ten)
+		{
+			GameRunningData.m_pIns.taskSchedule.friendPointLotteryTimes += _counts;
+		}
+		else
+		{
+			GameRunningData.m_pIns.taskSchedule.gemLotteryTimes += _counts;
+		}
+		StatisticsDialyAwardData.SaveAwardInfo_Daily();
 	}
 
+	/// <summary>
+	/// 通关 (ResultManager, once per won stage): the stage, its mode and its kills.
+	/// </summary>
 	public static void DailyInfo_Stage(bool _isActivityStage, int _killCounts)
 	{
+		if (_isActivityStage)
+		{
+			GameRunningData.m_pIns.taskSchedule.completeActivityStageTimes++;
+		}
+		else
+		{
+			GameRunningData.m_pIns.taskSchedule.completeNormalStageTimes++;
+		}
+		StatisticsDialyAwardData.Calc_Patterns(GameRunningData.m_pIns.GameMode);
+		StatisticsDialyAwardData.Calc_KillZombies(_killCounts);
+		StatisticsDialyAwardData.Calc_CompleteStages();
+	}
+
+	private static WEAPON_COLOR ColorOf(string _weaponId)
+	{
+		return (WEAPON_COLOR)int.Parse(_weaponId.Substring(2, 1));
 	}
 }

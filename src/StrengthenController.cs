@@ -592,6 +592,7 @@ public class StrengthenController : MonoBehaviour {
             this.mask.SetActiveRecursively(true);
             GameRunningData.m_pIns.userInfo.gold -= consumeCoin;
             ScrollListManager.instance.RemoveWeapon(removes);
+            foreach (string r in removes) GameRunningData.m_pIns.package.weapons.Remove(int.Parse(r));
             UIMenuControl.singleton.RefreshUserInfoData();
             weaponIndexs.Clear();
             this.afterResect();
@@ -604,6 +605,7 @@ public class StrengthenController : MonoBehaviour {
             UIMenuControl.singleton.RefreshUserInfoData();
             isTouchScreen = true;
         }
+        ProfileManager.GetSingleton().SavePackageInfo();
         // Places the touch-to-continue tip at a fixed position near the bottom of the panel.
         UIMenu_DetailWeaponInfo.singleton.OpenTheTipOfTouchScreen(new Vector3(0f,-232f,-1f));
     }
@@ -985,8 +987,10 @@ public class StrengthenController : MonoBehaviour {
     /// </summary>
     private void StrengthenSuccess(params string[] strs)
     {
-        // The base's list entry is updated before the animation coroutine starts. This overload
-        // takes the callback's string parameters, and the parameterless one is the coroutine.
+        // The strengthened weapon replaces the base in the package, and its list entry is updated,
+        // before the animation coroutine starts. This overload takes the callback's string
+        // parameters, and the parameterless one is the coroutine.
+        GameRunningData.m_pIns.package.weapons[index] = updateWeapon;
         ScrollListManager.instance.UpdateOnWeapon(index);
         ServerLoading.instance.Hidden();
         StartCoroutine(StrengthenSuccess());

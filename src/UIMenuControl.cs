@@ -183,6 +183,8 @@ public class UIMenuControl : MonoBehaviour
             ToEquip_StrengthPanel();
         }
         GameRunningData.m_pIns.GameOverSelect = 0;
+        // The five-star review request that a won stage asked for (ResultManager).
+        comment5StarPoppup.SetActive(GameRunningData.m_pIns.isShowCommentPanel);
 
         ///添加通知管理
         GameConstant.CancelNotificationAction();

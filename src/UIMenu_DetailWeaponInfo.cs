@@ -385,7 +385,7 @@ public class UIMenu_DetailWeaponInfo : MonoBehaviour
         frame.transform.localScale = Vector2.zero;
         detailPanel.SetActive(false);
 
-        StopCoroutine("CloseTheTipOfTouchScreen");
+        StopCoroutine("PlayTouchScreen");
     }
 
     public void HideWeaponLock()
@@ -456,7 +456,7 @@ public class UIMenu_DetailWeaponInfo : MonoBehaviour
         maskBtn.methodToInvoke = string.Empty;
         door.SetActive(false);
 
-        StopCoroutine("CloseTheTipOfTouchScreen");
+        StopCoroutine("PlayTouchScreen");
     }
 
     //for animation of all upgrade way

@@ -429,10 +429,12 @@ UIMenu_Equip.singleton.Root_Evolution.transform.localPosition = new Vector3(0,0,
 		}
 	}
 	/// <summary>
-	/// Subtracts the consumed materials from the inventory, removing an entry that drops to exactly
-	/// zero, saves the profile and rebuilds the material list.
+	/// Puts the evolved weapon in the chosen one's place, subtracts the consumed materials from the
+	/// inventory, removing an entry that drops to exactly zero, saves the profile and rebuilds the
+	/// material list.
 	/// </summary>
 	private void EvolutionProcess(){
+		GameRunningData.m_pIns.package.weapons[curSelectedWeaponIndex] = checkWeaponIfo.GetEvolutionWeapon();
 		ScrollListManager.instance.UpdateOnWeapon(curSelectedWeaponIndex);
 		foreach(MaterialBase _material in needRemoveMaterial){
 			if(GameRunningData.m_pIns.package.materials.ContainsKey(_material.id)){
@@ -445,6 +447,7 @@ UIMenu_Equip.singleton.Root_Evolution.transform.localPosition = new Vector3(0,0,
 			}
 		}
 		ProfileManager.GetSingleton().SaveMaterialInfo();
+		ProfileManager.GetSingleton().SavePackageInfo();
 		ScrollListManager.instance.materialsList.RemoveAll();
 		ScrollListManager.instance.InitWithMaterials();
 		

@@ -51,6 +51,7 @@ public class UIMenu_Other : MonoBehaviour
 	public void EnterOtherMenu(){
         EntryAction(UIMenu_OtherState.Main);
         lastUIState = UIMenu_OtherState.None;
+        UIMenu_Social.singleton.EnterSocialMenu();
 	}
 
 	public void SetOtherLastState(){
@@ -148,13 +149,16 @@ public class UIMenu_Other : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies the slider values into the running game data, then pushes them to the audio manager.
-    /// The sliders are the source of the values.
+    /// Copies the slider values into the running game data (and the profile, which GameRunningData
+    /// reads them from at the next start), then pushes them to the audio manager. The sliders are
+    /// the source of the values.
     /// </summary>
     void UpdateSoundVolum()
     {
         GameRunningData.m_pIns.volume_Music = slider_MusicVolum.Value;
         GameRunningData.m_pIns.volum_Audio = slider_AudioVolum.Value;
+        ProfileManager.GetSingleton().SetFloat("volume_Music", GameRunningData.m_pIns.volume_Music);
+        ProfileManager.GetSingleton().SetFloat("volum_Audio", GameRunningData.m_pIns.volum_Audio);
         AudioManager.m_pIns.UpdateMusicVolume(GameRunningData.m_pIns.volume_Music);
         AudioManager.m_pIns.soundVolume = GameRunningData.m_pIns.volum_Audio;
     }

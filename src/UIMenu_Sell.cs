@@ -138,6 +138,7 @@ public class UIMenu_Sell:MonoBehaviour {
     public void SellWeaponSuccess(int coin) {
         var _tempWeapons = curSellWeapons.ToArray();
         ScrollListManager.instance.packageList.RemoveItem(_tempWeapons);
+        foreach (string _key in _tempWeapons) GameRunningData.m_pIns.package.weapons.Remove(int.Parse(_key));
         ScrollListManager.instance.ShowPackageList(ScrollListManager.instance.packageList);
         // The scroll buttons are shown only when more than four items remain.
         if (ScrollListManager.instance.packageList.spirits.Count > 4)
@@ -151,6 +152,7 @@ public class UIMenu_Sell:MonoBehaviour {
         GameRunningData.m_pIns.userInfo.gold += coin;
         UIMenuControl.singleton.RefreshUserInfoData();
         ProfileManager.GetSingleton().SaveUserInfo();
+        ProfileManager.GetSingleton().SavePackageInfo();
         StatisticsDialyAwardData.DailyInfo_SellWeapon(sellWeaponID);
         ClearSellWeapons();
 	}

@@ -53,9 +53,14 @@ public class UIMenu_Social : MonoBehaviour
 	}
 
 	#region "EnterState"
+	/// <summary>
+	/// The friend buttons share the other menu's main panel (UIMenu_Other.EnterOtherMenu enters
+	/// both); the friends and requests are fetched from the server each time.
+	/// </summary>
 	public void EnterSocialMenu(){
-		curUIState = SocialUIState.Root_Main;
+		EntryAction(SocialUIState.Root_Main);
 		lastUIState = SocialUIState.None;
+		SocialManager.singleton.LoginServer();
 	}
 
 	public void SetSocialLastState(){

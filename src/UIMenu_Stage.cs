@@ -209,18 +209,15 @@ public class UIMenu_Stage : MonoBehaviour {
 
         int tutorialProg = GameRunningData.m_pIns.userInfo.tutorialProgress;
         // A non-negative tutorialProgress means the opening menu tutorial is still running.
-        // Negative values are checked against the later skill and evolution tutorial entry points.
+        // Past it, the daily login award comes first on a new day, and the later skill and
+        // evolution tutorial entry points are checked after it (DailyAward.OpenOtherTutorials).
         if (tutorialProg >= 0)
         {
             MenuTutorialLogic.singleton.IsBeginningMenuTutorial();
         }
-        else if (MenuTutorialLogic.singleton.IsBeginningWeaponSkillTutorial())
+        else
         {
-            MenuTutorialLogic.singleton.StartingFirstSkillStep();
-        }
-        else if (MenuTutorialLogic.singleton.IsBeginningEvolutionTutorial())
-        {
-            MenuTutorialLogic.singleton.StartingFirstEvolutionStep();
+            DailyAward.singleton.DistinguishDailyReward();
         }
 
         if (GameRunningData.m_pIns.isEndGemTutorial)
@@ -248,7 +245,7 @@ public class UIMenu_Stage : MonoBehaviour {
                 || GameRunningData.m_pIns.GameOverSelect == 3
                 || GameRunningData.m_pIns.IsTipNewPlayerGift)
             {
-                if (ProfileManager.GetSingleton().GetInt("IsGettingNewPlayerGift", 0) == 0)
+                if (GameRunningData.m_pIns.userInfo.isBugNewGift == 0)
                 {
                     ShopController.instance.ShowShopPanel();
                     ShopController.instance.AlawaysTipAd(GlobalText.Tips_NewGift_Line1, GlobalText.Tips_NewGift_Line2, GlobalText.Tips_NewGift_Line3, 1);
@@ -577,6 +574,7 @@ public class UIMenu_Stage : MonoBehaviour {
                 Root_Confirming.transform.localPosition = new Vector3(0, 0, 0);
             }
             Stage_ConfirmWeapon.singleton.Init_ConfirmingPanel();
+            StagePopupFram.m_pIns.Init(this.menuStageManager.GetCurSubStage());
             break;
         case MapUIState.Confirm_Inquire:
             this.isBackBtnEnabled = true;

@@ -340,7 +340,7 @@ public class UIMenu_Tutorial : MonoBehaviour
 	/// </summary>
 	public void Battle_BrightFirstChapterBtn()
 	{
-		BrightObject(ItemOf(UIMenu_Stage.singleton.Area1_Stage_UnlockObj, 0));
+		BrightObject(ItemOf(UIMenu_SelectChapter.singleton.area_Chapter_UnlockObj, 0));
 	}
 
 	/// <summary>
@@ -348,7 +348,7 @@ public class UIMenu_Tutorial : MonoBehaviour
 	/// </summary>
 	public void Battle_BrightSecondChapterBtn()
 	{
-		BrightObject(ItemOf(UIMenu_Stage.singleton.Area1_Stage_UnlockObj, 1));
+		BrightObject(ItemOf(UIMenu_SelectChapter.singleton.area_Chapter_UnlockObj, 1));
 	}
 
 	/// <summary>

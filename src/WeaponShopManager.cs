@@ -39,9 +39,12 @@ public class WeaponShopManager : MonoBehaviour
 
     public SpriteText weaponPrice;
 
+	void Awake () {
+		instance=this;
+	}
+
 	// Use this for initialization
 	void Start () {
-		instance=this;
 
         // The array has to be filled before InitShopItems runs, because that method reads indices
         // 0 to 8 directly; fewer than nine entries would throw IndexOutOfRangeException.
@@ -172,16 +175,24 @@ public class WeaponShopManager : MonoBehaviour
     }
 
     /// <summary>
-    /// strs[0] must be a decimal index into weapons. type 1 subtracts cost from gold, type 2
-    /// subtracts it from gem and type 3 changes neither; every entry built in Start uses type 3.
-    /// The profile is saved only after the balance changes.
+    /// strs[0] must be a decimal index into weapons. The weapon goes into the next free bag slot;
+    /// type 1 subtracts cost from gold and type 2 from gem. Type 3 is a real-money price, which is
+    /// not taken here (no store product sells weapons, billing answers unpaid), so it fails; every
+    /// entry built in Start uses type 3.
     /// </summary>
     public void BuyWeaponSuccess(params string[] strs)
     {
         int index = int.Parse(strs[0]);
-        int emptyIndex = 0;
+        if (weapons[index].type == 3)
+        {
+            BuyWeaponFailed(strs);
+            return;
+        }
+        int emptyIndex = GameConstant.GetMaxBagID(GameRunningData.m_pIns.package.weapons) + 1;
         if(emptyIndex>=0){
+            GameRunningData.m_pIns.package.weapons.Add(emptyIndex, weapons[index].weapon.Clone());
             ScrollListManager.instance.AddWeapon(emptyIndex,GameRunningData.m_pIns.package.weapons[emptyIndex]);
+            ProfileManager.GetSingleton().SavePackageInfo();
         }
         switch (weapons[index].type) { 
             case 1:

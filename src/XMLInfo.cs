@@ -29,7 +29,6 @@ using UnityEngine;
 
 public class XMLInfo
 {
-	private int chapter;
 	/// <summary>
 	/// 本章的 Chapter 元素，文件不存在时为 null
 	/// </summary>
@@ -37,7 +36,6 @@ public class XMLInfo
 
 	public XMLInfo(int _chapter)
 	{
-		chapter = _chapter;
 		chapterRoot = LoadChapter(_chapter);
 	}
 
@@ -61,26 +59,12 @@ public class XMLInfo
 	}
 
 	/// <summary>
-	/// The menu rows of the chapter's stages, keyed by stage id. The stand-alone map counts six
-	/// stages a chapter (GameConstant_StandAlone.GetCurrentSelectChapter), so the stages it puts in
-	/// this chapter are added from their own files too.
+	/// The menu rows of the chapter's stages, keyed by stage id.
 	/// </summary>
 	public Dictionary<int, PreLoadConfig> GetPreLoadConfig()
 	{
 		Dictionary<int, PreLoadConfig> configs = new Dictionary<int, PreLoadConfig>();
 		AddPreLoadConfigs(chapterRoot, configs);
-
-		for (int stage = (chapter - 1) * 6 + 1; chapter >= 1 && stage <= chapter * 6 && stage <= GameConstant_StandAlone.MaxStageCounts; stage++)
-		{
-			if (!configs.ContainsKey(stage))
-			{
-				XmlElement element = FindStage(LoadChapter(GameConstant.GetChapterByStage(stage)), stage);
-				if (element != null)
-				{
-					configs.Add(stage, ReadPreLoadConfig(element));
-				}
-			}
-		}
 		return configs;
 	}
 

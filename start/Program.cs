@@ -3,7 +3,8 @@
  * stand-in in its own process (unless GAME_SERVER names one), registers the scene and prefab
  * builders, loads the first scene and hands standard input to the console device.
  *
- *   dotnet start/bin/Start.dll [--data FOLDER] [--server URL]
+ *   dotnet start/bin/Start.dll [--data FOLDER] [--server URL] [--legacy]
+ *   (--legacy: the first scene also holds the older splash, which goes on to the "MainMenu" scene)
  *   dotnet start/bin/Start.dll --server-run PORT FOLDER     (the server stand-in alone)
  */
 using System;
@@ -18,11 +19,13 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string data = null, server = null;
+		bool legacy = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--server-run") { return GameServerHost.RunForever(new[] { "--server", args[i + 1], args[i + 2] }); }
 			if (args[i] == "--data") data = args[++i];
 			else if (args[i] == "--server") server = args[++i];
+			else if (args[i] == "--legacy") legacy = true;
 		}
 		if (data != null) Application.persistentDataPath = Path.GetFullPath(data);
 		if (server != null) EngineLoop.ServerUrl = server;
@@ -34,6 +37,7 @@ public static class Program
 		{
 			Scenes.RegisterAll();
 			EngineLoop.LoadSceneNow(FirstScene);
+			if (legacy) Scenes.LegacyPreload();
 			EngineLoop.Run(1f);
 			var device = new ConsoleDevice(Console.Out);
 			string line;

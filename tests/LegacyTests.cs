@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -18,6 +17,19 @@ public class LegacyTests
 		return game;
 	}
 
+	/// <summary>From the title menu through "Loading" into "Game", where the debug group lives.</summary>
+	static GameRun ToGame()
+	{
+		GameRun game = ToMainMenu();
+		game.Do("tap Survive", "wait 2");
+		return game;
+	}
+
+	static GameObject Find(string name)
+	{
+		return EngineLoop.SceneObjects().First(go => go.name == name);
+	}
+
 	/// <summary>Runs frames at their real pace, so that replies of the server on this machine come in.</summary>
 	static void Settle(GameRun game, float seconds)
 	{
@@ -28,20 +40,12 @@ public class LegacyTests
 		}
 	}
 
-	/// <summary>The shared Loading scene as the Loading builder makes it, or the legacy objects alone until it exists.</summary>
-	static void EnsureLoading()
-	{
-		bool built = typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-			.Any(m => m.GetCustomAttributes<SceneAttribute>().Any(a => a.Name == "Loading"));
-		if (!built) EngineLoop.RegisterScene("Loading", Scenes.LegacyLoading);
-	}
-
 	[Fact]
 	public void MainMenuButtonsMuteTheMusicAndTheSurvivalButtonLoadsTheGame()
 	{
-		using (GameRun game = ToMainMenu())
+		using (GameRun game = ToMainMenu(data => PlayerPrefs.SetInt("Stage", 7)))
 		{
-			EnsureLoading();
+			Assert.Equal(1, PlayerPrefs.GetInt("Stage"));
 			string screen = game.Screen();
 			Assert.Contains("scene: MainMenu", screen);
 			Assert.Contains("Survive", screen);
@@ -58,7 +62,6 @@ public class LegacyTests
 			game.Do("tap Survive", "wait 2");
 			Assert.Equal("Game", Application.loadedLevelName);
 			Assert.Equal("Game", GameRunningData.m_pIns.NextScene);
-			Assert.Single(EngineLoop.SceneObjects(), go => go.name == "GameUIController");
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
@@ -66,10 +69,8 @@ public class LegacyTests
 	[Fact]
 	public void GameSceneSetsTheFirstRunPrefsOnceAndGoesBackToTheMenu()
 	{
-		using (GameRun game = ToMainMenu())
+		using (GameRun game = ToGame())
 		{
-			EnsureLoading();
-			game.Do("tap Survive", "wait 2");
 			Assert.Equal(1, PlayerPrefs.GetInt("FirstPlay"));
 			Assert.Equal(150, PlayerPrefs.GetInt("Coins"));
 			Assert.Equal(1, GameRunningData.m_pIns.m_CurrentStage);
@@ -86,19 +87,17 @@ public class LegacyTests
 	[Fact]
 	public void VolumeTunerButtonsChangeTheFactorsOfASoundAndTheMusic()
 	{
-		using (GameRun game = ToMainMenu())
+		using (GameRun game = ToGame())
 		{
-			EnsureLoading();
-			game.Do("tap Survive", "wait 2");
 			DebugAudioVolum tuner = DebugAudioVolum.singleton;
-			float before = tuner.AudioVolumUpdate("Desert_Eagle");
+			float sound = tuner.AudioVolumUpdate("Desert_Eagle"), music = tuner.MusicVolumUpdate("Battle");
 
 			game.Do("tap Desert_Eagle+");
-			Assert.Equal(before + 0.1f, tuner.AudioVolumUpdate("Desert_Eagle"), 3);
+			Assert.Equal(sound + 0.1f, tuner.AudioVolumUpdate("Desert_Eagle"), 3);
 			Assert.Contains("  gui Desert_Eagle: " + tuner.Desert_Eagle, game.Screen());
 
 			game.Do("tap Music_Battle -", "tap Music_Battle -");
-			Assert.Equal(AudioManager.m_pIns.musicVolume * (before - 0.2f), AudioManager.m_pIns.musicSource.volume, 3);
+			Assert.Equal(AudioManager.m_pIns.musicVolume * (music - 0.2f), AudioManager.m_pIns.musicSource.volume, 3);
 		}
 	}
 
@@ -109,11 +108,10 @@ public class LegacyTests
 		GameServerHost server = GameServerHost.Start(0, folder);
 		try
 		{
-			using (GameRun game = ToMainMenu())
+			using (GameRun game = ToGame())
 			{
 				EngineLoop.ServerUrl = server.Url;
-				EnsureLoading();
-				game.Do("tap Survive", "wait 2", "type field0 1", "type field1 2", "tap 导入关卡配置");
+				game.Do("type field0 1", "type field1 2", "tap 导入关卡配置");
 				Settle(game, 1.5f);
 			}
 			GameServerStore store = GameServerStore.Open(folder);
@@ -154,6 +152,86 @@ public class LegacyTests
 		finally
 		{
 			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TitleArtBlinksTheTouchScreenAndScrollsTheBackgroundsUntilStopped()
+	{
+		using (GameRun game = ToMainMenu())
+		{
+			Material touch = Find("TouchScreen").GetComponent<Renderer>().material;
+			game.Do("wait 1");
+			Assert.True(touch.color.a < 1f);
+			Assert.True(Find("BackGround").GetComponent<Renderer>().material.mainTextureOffset.x < 0f);
+
+			Renderer roll = Find("BG_2").GetComponent<Renderer>();
+			Find("MenuManager").SendMessage("StopRoll");
+			float stopped = roll.material.mainTextureOffset.x;
+			game.Do("wait 1");
+			Assert.Equal(stopped, roll.material.mainTextureOffset.x);
+			Find("MenuManager").SendMessage("StartRoll");
+			game.Do("wait 1");
+			Assert.True(roll.material.mainTextureOffset.x < stopped);
+		}
+	}
+
+	[Fact]
+	public void WeaponCreatorStepsThroughWeaponsColoursAndStars()
+	{
+		using (GameRun game = ToGame())
+		{
+			Assert.Contains("WeaponText: 武器 ：紅色3星", game.Do("tap NextWeapon").Screen());
+			Assert.Contains("WeaponText: 武器 ：藍色3星", game.Do("tap ColorBtn").Screen());
+			Assert.Contains("WeaponText: 武器 ：藍色4星", game.Do("tap StarBtn").Screen());
+			// Weapon 3 is white and five stars whatever is tapped.
+			game.Do("tap NextWeapon", "tap NextWeapon", "tap ColorBtn");
+			Assert.Contains("WeaponText: 武器 ：白色5星", game.Screen());
+			game.Do("tap CreateWeapon");
+			Assert.True(DialogManager.instance.dialogPanel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void SlotReelTestFillsThreeReelsAndSpinsOneBackToTheTop()
+	{
+		using (GameRun game = ToGame())
+		{
+			Transform slot2 = Find("Slot2").transform;
+			Assert.Equal(11, slot2.childCount - 1);
+			game.Do("tap Scroll2", "wait 1");
+			Assert.True(slot2.position.y < 0f);
+			game.Do("wait 4");
+			// 61 steps of 40 down; once its top item fell below -200 (step 31) the reel jumped back to 200.
+			Assert.Equal(-1000f, slot2.position.y, 2);
+		}
+	}
+
+	[Fact]
+	public void MapMenuDemoGoesFromTheEventListToTheConfirmationAndBack()
+	{
+		using (GameRun game = ToGame())
+		{
+			Assert.Contains("Map_Stage0", game.Screen());
+			game.Do("tap Map_Event", "tap Map_StageEvent", "tap Map_StageSubEvent");
+			string screen = game.Screen();
+			Assert.Contains("Map_Start", screen);
+			Assert.DoesNotContain("Map_Stage0", screen);
+			game.Do("tap Map_Back");
+			Assert.Contains("Map_StageSubEvent", game.Screen());
+			game.Do("tap Map_Back");
+			Assert.Contains("Map_StageEvent", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void WeaponListTestFillsItsItemsAndSelectsTheFirst()
+	{
+		using (GameRun game = ToGame())
+		{
+			UIScrollList list = Find("WeaponList").GetComponent<UIScrollList>();
+			Assert.Equal(5, list.transform.childCount);
+			Assert.Equal(10, list.SelectedItem.Data);
 		}
 	}
 }

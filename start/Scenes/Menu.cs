@@ -25,8 +25,12 @@ public static partial class Scenes
 	static void NewMenu()
 	{
 		MainCamera();
+		Audio(null, "Music");
 		MenuParts parts = new MenuParts();
 		parts.uiRoot = Obj("UIRoot").transform;
+		// The shops come first: ShopController publishes itself in Start, and the menu's first
+		// frame may already open the gift shop.
+		MenuShops(parts);
 
 		UIMenuControl menu = Obj("UIMenuControl", parts.uiRoot).AddComponent<UIMenuControl>();
 		parts.menu = menu;
@@ -56,12 +60,12 @@ public static partial class Scenes
 		menu.MaterialsScrollist = lists.materialsList = WeaponList("MaterialsList", lists.transform);
 		lists.displayItem = Prefab(() => WeaponCard("WeaponSpirit").gameObject);
 		lists.Pre_WeaponInfo_Lansquenet = Prefab(() => WeaponCard("WeaponSpirit_Lansquenet").gameObject);
-		lists.materialSprite = Prefab(() => Make<MaterialSprite>("MaterialSprite").gameObject).GetComponent<MaterialSprite>();
+		lists.materialSprite = Prefab(() => MaterialCard("MaterialSprite").gameObject).GetComponent<MaterialSprite>();
 		lists.materialSprite2 = lists.materialSprite;
 		Fill(lists);
 
-		UIMenu_DetailWeaponInfo detail = Make<UIMenu_DetailWeaponInfo>("WeaponInfoPlane", parts.uiRoot);
-		menu.WeaponInfoPlane = detail.gameObject;
+		menu.WeaponInfoPlane = DetailWeaponInfo(parts.uiRoot).detailPanel;
+		MenuMaterialManager(parts.uiRoot);
 
 		MenuWeaponManager(parts.uiRoot);
 		Dialog(parts.uiRoot);
@@ -74,7 +78,6 @@ public static partial class Scenes
 		MenuStagePanel(parts);
 		MenuWeaponShopPanel(parts);
 		MenuRewardPanel(parts);
-		MenuShops(parts);
 		MenuTutorial(parts);
 	}
 

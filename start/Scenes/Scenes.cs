@@ -81,27 +81,44 @@ public static partial class Scenes
 		logo.LogoAnim.AddClip(Clip("animation-LOGO1", 2f));
 	}
 
+	/// <summary>
+	/// The sound objects each scene holds (the newest one's Awake takes the singletons): the sound
+	/// player with its clips, the music manager, and the scene's music tracks.
+	/// </summary>
+	public static void Audio(Transform parent, params string[] music)
+	{
+		GameObject sound = Obj("SoundController", parent);
+		for (int i = 0; i < 4; i++) sound.AddComponent<AudioSource>();
+		SoundController soundController = Add<SoundController>(sound);
+		soundController.soundArray = new AudioClip[SoundNames.Length];
+		for (int i = 0; i < SoundNames.Length; i++) soundController.soundArray[i] = AudioClip.Create(SoundNames[i], 1f);
+
+		AudioManager audio = Make<AudioManager>("AudioManager", parent);
+		audio.musicSource.clip = AudioClip.Create(music.Length > 0 ? music[0] : "Music", 60f);
+
+		MusicController tracks = Obj("MusicController", parent).AddComponent<MusicController>();
+		tracks.audioSource = new AudioSource[music.Length];
+		for (int i = 0; i < music.Length; i++)
+		{
+			tracks.audioSource[i] = Obj(music[i], tracks.transform).AddComponent<AudioSource>();
+			tracks.audioSource[i].clip = AudioClip.Create(music[i], 60f);
+		}
+	}
+
 	/// <summary>The objects the first scene keeps alive across scenes (DontDestroyOnLoad).</summary>
 	static void Managers()
 	{
 		Make<GameRunningData>("GameRunningData");
 		Make<LoadingTipsManager>("LoadingTipsManager");
 
-		GameObject sound = Obj("SoundController");
-		for (int i = 0; i < 4; i++) sound.AddComponent<AudioSource>();
-		SoundController soundController = Add<SoundController>(sound);
-		soundController.soundArray = new AudioClip[SoundNames.Length];
-		for (int i = 0; i < SoundNames.Length; i++) soundController.soundArray[i] = AudioClip.Create(SoundNames[i], 1f);
-
-		AudioManager audio = Make<AudioManager>("AudioManager");
-		audio.musicSource.clip = AudioClip.Create("Music", 60f);
+		Audio(null, "Music");
 
 		Make<PGIAPManager>("PGIAPManager");
 		Make<ServerTime>("ServerTime");
 		Make<DailyTime>("DailyTime");
 		Make<C2SManager>("C2SManager");
 		Make<PGHighScoreBinding>("PGHighScoreBinding");
-		Make<ServerLoading>("ServerLoading");
+		ServerLoadingParts(Make<ServerLoading>("ServerLoading"));
 		Make<CombatData>("CombatData");
 		Make<SkillData>("SkillData");
 		Make<CharactorAnimation>("CharactorAnimation");

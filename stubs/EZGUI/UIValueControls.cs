@@ -1,6 +1,6 @@
 /*
  * Stand-in for the UI kit's value controls: UIProgressBar and UISlider (a value 0..1; a slider
- * starts at its defaultValue) and UITextField (the text typed in).
+ * starts at its defaultValue) and UITextField (the text typed in, shown by a SpriteText beside it).
  */
 using UnityEngine;
 
@@ -37,9 +37,15 @@ public class UITextField : MonoBehaviour
 {
 	public string text = "";
 
+	/// <summary>The text typed in; a SpriteText on the same object shows it, as the kit's field draws its text.</summary>
 	public string Text
 	{
 		get { return text; }
-		set { text = value ?? ""; }
+		set
+		{
+			text = value ?? "";
+			SpriteText shown = gameObject == null ? null : GetComponent<SpriteText>();
+			if (shown != null) shown.Text = text;
+		}
 	}
 }

@@ -430,7 +430,8 @@ public class GameServerHost
 	}
 
 	/// <summary>
-	/// type 0 logs in by name (a new name makes a new account), type 1 by id. Reply "0|" then the
+	/// type 0 logs in by name (a new name makes a new account, no name a new account named by the
+	/// server), type 1 by id. Reply "0|" then the
 	/// player id and nine sections joined by "str:": user, weapons, friends, shop, chapters,
 	/// friend requests, materials, limit stages, award.
 	/// </summary>
@@ -445,8 +446,8 @@ public class GameServerHost
 		}
 		else
 		{
-			player = m_Store.FindByName(name);
-			if (player == null && name.Length > 0) player = m_Store.CreatePlayer(name, password);
+			player = name.Length > 0 ? m_Store.FindByName(name) : null;
+			if (player == null) player = m_Store.CreatePlayer(name, password);
 		}
 		if (player == null) return Fail("99", "no such player");
 		if (player.Password != password) return Fail("97", "wrong password");

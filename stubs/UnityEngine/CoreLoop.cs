@@ -379,6 +379,7 @@ namespace UnityEngine
 		/// <summary>Runs one frame of FrameDelta seconds.</summary>
 		public static void Frame()
 		{
+			WWW.AwaitInFlight(10000);
 			Time.unscaledDeltaTime = FrameDelta;
 			Time.deltaTime = FrameDelta * Time.timeScale;
 			Time.time += Time.deltaTime;

@@ -23,6 +23,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient();
+		static readonly List<Task> s_InFlight = new List<Task>();
 
 		volatile bool m_Done;
 		string m_Text = "";
@@ -39,7 +40,24 @@ namespace UnityEngine
 				m_Done = true;
 				return;
 			}
-			Task.Run(() => Fetch(target, form));
+			Task task = Task.Run(() => Fetch(target, form));
+			lock (s_InFlight) s_InFlight.Add(task);
+		}
+
+		/// <summary>
+		/// Waits (up to the timeout) for the replies to the requests made so far: the player loop calls
+		/// it before each frame, so a reply from the server on this machine arrives by the next frame
+		/// however fast the frames run.
+		/// </summary>
+		internal static void AwaitInFlight(int millisecondsTimeout)
+		{
+			Task[] pending;
+			lock (s_InFlight)
+			{
+				s_InFlight.RemoveAll(t => t.IsCompleted);
+				pending = s_InFlight.ToArray();
+			}
+			if (pending.Length > 0) Task.WaitAll(pending, millisecondsTimeout);
 		}
 
 		public bool isDone { get { return m_Done; } }
