@@ -320,6 +320,8 @@ public class MenuStageManager : MonoBehaviour
 		}
 
 		GameRunningData.m_pIns.currentStage  = curSelectChapter;
+		GameRunningData.m_pIns.entryIndex = StageEntryLogic.instance.entryIndex;
+		GameRunningData.m_pIns.GameMode = (CLEAR_MODE)StageEntryLogic.instance.gameMode;
 
 		ServerLoading.instance.Show();
 		// At tutorial step 10 the selection is first reported as the friend assistant step, then

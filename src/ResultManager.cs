@@ -492,9 +492,12 @@ public class ResultManager : MonoBehaviour
                     string skillTemps = tempStrs[1];
                     string SkillStrs = skillTemps.Substring(1, skillTemps.Length - 2);
 
+                    // The reply names the bags of the two weapons the skill-up tutorial gives.
                     foreach( string curSkillID in SkillStrs.Split(',') )
                     {
+                        GameRunningData.m_pIns.package.weapons.Add(int.Parse(curSkillID), WeaponFactory.Instance().CreateWeapon(GameConstant.Tutorial_UpgradeSkill_GiveID));
                     }
+                    ProfileManager.GetSingleton().SavePackageInfo();
 
                     return;
                 },
@@ -513,6 +516,10 @@ public class ResultManager : MonoBehaviour
 
                     string evolutionTemp = tempStrs[1];
                     string evolutionStr = evolutionTemp.Substring(1, evolutionTemp.Length - 2);
+
+                    // The reply names the bag of the weapon the evolution tutorial gives.
+                    GameRunningData.m_pIns.package.weapons.Add(int.Parse(evolutionStr), WeaponFactory.Instance().CreateWeapon(GameConstant.Tutorial_Evolution_GiveWeaponID));
+                    ProfileManager.GetSingleton().SavePackageInfo();
 
                     //给玩家进化材料
                     string materialID = GameConstant.Tutorial_Evolution_GiveMaterialID;

@@ -113,6 +113,12 @@ public class StageEntryLogic : MonoBehaviour
 
         m_stage = _id;
 
+        // A stage whose entry and mode are not configured yet gets them with the rest of its level.
+        foreach (KeyValuePair<int, List<int>> level in GameRunningData.m_pIns.StageLevelConfig)
+        {
+            if (level.Value.Contains(_id) && !GameRunningData.m_pIns.stageConfigs.Exists(c => c.stageId == _id))
+                GameConstant_StandAlone.ConfigStageinfo(level.Key);
+        }
         // The loop does not break, so the last matching config wins. If nothing matches,
         // entryIndex and gameMode keep their previous values, and Init then reads those.
         for (int i = 0, t = GameRunningData.m_pIns.stageConfigs.Count; i < t; i++)

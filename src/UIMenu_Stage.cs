@@ -574,7 +574,7 @@ public class UIMenu_Stage : MonoBehaviour {
                 Root_Confirming.transform.localPosition = new Vector3(0, 0, 0);
             }
             Stage_ConfirmWeapon.singleton.Init_ConfirmingPanel();
-            StagePopupFram.m_pIns.Init(this.menuStageManager.GetCurSubStage());
+            StageEntryLogic.instance.Invoke_EnteryStage(this.menuStageManager.GetCurSubStage().ToString());
             break;
         case MapUIState.Confirm_Inquire:
             this.isBackBtnEnabled = true;

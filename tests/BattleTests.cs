@@ -16,7 +16,7 @@ public class BattleTests
 	/// <summary>
 	/// Starts the game, logs in as the start button does and enters a stage as the stage menu does
 	/// (MenuStageManager.GoToBattle/GoToNextScene and StageEntryLogic: chapter, stage, the entry
-	/// and mode the map gave the stage, no helper, through the loading scene), for a player past
+	/// and mode the map gave the stage, no helper) and loads the battle as the loading scene does, for a player past
 	/// the tutorials. setup changes the player before the battle loads.
 	/// </summary>
 	static GameRun EnterStage(int chapter, int stage, CLEAR_MODE mode, Action<GameRunningData> setup = null)
@@ -101,8 +101,6 @@ public class BattleTests
 			enemy.gameObject.SendMessage("MSG_Game", blast);
 		}
 	}
-
-	static void Log(object o) { System.IO.File.AppendAllText("/tmp/battle-explore.log", o + "\n"); }
 
 	static int Loss(EnemyBase enemy, int before) { return before - enemy.m_HP; }
 

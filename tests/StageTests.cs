@@ -3,7 +3,6 @@
  * check, the helper, the confirm panel with the stage popup, the loading scene and the battle.
  */
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -50,11 +49,12 @@ public class StageTests
 
 			game.Do("tap SubStage2", "tap " + FirstHelper);
 			string popup = game.Screen();
-			Assert.Contains("StageEntry: West Door", popup);
-			Assert.Contains("StageMode: Annihilation Battle", popup);
-			Assert.Contains("StageGoal: MISSON:         Kill 15 zombies！", popup);
-			Assert.Contains("RewardCoin: 600", popup);
-			Assert.Contains("RewardGem: 1", popup);
+			// The stage's entry door and mode come from its level's configuration (GameRunningData.stageConfigs).
+			StageConfig config = GameRunningData.m_pIns.stageConfigs.Find(c => c.stageId == 2);
+			Assert.Contains("StageEntry: " + GlobalText_StandAlone.EntryName[config.enteryIndex], popup);
+			Assert.Contains("StageMode: " + GlobalText_StandAlone.modeName[config.gameMode], popup);
+			Assert.Contains("StageGoal: ", popup);
+			Assert.Contains("RewardGem: " + GameConstant_StandAlone.GetStagenRewardGemNum((CLEAR_MODE)config.gameMode), popup);
 			Assert.Contains("Weapon4_Name", popup);
 
 			game.Do("tap Button_Start", "wait 3");
@@ -62,6 +62,8 @@ public class StageTests
 			GameRunningData data = GameRunningData.m_pIns;
 			Assert.Equal(1, data.currentStage);
 			Assert.Equal(2, data.currentSubStage);
+			Assert.Equal((CLEAR_MODE)config.gameMode, data.GameMode);
+			Assert.Equal(config.enteryIndex, data.entryIndex);
 			Assert.Equal(20 - ap, data.userInfo.fatigue);
 			Assert.Equal(70, data.userInfo.gem);
 			Assert.Equal(0, EnemyManager.m_pInstance.currentWave);
@@ -149,6 +151,35 @@ public class StageTests
 			Assert.Contains("Dialog_Text: " + GlobalText.Activity_SecondChapter_NotEnough, game.Screen());
 			game.Do("tap Dialog_Yes", "tap EventStage2");
 			Assert.Contains("Button_SkipHelper", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheFirstDailyEntryToTheMapShowsTheGiftPromptOnce()
+	{
+		using (GameRun game = AtChapterOne())
+		{
+			Assert.Contains("title_Line_1: " + GlobalText.Tips_NewGift_Line1, game.Screen());
+			game.Do("tap Button_CloseGemShop", "tap Button_Stage_Bright");
+			Assert.DoesNotContain("title_Line_1", game.Screen());
+			Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(ProfileManager.GetSingleton().GetString("TodayFirstLoginTime")).Date);
+		}
+	}
+
+	[Fact]
+	public void WinningTheLastStageOfAChapterOpensTheNextChapter()
+	{
+		using (GameRun game = AtChapterOne(data => data.userInfo.stageProgress = 3))
+		{
+			GameRunningData data = GameRunningData.m_pIns;
+			data.currentStage = 1;
+			data.currentSubStage = 3;
+			EngineLoop.LoadSceneNow("Battle");
+			game.Do("wait 0.1");
+			BattleLogicManager.instance.StageFinish();
+			game.Do("wait 3");
+			Assert.Equal(4, data.userInfo.stageProgress);
+			Assert.Equal(2, data.userInfo.chapterProgress);
 		}
 	}
 

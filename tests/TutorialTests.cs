@@ -1,43 +1,166 @@
+/*
+ * The first-run tutorial (issue 10): a new player led from the first chapter into the first
+ * stage; the story plot's lines, branch and skip; the menu steps between the stages (the draw and
+ * the equip after stage 1, the strengthening and its gold after stage 3, the gem draw that ends
+ * the chain after stage 4), each saved so that a restart resumes at it.
+ */
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class TutorialTests
 {
-	static GameRun EnterMenuAt(Action<GameRunningData> setup)
+	/// <summary>
+	/// A player as the battles before this step leave him (stage and tutorial progress, gold, gems),
+	/// saved as the game saves him; then the start button leads him into the menu.
+	/// </summary>
+	static GameRun EnterMenuAt(int stageProgress, int tutorialProgress, Action<UserInfo> setup = null)
 	{
 		GameRun game = new GameRun();
 		ProfileManager.GetSingleton().GetUserData();
-		setup(GameRunningData.m_pIns);
+		UserInfo user = GameRunningData.m_pIns.userInfo;
+		user.stageProgress = stageProgress;
+		user.tutorialProgress = tutorialProgress;
+		if (setup != null) setup(user);
 		ProfileManager.GetSingleton().SaveAll();
 		return game.EnterMenu();
 	}
 
-	static string Filter(string s)
+	/// <summary>The button the tutorial lifts in front of its mask (a card's own button for a card).</summary>
+	static string Bright()
 	{
-		var sb = new System.Text.StringBuilder();
-		foreach (string l in s.Split('\n'))
-			if (l.StartsWith("scene") || l.StartsWith("buttons") || l.Contains("text_Content") || l.Contains("Player_GoldCoins") || l.Contains("Player_Gems")) sb.AppendLine(l);
-		return sb.ToString();
+		GameObject bright = UIMenu_Tutorial.singleton.GetBrightObject();
+		if (bright == null) return null;
+		UIButton button = bright.GetComponent<UIButton>() ?? bright.GetComponentInChildren<UIButton>();
+		return button != null ? button.name : bright.name;
+	}
+
+	static int SavedTutorialProgress()
+	{
+		return Newtonsoft.Json.JsonConvert.DeserializeObject<UserInfo>(PlayerPrefs.GetString("UserInfo")).tutorialProgress;
+	}
+
+	/// <summary>Taps the screen once (the dialogue's next line, once the line is typed out).</summary>
+	static readonly string[] TapScreen = { "touch 400 240", "release", "wait 1" };
+
+	[Fact]
+	public void ANewPlayerIsLedFromTheFirstChapterIntoTheFirstStage()
+	{
+		using (GameRun game = new GameRun())
+		{
+			game.EnterMenu();
+			Assert.Equal(2, GameRunningData.m_pIns.userInfo.tutorialProgress);
+			Assert.Equal("Chapter1", Bright());
+
+			game.Do("tap Chapter1", "wait 1");
+			Assert.Equal("SubStage1", Bright());
+			game.Do("tap SubStage1", "wait 2");
+			// The helper list, where the stage offers helpers.
+			if (game.Screen().Contains("Button_SkipHelper")) game.Do("tap Button_SkipHelper", "wait 1");
+			game.Do("tap Button_Start", "wait 5");
+
+			Assert.Contains("scene: Battle", game.Screen());
+			Assert.Equal(1, GameRunningData.m_pIns.currentSubStage);
+			// The stage was taken as the tutorial's (MenuStageManager.SelectStageSuccess).
+			Assert.Equal(11, SavedTutorialProgress());
+		}
 	}
 
 	[Fact]
-	public void Explore()
+	public void AStoryPlotAdvancesByTapsWaitsForABranchAndIsSkippedIntoTheBattle()
 	{
-		var log = new System.Text.StringBuilder();
-		using (GameRun game = EnterMenuAt(d => { d.userInfo.stageProgress = int.Parse(Environment.GetEnvironmentVariable("SP") ?? "2"); d.userInfo.tutorialProgress = int.Parse(Environment.GetEnvironmentVariable("TP") ?? "6"); d.userInfo.gold = int.Parse(Environment.GetEnvironmentVariable("GOLD") ?? "1000"); d.userInfo.gem = int.Parse(Environment.GetEnvironmentVariable("GEM") ?? "0"); d.userInfo.chapterProgress = int.Parse(Environment.GetEnvironmentVariable("CP") ?? "1"); if (d.userInfo.tutorialProgress < 0) d.tutorial.SetAllTutorialOver(); }))
+		using (GameRun game = EnterMenuAt(105, -1, user => user.chapterProgress = 19))
 		{
-			Action<string> dump = (label) => { log.AppendLine("== " + label + " progress=" + GameRunningData.m_pIns.userInfo.tutorialProgress + " bright=" + (UIMenu_Tutorial.singleton.GetBrightObject() == null ? "-" : UIMenu_Tutorial.singleton.GetBrightObject().name)); log.Append(Filter(game.Screen())); };
-			dump("menu");
-			foreach (string step in (Environment.GetEnvironmentVariable("STEPS") ?? "").Split(';'))
-			{
-				if (step.Length == 0) continue;
-				game.Do(step.Split('|'));
-				dump(step);
-			}
-			log.AppendLine("FULL:\n" + game.Screen()); if (UIMenu_Tutorial.singleton.GetBrightObject() != null) foreach (UIButton b in UIMenu_Tutorial.singleton.GetBrightObject().GetComponentsInChildren<UIButton>(true)) log.AppendLine("BRIGHTBTN " + b.name + " " + b.methodToInvoke + " " + b.methodWithParam); log.AppendLine("weapons " + string.Join(",", GameRunningData.m_pIns.package.weapons.Keys) + " equips " + string.Join(",", GameRunningData.m_pIns.package.currentEquips)); log.AppendLine("EXC: " + string.Join("\n", EngineLoop.Exceptions));
+			game.Do("tap Chapter19", "wait 1", "tap SubStage6", "wait 2", "tap Button_SkipHelper", "wait 1", "tap Button_Start", "wait 5");
+			string screen = game.Screen();
+			Assert.Contains("scene: StoryPlot", screen);
+			Assert.Contains("text_Content: 僵尸的巢穴就在森林深处。", screen);
+			Assert.Contains("Button_SkipPlot", screen);
+
+			game.Do(TapScreen).Do(TapScreen);
+			Assert.Contains("text_Content: 要不要追进去？", game.Screen());
+			// A branch line goes on only by its answers.
+			game.Do(TapScreen);
+			Assert.Contains("text_Content: 要不要追进去？", game.Screen());
+			game.Do("tap Button_Branch(Clone)", "wait 1");
+			Assert.Contains("text_Content: 好，继续追击。", game.Screen());
+
+			game.Do("tap Button_SkipPlot", "wait 5");
+			Assert.Contains("scene: Battle", game.Screen());
+			Assert.Equal(105, GameRunningData.m_pIns.currentSubStage);
 		}
-		File.WriteAllText("/tmp/h10x/explore.txt", log.ToString());
+	}
+
+	[Fact]
+	public void TheFirstDrawIsSavedAndARestartResumesAtTheEquipStep()
+	{
+		GameRun game = EnterMenuAt(2, 6, user => user.gold = 300);
+		Assert.Contains("text_Content: 用友情点可以扭蛋，去扭蛋界面试试。", game.Screen());
+		game.Do(TapScreen).Do("tap Button_Lottery_Dark", "wait 1");
+		Assert.Equal("Button_GoldDrawOne", Bright());
+		game.Do("tap Button_GoldDrawOne", "wait 1");
+		Assert.Equal("Button_ConfirmDraw", Bright());
+		game.Do("tap Button_ConfirmDraw", "wait 3");
+		Assert.Equal(7, SavedTutorialProgress());
+		Assert.Equal(4, GameRunningData.m_pIns.package.weapons.Count);
+		Assert.Equal(0, GameRunningData.m_pIns.userInfo.gold);
+
+		using (game = game.Restart())
+		{
+			game.EnterMenu();
+			Assert.Equal("Button_Equip_Dark", Bright());
+			game.Do("tap Button_Equip_Dark", "wait 1");
+			Assert.Equal("button_Equipment", Bright());
+			game.Do("tap button_Equipment", "wait 1");
+			Assert.Equal("button_Slot2", Bright());
+			game.Do("tap button_Slot2", "wait 1", "tap Weapon_3", "wait 1");
+			Assert.Equal(new[] { 0, 3 }, GameRunningData.m_pIns.package.currentEquips);
+			Assert.Contains("text_Content: 副武器已经装好，去战斗吧。", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheStrengtheningStepGrantsItsGoldOnceAndEndsPointingAtTheBattle()
+	{
+		GameRun game = EnterMenuAt(4, 12);
+		Assert.Equal(GameConstant.Lansquenet_CostCoins_3Star, GameRunningData.m_pIns.userInfo.gold);
+		using (game = game.Restart())
+		{
+			game.EnterMenu();
+			Assert.Equal(GameConstant.Lansquenet_CostCoins_3Star, GameRunningData.m_pIns.userInfo.gold);
+			game.Do(TapScreen).Do(TapScreen).Do("tap Button_Equip_Dark", "wait 1");
+			Assert.Equal("button_Strengthen", Bright());
+			game.Do("tap button_Strengthen", "wait 1").Do(TapScreen).Do("tap button_SelectBase", "wait 1", "tap Weapon_0", "wait 1");
+			Assert.Equal("button_SelectItems", Bright());
+			game.Do(TapScreen).Do("tap button_SelectItems", "wait 1", "tap Weapon_2", "wait 1");
+			Assert.Equal("button_ConfirmItems", Bright());
+			game.Do("tap button_ConfirmItems", "wait 1");
+			Assert.Equal("button_StartStrength", Bright());
+			game.Do("tap button_StartStrength", "wait 3");
+			Assert.Equal(13, SavedTutorialProgress());
+			game.Do("wait 3", "tap DetailMask", "wait 1", "tap StrengthMask", "wait 1");
+			Assert.Equal("Button_Stage_Dark", Bright());
+		}
+	}
+
+	[Fact]
+	public void TheGemDrawEndsTheChainAndTheMenuHasNoHighlightsAfterIt()
+	{
+		using (GameRun game = EnterMenuAt(5, 14, user => user.gem = GameConstant.Gashapon_costGem))
+		{
+			Assert.Equal("Button_Lottery_Dark", Bright());
+			game.Do(TapScreen).Do("tap Button_Lottery_Dark", "wait 1");
+			Assert.Equal("Button_GemDrawOne", Bright());
+			game.Do("tap Button_GemDrawOne", "wait 1", "tap Button_ConfirmDraw", "wait 3");
+			Assert.Equal(-1, SavedTutorialProgress());
+
+			game.Do("tap Button_Stage_Dark", "wait 1");
+			Assert.Null(Bright());
+			Assert.False(UIMenu_Tutorial.singleton.obj_Tutorial.activeSelf);
+			game.Do("tap Button_Equip_Dark", "wait 1", "tap button_Equipment", "wait 1");
+			Assert.Null(Bright());
+			Assert.Contains("button_Slot2", game.Screen());
+			Assert.Empty(EngineLoop.Exceptions);
+		}
 	}
 }

@@ -14,7 +14,6 @@
  * Bosses, skills, the N-bomb and the victory screen come on top of this through BattleExtras (a
  * partial method another file may implement), which gets the parts built here.
  */
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using EasyMotion2D;
@@ -86,15 +85,13 @@ public static partial class Scenes
 		battleMusic.clip = AudioClip.Create("Battle", 60f);
 		music.AddComponent<MusicController>().audioSource = new AudioSource[] { battleMusic };
 
-		// The world: fence, player, combo counter.
+		// The world and the HUD: fence, combo counter, HUD, player.
 		Fence fence = BuildFence(world, hud);
-		ComboManager combo = BuildCombo(hud);
+		BuildCombo(hud);
 		BattleUIControler ui = BuildHud(hud, logic, enemies);
-		PlayerBase player = BuildPlayer(world, hud, ui);
+		PlayerBase player = BuildPlayer(world, ui);
 
-		GameObject skillGroup = Obj("SkillGroup", ui.transform);
-		skillGroup.tag = "SkillUIController";
-		skillGroup.AddComponent<SkillUIController>();
+		GameObject skillGroup = ui.transform.Find("SkillGroup").gameObject;
 
 		WeaponSkillFactory skillFactory = Obj("WeaponSkillFactory").AddComponent<WeaponSkillFactory>();
 		skillFactory.fence = fence;
@@ -141,7 +138,7 @@ public static partial class Scenes
 
 		logic.m_pEnemyManager = enemies;
 		logic.m_GameOverManager = gameOver;
-		logic.m_ResultManager = Prefab(() => Make<ResultManager>("ResultManager").gameObject).GetComponent<ResultManager>();
+		logic.m_ResultManager = Prefab(() => ResultPrefab().gameObject).GetComponent<ResultManager>();
 		logic.fence = fence;
 		logic.Boy_Player = player;
 		logic.Girl_Player = player;
@@ -270,7 +267,7 @@ public static partial class Scenes
 		return fence;
 	}
 
-	static ComboManager BuildCombo(Transform hud)
+	static void BuildCombo(Transform hud)
 	{
 		GameObject go = Obj("ComboManager", hud);
 		ComboManager combo = go.AddComponent<ComboManager>();
@@ -281,7 +278,6 @@ public static partial class Scenes
 		combo.BounsNumber = Text("ComboBonus", root.transform);
 		combo.BounsShowTime = 1.5f;
 		Fill(combo);
-		return combo;
 	}
 
 	/// <summary>
@@ -289,7 +285,7 @@ public static partial class Scenes
 	/// to the aim (weaponObj, the parent of the guns) with one gun of each WEAPON_NAME (weaponSprites
 	/// by WEAPON_NAME - 1) and the reserve gun, and the weapon buttons.
 	/// </summary>
-	static PlayerBase BuildPlayer(Transform world, Transform hud, BattleUIControler ui)
+	static PlayerBase BuildPlayer(Transform world, BattleUIControler ui)
 	{
 		GameObject go = Obj("Player", world, new Vector3(PlayerX, PlayerY, 0));
 		go.tag = "PlayerTag";
@@ -485,6 +481,7 @@ public static partial class Scenes
 	static T Zombie<T>(string name, string enemyName, ENEMY_TYPE type, int attack, params SpriteAnimationClip[] extraClips) where T : EnemyBase
 	{
 		GameObject go = Obj(name);
+		go.tag = "Enemy";
 		SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
 		SpriteAnimation animation = go.AddComponent<SpriteAnimation>();
 		List<SpriteAnimationClip> clips = new List<SpriteAnimationClip>();
@@ -656,6 +653,17 @@ public static partial class Scenes
 		return effect;
 	}
 
+	/// <summary>The result screen (a defeat hands straight on to GameOverManager); its art shows only when a victory opens it.</summary>
+	static ResultManager ResultPrefab()
+	{
+		ResultManager result = Make<ResultManager>("ResultManager");
+		foreach (Transform child in result.transform)
+		{
+			child.gameObject.SetActive(false);
+		}
+		return result;
+	}
+
 	#endregion
 
 	#region HUD
@@ -737,6 +745,11 @@ public static partial class Scenes
 		manager.m_PauseButton = pause;
 		manager.m_PauseUI = pausePanel;
 		manager.GameGroupRoot = battleUI;
+		manager.m_UI = battleUI;
+		// The skill bar: CD_Counter, CircleMesh and EffectThunder reach it by its tag.
+		manager.SkillGroup = Obj("SkillGroup", go.transform);
+		manager.SkillGroup.tag = "SkillUIController";
+		manager.SkillGroup.AddComponent<SkillUIController>();
 		manager.m_TeachGroup = new GameObject[8];
 		for (int i = 0; i < manager.m_TeachGroup.Length; i++)
 			manager.m_TeachGroup[i] = Obj("TeachGroup" + i, managerGo.transform, false);
@@ -799,6 +812,7 @@ public static partial class Scenes
 		Button("Skip", tips.transform, gameOver, "Invoke_Skip");
 		gameOver.tipsPanel = tips;
 		gameOver.touchScreen = Make<PackedSprite>("TouchScreen", go.transform);
+		Text("TouchToContinue", gameOver.touchScreen.transform, "Touch the screen");
 		Fill(gameOver);
 		return gameOver;
 	}

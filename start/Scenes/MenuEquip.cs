@@ -224,6 +224,9 @@ public static partial class Scenes
 		card.mask = Obj("mask", card.transform).AddComponent<UIButton>();
 		card.pre_ExpCard = Prefab(() => ExperienceCard("ExperienceCard"));
 		Fill(card);
+		// An experience card's face is made from pre_ExpCard on first use.
+		Object.DestroyImmediate(card.obj_ExperienceCard);
+		card.obj_ExperienceCard = null;
 		card.gameObject.AddComponent<CardTapName>().button = card.mask.gameObject;
 		return card;
 	}

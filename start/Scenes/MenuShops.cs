@@ -121,7 +121,7 @@ public static partial class Scenes
 		string[] items = { "Gold", "Gem", "DoubleReward", "NBomb" };
 		for (int i = 0; i < 4; i++) gifts.Items[i] = Art("Item_" + items[i], gifts.ItemBase.transform);
 		Button("Button_GainGift", panel, gifts, "Invoke_Click");
-		Button("Button_CloseGift", panel, gifts, "Invoke_Close");
+		Button("Button_CloseGiftPopup", panel, gifts, "Invoke_Close");
 		Fill(gifts);
 	}
 
@@ -176,7 +176,7 @@ public static partial class Scenes
 				page.gemCountsText.Add(Text("gemCount", pack));
 				page.gemPricesText.Add(Text("gemPrice", pack));
 			}
-			Button("Button_GemShop", t, page, "GoToShop");
+			Button("Button_ToGemShop", t, page, "GoToShop");
 		}
 		return page.gameObject;
 	}

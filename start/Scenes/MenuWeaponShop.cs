@@ -118,7 +118,8 @@ public static partial class Scenes
 		upgrade.button_UpgradeOne = Button("Button_WeaponUpgradeOne", upgrade.obj_Parent.transform, upgrade, "");
 		upgrade.button_Close = Button("Button_WeaponUpgradeClose", upgrade.obj_Parent.transform, upgrade, "Invoke_Close");
 		TextFields(upgrade, upgrade.obj_Parent.transform, "title_Name", "title_CurLevel", "title_NextLevel", "title_Coin", "title_Gem");
-		Fill(upgrade);
+		foreach (string name in new[] { "bar_Attack", "bar_Rate", "bar_Crit" })
+			typeof(WeaponUpgradeManager).GetField(name).SetValue(upgrade, Obj(name, upgrade.obj_Parent.transform).AddComponent<UIProgressBar>());
 		upgrade.obj_Parent.SetActive(false);
 	}
 
