@@ -16,8 +16,8 @@ public class BattleTests
 	/// <summary>
 	/// Starts the game, logs in as the start button does and enters a stage as the stage menu does
 	/// (MenuStageManager.GoToBattle/GoToNextScene and StageEntryLogic: chapter, stage, the entry
-	/// and mode the map gave the stage, no helper) and loads the battle as the loading scene does, for a player past
-	/// the tutorials. setup changes the player before the battle loads.
+	/// and mode the map gave the stage, no helper), then loads the battle as the loading scene
+	/// does; the player is past the tutorials. setup changes the player before the battle loads.
 	/// </summary>
 	static GameRun EnterStage(int chapter, int stage, CLEAR_MODE mode, Action<GameRunningData> setup = null)
 	{
