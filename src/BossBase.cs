@@ -521,9 +521,7 @@ public class BossBase : EnemySpuerBase {
 
         HP -= _damage;
 
-        // This path skips the hit effect, the boss-mode result panel and BossDieMonitor that
-        // CheckHP triggers.
-        CheckHp();
+        CheckHP();
     }
 
     void canBeBreakSkill()
@@ -571,18 +569,6 @@ public class BossBase : EnemySpuerBase {
         }
         RefushHpBar();
         EffectFactory.m_pInstance.CreateBossEffect(EFFECT_TYPE.Effect_NurseHeal, head.transform.position);
-    }
-
-    protected void CheckHp()
-    {
-        if (HP <= 0)
-        {
-            tag = "InDeadList";
-            head.tag = "None";
-            comboManager.SendMessage("ComboAdd");
-            ChangeState(BOSS_STATE.DIE);
-            Invoke("DropItem", 1.0f);
-        }
     }
 
     /// <summary>

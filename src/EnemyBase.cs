@@ -284,6 +284,7 @@ public class EnemyBase : EnemySpuerBase
             // removes this enemy from the alive list before the state changes to die.
             m_ComboManager.SendMessage("ComboAdd");
             DropItem();
+            DeadDrop();
             EnemyDead();
             GetMana();
             ChangeState(ENEMY_STATE.ENEMY_DIE);

@@ -944,6 +944,8 @@ public class ResultManager : MonoBehaviour
             {
                 case DROP_TYPE.Weapon:
                     Weapon gainWeapon = WeaponFactory.Instance().CreateWeapon(boxlist[i].dropItem);
+                    GameRunningData.m_pIns.package.weapons.Add(GameConstant.GetMaxBagID(GameRunningData.m_pIns.package.weapons) + 1, gainWeapon);
+                    ProfileManager.GetSingleton().SavePackageInfo();
                     lotteryList.Add(new LotteryItemInfo((int)LotteryType.Weapon, boxlist[i].dropItem));
                     break;
 
@@ -1467,6 +1469,7 @@ public class ResultManager : MonoBehaviour
 
 				ProfileManager.GetSingleton().SaveUserInfo();
                 LoadingTipsManager.singleton.StartLoadingNextScene(GameConstant_StandAlone.MenuSceneName);
+                LoadingTipsManager.singleton.DoesGoNextScene();
             }
             else
             {

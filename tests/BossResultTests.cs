@@ -1,0 +1,322 @@
+/*
+ * Bosses, skills and victory (issue 6): a boss stage's boss coming in, using its skill and dying
+ * with its drop; a boss killed by a skill ending the stage; the N-bomb; an element skill and its
+ * cooldown; and the result screen back to the menu, kept after a restart.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossResultTests
+{
+	#region entering a battle
+
+	/// <summary>
+	/// Enters a stage as the stage menu does (see BattleTests.EnterStage) for a player past the
+	/// tutorials: the stage's chapter, and the entry and mode its level's configuration gives it.
+	/// setup changes the saved player before the battle loads.
+	/// </summary>
+	static GameRun EnterStage(int stage, Action<GameRunningData> setup = null)
+	{
+		GameRun game = new GameRun();
+		ProfileManager.GetSingleton().GetUserData();
+		GameRunningData.m_pIns.Init();
+		GameRunningData data = GameRunningData.m_pIns;
+		data.userInfo.tutorialProgress = -1;
+		data.tutorial.SetAllTutorialOver();
+		foreach (KeyValuePair<int, List<int>> level in data.StageLevelConfig)
+		{
+			if (level.Value.Contains(stage)) GameConstant_StandAlone.ConfigStageinfo(level.Key);
+		}
+		StageConfig config = data.stageConfigs.Find(c => c.stageId == stage);
+		data.currentStage = GameConstant.GetChapterByStage(stage);
+		data.currentSubStage = stage;
+		data.entryIndex = config.enteryIndex;
+		data.GameMode = (CLEAR_MODE)config.gameMode;
+		data.isSurviveMode = false;
+		data.selectFriend = null;
+		data.curFriendWeaponIndex = string.Empty;
+		data.isNeedStoryPlot = false;
+		data.lastSceen = "Menu";
+		// Today's login bonus and gift prompt are behind him.
+		data.userInfo.lastLoginTime = DateTime.Now.ToString();
+		ProfileManager.GetSingleton().SetString("TodayFirstLoginTime", DateTime.Now.ToString());
+		new GameObject("StagePopupFram").AddComponent<StagePopupFram>().stage = stage;
+		if (setup != null) setup(data);
+		ProfileManager.GetSingleton().SaveAll();
+		EngineLoop.LoadSceneNow("Battle");
+		game.Do("wait 0.1");
+		return game;
+	}
+
+	static List<EnemyBase> Alive() { return EnemyManager.m_pInstance.aliveEnemyList.ToList(); }
+
+	/// <summary>Kills every common enemy standing on the field (bosses stay), as the shooting tests do.</summary>
+	static void KillAll()
+	{
+		MsgDamage blast = new MsgDamage();
+		blast.m_DirectHarm = 100000;
+		foreach (EnemyBase enemy in Alive())
+		{
+			enemy.gameObject.SendMessage("MSG_Game", blast);
+		}
+	}
+
+	static void WaitUntil(GameRun game, Func<bool> done, float seconds, bool clearField = false)
+	{
+		for (float t = 0; t < seconds && !done(); t += 0.1f)
+		{
+			if (clearField) KillAll();
+			game.Do("wait 0.1");
+		}
+	}
+
+	/// <summary>Calls the waves early, clearing each, until the stage's boss has come.</summary>
+	static BossBase CallTheBoss(GameRun game)
+	{
+		EnemyManager enemies = EnemyManager.m_pInstance;
+		for (int i = 0; i < 30 && enemies.bossList.Count == 0; i++)
+		{
+			KillAll();
+			game.Do("tap NextWave", "wait 1");
+		}
+		return Assert.Single(enemies.bossList);
+	}
+
+	/// <summary>Holds the finger on the boss's body until its HP is down to the given share.</summary>
+	static void ShootDown(GameRun game, BossBase boss, float share)
+	{
+		for (int i = 0; i < 600 && boss.HP > boss.baseHP * share; i++)
+		{
+			KillAll();
+			Vector3 p = Camera.main.WorldToScreenPoint(boss.transform.position + new Vector3(0, 60, 0));
+			game.Do("touch " + (int)p.x + " " + (int)p.y, "wait 0.1");
+		}
+		game.Do("release");
+	}
+
+	/// <summary>Zombies called up where the player sees them (as summons, outside the wave count).</summary>
+	static EnemyBase Spawn(int row, float x, bool elite = false)
+	{
+		EnemyInfomation info = new EnemyInfomation(ENEMY_TYPE.ENEMY_ZOMBIE_01, WEAPON_COLOR.RED, row, 0f);
+		info.postionX = x;
+		info.hp = 1000;
+		info.isSummon = true;
+		info.isElite = elite;
+		EnemyManager.m_pInstance.CreateEnemy(info);
+		EnemyBase enemy = EnemyManager.m_pInstance.aliveEnemyList.Last();
+		EngineLoop.Frame();
+		return enemy;
+	}
+
+	#endregion
+
+	#region bosses
+
+	[Fact]
+	public void TheBirdOfABossStageComesInRaisesHurricanesAndDiesToShotsDroppingItsBox()
+	{
+		using (GameRun game = EnterStage(12))
+		{
+			// Every sixth stage is a boss stage.
+			Assert.Equal(CLEAR_MODE.BossMode, GameRunningData.m_pIns.GameMode);
+			EnemyManager enemies = EnemyManager.m_pInstance;
+			// The stage's box draw (EnemyManager.DecideDrop) gave its boss the last box: gems.
+			enemies.stageInfo.bosslist[0].drop = 3;
+			enemies.stageInfo.bosslist[0].dropItemId = "4;5";
+
+			BossBase boss = CallTheBoss(game);
+			Assert.IsType<BirdZombie>(boss);
+			Assert.Equal(enemies.stageInfo.waves.Count - 1, enemies.currentWave);
+			Assert.True(boss.transform.position.x > 400);
+			Assert.Contains("BossHpBar = 1", game.Screen());
+			Assert.Contains("ModeDescribe: Kill Boss", game.Screen());
+
+			WaitUntil(game, () => BattleRunningData.instance.birdHurricanes.Count > 0, 60, true);
+			Assert.Equal(BOSS_STATE.SKILL, boss.bossState.state);
+			Assert.True(boss.transform.position.x < 300);
+			WaitUntil(game, () => boss.bossState.state == BOSS_STATE.MOVE, 5, true);
+			Assert.Equal(BOSS_STATE.MOVE, boss.bossState.state);
+
+			ShootDown(game, boss, 0f);
+			Assert.Equal(BOSS_STATE.DIE, boss.bossState.state);
+			Assert.True(GameRunningData.m_pIns.isGameOver);
+			game.Do("wait 2");
+			string screen = game.Screen();
+			Assert.Contains("DropBox: Gold box", screen);
+			Assert.Contains("VictoryText: Victory", screen);
+			Assert.Equal("4;5", Assert.Single(enemies.droplist).dropItemId);
+			game.Do("wait 3");
+			Assert.Empty(enemies.bossList);
+			Assert.True(boss == null);
+			Assert.Contains("BoxLabel: Gold box", game.Screen());
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void ABossKilledByTheNBombDiesAndEndsTheStage()
+	{
+		using (GameRun game = EnterStage(6, d => d.userInfo.NBombNum = 1))
+		{
+			BossBase boss = CallTheBoss(game);
+			Assert.IsType<UncleZombie>(boss);
+			// The bomb takes a fifth of a boss's HP; a kill by a skill ends the boss as a shot does.
+			ShootDown(game, boss, 0.15f);
+			Assert.True(boss.HP > 0);
+			game.Do("tap NBomb");
+			WaitUntil(game, () => GameRunningData.m_pIns.isGameOver, 5);
+			Assert.Equal(BOSS_STATE.DIE, boss.bossState.state);
+			// The result follows (slower: the blast's slow motion outlasts the battle HUD that ran it).
+			WaitUntil(game, () => game.Screen().Contains("Text_GainCoins: "), 10);
+			Assert.True(boss == null);
+		}
+	}
+
+	#endregion
+
+	#region skills
+
+	[Fact]
+	public void TheNBombKillsTheCommonEnemiesOnScreenAndWithNoneLeftOffersToBuyMore()
+	{
+		using (GameRun game = EnterStage(1, d => d.userInfo.NBombNum = 1))
+		{
+			EnemyBase common = Spawn(2, 200);
+			EnemyBase other = Spawn(5, 300);
+			EnemyBase elite = Spawn(4, 250, true);
+			Assert.Contains("NBombNum: x1", game.Screen());
+
+			game.Do("tap NBomb", "wait 4");
+			Assert.True(common.m_bDead);
+			Assert.True(other.m_bDead);
+			// An elite takes 30% of its HP.
+			Assert.False(elite.m_bDead);
+			Assert.True(elite.m_HP <= 700);
+			Assert.Equal(0, GameRunningData.m_pIns.userInfo.NBombNum);
+			Assert.Contains("NBombNum: x0", game.Screen());
+			Assert.Equal(1f, Time.timeScale);
+
+			// After its cooldown, a tap with no bomb left opens the offer of five for 20 gems instead.
+			game.Do("wait 5");
+			EnemyBase next = Spawn(2, 200);
+			game.Do("tap NBomb", "wait 4");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Contains("BuyNBomb", game.Screen());
+			Assert.False(next.m_bDead);
+			game.Do("tap CloseNBomb", "wait 1");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(0, GameRunningData.m_pIns.userInfo.NBombNum);
+		}
+	}
+
+	[Fact]
+	public void AnElementSkillFiresAndItsButtonCoolsDownAndComesBack()
+	{
+		// A boss stage lasts as long as its boss, however long the skill takes to cool down.
+		using (GameRun game = EnterStage(6, d =>
+		{
+			d.userInfo.fireSkill = 1;
+			d.package.skills["01"].Level = 1;
+		}))
+		{
+			WeaponSkillUI slot = SkillManager.instance.skillUIs[0];
+			Assert.Contains("Skill_01_Name: " + GameRunningData.m_pIns.package.skills["01"].name, game.Screen());
+			// The slot cools down from the battle's start (skill 01: 20 s).
+			Assert.True(slot.isCd);
+			WaitUntil(game, () => !slot.isCd, 30, true);
+			Assert.False(slot.isCd);
+			Assert.Contains("Skill_01_CD = 1", game.Screen());
+
+			EnemyBase zombie = Spawn(3, 100);
+			game.Do("tap Skill_01", "wait 1.5");
+			Assert.True(zombie.m_HP < 1000);
+			Assert.True(slot.isCd);
+			Assert.Contains("Skill_01_CD = 0.", game.Screen());
+			WaitUntil(game, () => !slot.isCd, 30, true);
+			Assert.False(slot.isCd);
+			Assert.Contains("Skill_01_CD = 1", game.Screen());
+		}
+	}
+
+	#endregion
+
+	#region victory
+
+	[Fact]
+	public void WinningCountsTheRewardsOpensTheBoxesIntoThePackageAndGoesBackToTheMenu()
+	{
+		GameRun game = EnterStage(2, d =>
+		{
+			d.userInfo.stageProgress = 2;
+			d.userInfo.level = 1;
+			d.userInfo.exp = d.userLevelUPExp[1] - 10;
+		});
+		try
+		{
+			GameRunningData data = GameRunningData.m_pIns;
+			EnemyManager enemies = EnemyManager.m_pInstance;
+			// The stage's box draw (EnemyManager.DecideDrop) gave the first zombie a weapon box.
+			foreach (EnemyInfomation info in enemies.stageInfo.waves.SelectMany(w => w))
+			{
+				info.drop = 0;
+			}
+			enemies.stageInfo.waves[0][0].drop = 1;
+			enemies.stageInfo.waves[0][0].dropItemId = "1;0111";
+			string won = WeaponFactory.Instance().CreateWeapon("0111").name;
+			int weapons = data.package.weapons.Count;
+
+			for (int i = 0; i < 90 && !data.isGameOver; i++)
+			{
+				KillAll();
+				game.Do("tap NextWave", "wait 1");
+			}
+			Assert.True(data.isGameOver);
+			WaitUntil(game, () => game.Screen().Contains("Text_GainCoins"), 5);
+			string screen = game.Screen();
+			Assert.Contains("Text_GainCoins: 120", screen);
+			Assert.Contains("Text_GetExp: +140", screen);
+			Assert.Contains("BoxLabel: Normal box", screen);
+
+			// The exp passes the level: the level-up panel waits for a touch.
+			WaitUntil(game, () => game.Screen().Contains("Text_levelup"), 10);
+			Assert.Contains("Text_levelup: LV.1 -> 2", game.Screen());
+			game.Do("wait 1.5", "tap TouchScreen");
+			WaitUntil(game, () => game.Screen().Contains("TouchToContinue"), 20);
+			screen = game.Screen();
+			Assert.Contains("Text_GainCoins: 0", screen);
+			Assert.Contains("Text_ComboBonus: 0", screen);
+			Assert.Contains("Text_PackageCoins: " + data.userInfo.gold, screen);
+			Assert.Contains("ItemWeapon: Item", screen);
+			Assert.Equal(weapons + 1, data.package.weapons.Count);
+
+			game.Do("tap TouchScreen", "wait 3");
+			screen = game.Screen();
+			Assert.Contains("scene: NewMenu", screen);
+			Assert.Contains("Player_Rank: 2", screen);
+			Assert.Contains("Player_GoldCoins: " + data.userInfo.gold, screen);
+			Assert.True(screen.Contains(": " + won), won + screen);
+			Assert.Equal(3, data.userInfo.stageProgress);
+			int gold = data.userInfo.gold;
+
+			game = game.Restart().EnterMenu();
+			screen = game.Do("tap Button_Equip_Dark").Screen();
+			Assert.Contains("Player_Rank: 2", screen);
+			Assert.Contains("Player_GoldCoins: " + gold, screen);
+			Assert.Contains(": " + won, screen);
+			game.Do("tap Button_Stage_Dark", "tap Chapter1");
+			screen = game.Screen();
+			Assert.Contains("SubStage3", screen);
+			Assert.DoesNotContain("SubStage3_Locked", screen);
+			Assert.DoesNotContain("SubStage4", screen);
+		}
+		finally
+		{
+			game.Dispose();
+		}
+	}
+
+	#endregion
+}
