@@ -4,7 +4,6 @@
  * TAP through OnInput; on TAP the control does its own work (OnTap).
  */
 using System;
-using System.Reflection;
 using UnityEngine;
 
 public delegate void EZInputDelegate(ref POINTER_INFO ptr);
@@ -78,9 +77,7 @@ public abstract class ControlBase : MonoBehaviour, ITappable
 
 	bool HandlesInputItself()
 	{
-		MethodInfo m = GetType().GetMethod("OnInput", BindingFlags.Instance | BindingFlags.Public, null,
-			new Type[] { typeof(POINTER_INFO).MakeByRefType() }, null);
-		return m != null && m.DeclaringType != typeof(ControlBase);
+		return Messages.Find(GetType(), "OnInput").DeclaringType != typeof(ControlBase);
 	}
 }
 
@@ -90,12 +87,6 @@ public abstract class EZControl : ControlBase
 	public MonoBehaviour scriptWithMethodToInvoke;
 	public string methodToInvoke = "";
 	public Color color = Color.white;
-
-	public Color Color
-	{
-		get { return color; }
-		set { color = value; }
-	}
 
 	public virtual void SetColor(Color c)
 	{

@@ -17,13 +17,7 @@ internal static class EZInvoke
 	internal static void Call(MonoBehaviour script, string methodName)
 	{
 		if (script == null || string.IsNullOrEmpty(methodName)) return;
-		MethodInfo m = Messages.Find(script.GetType(), methodName);
-		if (m == null)
-		{
-			Debug.LogWarning("Trying to invoke method " + methodName + " on " + script.GetType().Name + ", which has none.");
-			return;
-		}
-		Messages.Call(script, m, null, false);
+		Invoke(script, methodName, null);
 	}
 
 	/// <summary>"Invoke_Select(12)" calls Invoke_Select with the one string argument "12".</summary>
@@ -33,18 +27,20 @@ internal static class EZInvoke
 		int open = call.IndexOf('(');
 		if (open < 0)
 		{
-			Call(script, call);
+			Invoke(script, call, null);
 			return;
 		}
 		int close = call.LastIndexOf(')');
-		string name = call.Substring(0, open).Trim();
 		string arg = close > open ? call.Substring(open + 1, close - open - 1) : call.Substring(open + 1);
+		Invoke(script, call.Substring(0, open).Trim(), arg);
+	}
+
+	static void Invoke(MonoBehaviour script, string name, string arg)
+	{
 		MethodInfo m = Messages.Find(script.GetType(), name);
 		if (m == null)
-		{
 			Debug.LogWarning("Trying to invoke method " + name + " on " + script.GetType().Name + ", which has none.");
-			return;
-		}
-		Messages.Call(script, m, arg, true);
+		else
+			Messages.Call(script, m, arg);
 	}
 }

@@ -9,22 +9,11 @@ public class PackedSprite : MonoBehaviour
 	public Color color = Color.white;
 
 	int m_CurAnim = -1;
-	string m_CurAnimName = "";
 
 	public Color Color
 	{
 		get { return color; }
 		set { color = value; }
-	}
-
-	public int CurAnimIndex
-	{
-		get { return m_CurAnim; }
-	}
-
-	public string CurAnimName
-	{
-		get { return m_CurAnimName; }
 	}
 
 	public void SetColor(Color c)
@@ -35,12 +24,10 @@ public class PackedSprite : MonoBehaviour
 	public void PlayAnim(int index)
 	{
 		m_CurAnim = index;
-		m_CurAnimName = "";
 	}
 
 	public void PlayAnim(string name)
 	{
 		m_CurAnim = -1;
-		m_CurAnimName = name ?? "";
 	}
 }

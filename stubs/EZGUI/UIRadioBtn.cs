@@ -1,19 +1,12 @@
 /*
  * Stand-in for the UI kit's UIRadioBtn: state 0 is on, 1 is off. A tap turns it on, turns off the
- * radio buttons of the same group beside it (same parent) and calls its method.
+ * radio buttons beside it (same parent) and calls its method.
  */
 using UnityEngine;
 
 public class UIRadioBtn : EZControl
 {
-	public int radioGroup;
-
 	int m_State = 1;
-
-	public int StateNum
-	{
-		get { return m_State; }
-	}
 
 	public void SetState(int n)
 	{
@@ -29,7 +22,7 @@ public class UIRadioBtn : EZControl
 			foreach (Transform sibling in parent)
 			{
 				UIRadioBtn other = sibling.GetComponent<UIRadioBtn>();
-				if (other != null && other != this && other.radioGroup == radioGroup)
+				if (other != null && other != this)
 					other.SetState(1);
 			}
 		}

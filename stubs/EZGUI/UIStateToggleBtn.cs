@@ -19,11 +19,6 @@ public class UIStateToggleBtn : EZControl
 			gameObject.AddComponent<MeshRenderer>();
 	}
 
-	public override string[] States
-	{
-		get { return stateNames; }
-	}
-
 	public int StateNum
 	{
 		get { return m_State; }

@@ -269,6 +269,7 @@ namespace EasyMotion2D
 		/// <summary>Sends the events with from &lt;= time &lt; to (to included at the end); false once a receiver replayed or stopped the state.</summary>
 		bool SendEvents(SpriteAnimationState s, int id, float from, float to, bool includeEnd)
 		{
+			if (s.clip.events.Count == 0) return true;
 			List<SpriteAnimationEvent> events = new List<SpriteAnimationEvent>(s.clip.events);
 			events.Sort((a, b) => a.time.CompareTo(b.time));
 			foreach (SpriteAnimationEvent e in events)

@@ -168,11 +168,12 @@ public class GameServerStore
 		File.Move(temp, FilePath, true);
 	}
 
+	static readonly JsonSerializerOptions s_ReplyOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
 	/// <summary>Compact JSON of a reply section (no '|' is added, non-ASCII kept as is).</summary>
 	public static string Json(object value)
 	{
-		JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-		return JsonSerializer.Serialize(value, options);
+		return JsonSerializer.Serialize(value, s_ReplyOptions);
 	}
 
 	void Seed()

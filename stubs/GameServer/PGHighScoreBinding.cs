@@ -15,7 +15,7 @@ public class PGHighScoreBinding : MonoBehaviour
 {
 	public static PGHighScoreBinding sharedInstance;
 
-	/// <summary>Base address of the scripts; null or empty means EngineLoop.ServerUrl.</summary>
+	/// <summary>Base address of the scripts (WWW sends every address to the server stand-in).</summary>
 	public string ServerAddress { set; get; }
 
 	void Awake()
@@ -49,12 +49,7 @@ public class PGHighScoreBinding : MonoBehaviour
 
 	public IEnumerator postMessage(Dictionary<string, string> fields, EventResult ok, EventResult fail)
 	{
-		WWWForm form = new WWWForm();
-		foreach (KeyValuePair<string, string> field in fields)
-		{
-			form.AddField(field.Key, field.Value);
-		}
-		return Post("post_message.php", form, ok, fail);
+		return Post("post_message.php", Form(fields), ok, fail);
 	}
 
 	public IEnumerator readMessage(string msgId, EventResult ok, EventResult fail)
@@ -99,25 +94,14 @@ public class PGHighScoreBinding : MonoBehaviour
 
 	public IEnumerator RequestServer(string script, Dictionary<string, string> fields, EventResult ok, EventResult fail)
 	{
-		WWWForm form = new WWWForm();
-		foreach (KeyValuePair<string, string> field in fields)
-		{
-			form.AddField(field.Key, field.Value);
-		}
-		return Post(script, form, ok, fail);
+		return Post(script, Form(fields), ok, fail);
 	}
 
 	public IEnumerator StageFinish(string uid, string friendId, string friendType, string subStage, string comboCoin, string info,
 		string expRatio, string coinRatio, string kills, string checkCode, EventResult ok, EventResult fail)
 	{
-		WWWForm form = Form("uid", uid, "friendid", friendId, "friendtype", friendType, "substage", subStage);
-		form.AddField("combocoin", comboCoin);
-		form.AddField("info", info);
-		form.AddField("expratio", expRatio);
-		form.AddField("coinratio", coinRatio);
-		form.AddField("kills", kills);
-		form.AddField("checkcode", checkCode);
-		return Post("stage_finish.php", form, ok, fail);
+		return Post("stage_finish.php", Form("uid", uid, "friendid", friendId, "friendtype", friendType, "substage", subStage,
+			"combocoin", comboCoin, "info", info, "expratio", expRatio, "coinratio", coinRatio, "kills", kills, "checkcode", checkCode), ok, fail);
 	}
 
 	public IEnumerator deleteInvite(string uid, string targetId)
@@ -160,20 +144,24 @@ public class PGHighScoreBinding : MonoBehaviour
 		WWWForm form = new WWWForm();
 		for (int i = 0; i + 1 < pairs.Length; i += 2)
 		{
-			form.AddField(pairs[i], pairs[i + 1] ?? string.Empty);
+			form.AddField(pairs[i], pairs[i + 1]);
+		}
+		return form;
+	}
+
+	static WWWForm Form(Dictionary<string, string> fields)
+	{
+		WWWForm form = new WWWForm();
+		foreach (KeyValuePair<string, string> field in fields)
+		{
+			form.AddField(field.Key, field.Value);
 		}
 		return form;
 	}
 
 	IEnumerator Post(string script, WWWForm form, EventResult ok, EventResult fail)
 	{
-		string address = string.IsNullOrEmpty(ServerAddress) ? EngineLoop.ServerUrl : ServerAddress;
-		if (string.IsNullOrEmpty(address))
-		{
-			if (fail != null) fail("-1", "no server address");
-			yield break;
-		}
-		WWW www = new WWW(address.TrimEnd('/') + "/" + script, form);
+		WWW www = new WWW((ServerAddress ?? string.Empty).TrimEnd('/') + "/" + script, form);
 		yield return www;
 
 		if (www.error != null)

@@ -29,14 +29,12 @@ public static class GoogleIAB
 	/// <summary>Tests only: purchases end paid.</summary>
 	public static bool TestPaid;
 
-	static string s_PublicKey;
 	static bool s_Logging;
 	static int s_Orders;
 	static readonly List<string> s_Owned = new List<string>();
 
 	public static void init(string publicKey)
 	{
-		s_PublicKey = publicKey;
 		Log("init");
 		if (BillingSupported != null) BillingSupported();
 	}

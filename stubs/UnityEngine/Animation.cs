@@ -184,12 +184,6 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
 
-		public float GetFloat(string name)
-		{
-			float value;
-			return m_Floats.TryGetValue(name, out value) ? value : 0f;
-		}
-
 		public void SetTrigger(string name) { m_Triggers.Add(name); }
 	}
 }

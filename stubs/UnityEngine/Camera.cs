@@ -8,10 +8,8 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 240f;
 		public int cullingMask = -1;
-		public float depth;
 
 		/// <summary>The first enabled camera on an active object tagged MainCamera, else the first camera.</summary>
 		public static Camera main

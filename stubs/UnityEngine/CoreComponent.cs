@@ -25,38 +25,21 @@ namespace UnityEngine
 			set { m_GameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
-
 		/// <summary>Called by the player loop once a frame on every component of an active object.</summary>
 		protected internal virtual void OnEngineFrame() { }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 	}
-
-	public enum Space { World = 0, Self = 1 }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -112,12 +95,6 @@ namespace UnityEngine
 			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
 		public Vector3 localEulerAngles
 		{
 			get { return m_LocalRotation.eulerAngles; }
@@ -130,8 +107,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		static Vector3 Div(Vector3 a, Vector3 b)
@@ -151,65 +126,40 @@ namespace UnityEngine
 			return Div(Quaternion.Inverse(m_LocalRotation) * (local - m_LocalPosition), m_LocalScale);
 		}
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		/// <summary>Moves along the transform's own axes.</summary>
+		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-		public void Translate(Vector3 translation, Space relativeTo)
+		/// <summary>Turns about the transform's own axes.</summary>
+		public void Rotate(Vector3 eulerAngles)
 		{
-			position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
-		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
-			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			Vector3 d = worldPosition - position;
-			rotation = Quaternion.Euler(0, 0, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg);
+			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
 		}
 
 		#endregion
 
 		#region hierarchy
 
+		/// <summary>The parent; a new one keeps the world position, rotation and scale.</summary>
 		public Transform parent
 		{
 			get { return m_Parent; }
-			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
-		public void SetParent(Transform newParent, bool worldPositionStays)
-		{
-			if (newParent == m_Parent) return;
-			bool was = gameObject.activeInHierarchy;
-			Vector3 pos = position;
-			Quaternion rot = rotation;
-			Vector3 scale = lossyScale;
-			AttachTo(newParent);
-			if (worldPositionStays)
+			set
 			{
+				if (value == m_Parent) return;
+				bool was = gameObject.activeInHierarchy;
+				Vector3 pos = position;
+				Quaternion rot = rotation;
+				Vector3 scale = lossyScale;
+				AttachTo(value);
 				position = pos;
 				rotation = rot;
-				m_LocalScale = newParent == null ? scale : Div(scale, newParent.lossyScale);
+				m_LocalScale = value == null ? scale : Div(scale, value.lossyScale);
+				if (value != null && value.gameObject.m_IsAsset != gameObject.m_IsAsset && !value.gameObject.m_IsAsset)
+					EngineLoop.MoveIntoScene(gameObject);
+				EngineLoop.ActiveChanged(gameObject, was);
 			}
-			if (newParent != null && newParent.gameObject.m_IsAsset != gameObject.m_IsAsset && !newParent.gameObject.m_IsAsset)
-				EngineLoop.MoveIntoScene(gameObject);
-			EngineLoop.ActiveChanged(gameObject, was);
 		}
 
 		public Transform root
@@ -237,18 +187,6 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (t == parent) return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_Children.ToArray()) child.parent = null;
-		}
-
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		#endregion
@@ -268,8 +206,6 @@ namespace UnityEngine
 				EngineLoop.EnabledChanged(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 
 	public class YieldInstruction { }
@@ -278,7 +214,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal string m_Name;
-		internal IEnumerator m_Root;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
 		internal object m_Wait;
@@ -310,8 +245,6 @@ namespace UnityEngine
 			internal float repeat;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
-
 		#region coroutines
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
@@ -326,7 +259,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			IEnumerator routine = Messages.Call(this, m, value, true) as IEnumerator;
+			IEnumerator routine = Messages.Call(this, m, value) as IEnumerator;
 			return routine == null ? null : Begin(routine, methodName);
 		}
 
@@ -337,7 +270,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + (gameObject == null ? "" : gameObject.name) + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { m_Owner = this, m_Name = name, m_Root = routine };
+			Coroutine c = new Coroutine { m_Owner = this, m_Name = name };
 			c.m_Stack.Push(routine);
 			m_Coroutines.Add(c);
 			EngineLoop.StepCoroutine(c);
@@ -348,17 +281,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in m_Coroutines.ToArray())
 				if (c.m_Name == methodName) Stop(c);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray())
-				if (c.m_Root == routine) Stop(c);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) Stop(routine);
 		}
 
 		public void StopAllCoroutines()
@@ -386,13 +308,7 @@ namespace UnityEngine
 			m_Invokes.Add(new InvokeEntry { name = methodName, time = Time.time + time, repeat = repeatRate });
 		}
 
-		public void CancelInvoke() { m_Invokes.Clear(); }
-
 		public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(e => e.name == methodName); }
-
-		public bool IsInvoking() { return m_Invokes.Count > 0; }
-
-		public bool IsInvoking(string methodName) { return m_Invokes.Exists(e => e.name == methodName); }
 
 		#endregion
 	}

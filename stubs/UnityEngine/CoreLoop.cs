@@ -16,9 +16,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - EngineLoop.s_LevelLoadTime; } }
 		public static int frameCount { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
@@ -54,7 +52,6 @@ namespace UnityEngine
 		static List<GameObject> s_Deferred;
 		static int s_AssetDepth;
 		static string s_PendingScene;
-		internal static float s_LevelLoadTime;
 		internal static string s_LoadedLevel = "";
 
 		internal static bool BuildingAsset { get { return s_AssetDepth > 0; } }
@@ -64,8 +61,6 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action builder) { s_Scenes[name] = builder; }
 
 		public static void RegisterPrefab(string path, Func<GameObject> builder) { s_PrefabBuilders[path] = builder; }
-
-		public static bool HasScene(string name) { return s_Scenes.ContainsKey(name); }
 
 		/// <summary>Builds an object tree as an asset (a prefab): outside the scene, not awake.</summary>
 		public static GameObject BuildAsset(Func<GameObject> builder)
@@ -116,8 +111,8 @@ namespace UnityEngine
 			s_LoadedLevel = "";
 			QuitRequested = false;
 			Exceptions.Clear();
-			Time.time = 0; Time.unscaledTime = 0; Time.realtimeSinceStartup = 0; Time.frameCount = 0;
-			Time.deltaTime = 0; Time.unscaledDeltaTime = 0; Time.timeScale = 1f; s_LevelLoadTime = 0;
+			Time.time = 0; Time.realtimeSinceStartup = 0; Time.frameCount = 0;
+			Time.deltaTime = 0; Time.unscaledDeltaTime = 0; Time.timeScale = 1f;
 			Input.Reset();
 			PlayerPrefs.Reload();
 		}
@@ -135,7 +130,7 @@ namespace UnityEngine
 		internal static void Call(MonoBehaviour mb, string name, object arg = null)
 		{
 			MethodInfo m = Messages.Find(mb.GetType(), name);
-			if (m != null) Messages.Call(mb, m, arg, arg != null);
+			if (m != null) Messages.Call(mb, m, arg);
 		}
 
 		/// <summary>Wakes the behaviours of newly created objects (deferred while a scene is being built).</summary>
@@ -334,27 +329,30 @@ namespace UnityEngine
 
 		#region frame
 
-		static List<MonoBehaviour> LiveBehaviours()
+		/// <summary>The live behaviours (of active objects only when activeOnly) that keep accepts.</summary>
+		static List<MonoBehaviour> Behaviours(bool activeOnly, Predicate<MonoBehaviour> keep)
 		{
 			var list = new List<MonoBehaviour>();
 			foreach (GameObject go in s_Objects.ToArray())
 			{
-				if (!go.activeInHierarchy) continue;
+				if (activeOnly && !go.activeInHierarchy) continue;
 				foreach (Component c in go.m_Components)
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.m_EnabledState && !mb.m_Destroyed) list.Add(mb);
+					if (mb != null && !mb.m_Destroyed && keep(mb)) list.Add(mb);
 				}
 			}
 			return list;
 		}
+
+		static List<MonoBehaviour> LiveBehaviours() { return Behaviours(true, mb => mb.m_EnabledState); }
 
 		static void CallAll(List<MonoBehaviour> list, string name, bool startedOnly)
 		{
 			foreach (MonoBehaviour mb in list)
 			{
 				if (mb.m_Destroyed || !mb.m_EnabledState || (startedOnly && !mb.m_Started)) continue;
-				if (Messages.Find(mb.GetType(), name) != null) Call(mb, name);
+				Call(mb, name);
 			}
 		}
 
@@ -370,7 +368,7 @@ namespace UnityEngine
 					mb.m_Started = true;
 					MethodInfo m = Messages.Find(mb.GetType(), "Start");
 					if (m == null) continue;
-					object r = Messages.Call(mb, m, null, false);
+					object r = Messages.Call(mb, m, null);
 					if (r is IEnumerator) mb.StartCoroutine((IEnumerator)r);
 				}
 			}
@@ -383,7 +381,6 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = FrameDelta;
 			Time.deltaTime = FrameDelta * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += FrameDelta;
 			Time.realtimeSinceStartup += FrameDelta;
 			Time.frameCount++;
 			Input.BeginFrame();
@@ -393,9 +390,9 @@ namespace UnityEngine
 			if (Time.timeScale > 0) CallAll(live, "FixedUpdate", true);
 			CallAll(live, "Update", true);
 
-			foreach (MonoBehaviour mb in LiveInvokeOwners())
+			foreach (MonoBehaviour mb in Behaviours(false, mb => mb.m_Invokes.Count > 0))
 				RunInvokes(mb);
-			foreach (MonoBehaviour mb in LiveBehavioursWithCoroutines())
+			foreach (MonoBehaviour mb in Behaviours(true, mb => mb.m_Coroutines.Count > 0))
 				foreach (Coroutine c in mb.m_Coroutines.ToArray())
 					if (!c.m_Done && Ready(c)) StepCoroutine(c);
 
@@ -419,35 +416,7 @@ namespace UnityEngine
 
 			ProcessDestroyQueue();
 			ProcessLoads();
-			Input.EndFrame();
 			PlayerPrefs.Flush();
-		}
-
-		static IEnumerable<MonoBehaviour> LiveInvokeOwners()
-		{
-			var list = new List<MonoBehaviour>();
-			foreach (GameObject go in s_Objects.ToArray())
-				foreach (Component c in go.m_Components)
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.m_Invokes.Count > 0 && !mb.m_Destroyed) list.Add(mb);
-				}
-			return list;
-		}
-
-		static IEnumerable<MonoBehaviour> LiveBehavioursWithCoroutines()
-		{
-			var list = new List<MonoBehaviour>();
-			foreach (GameObject go in s_Objects.ToArray())
-			{
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.m_Components)
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.m_Coroutines.Count > 0 && !mb.m_Destroyed) list.Add(mb);
-				}
-			}
-			return list;
 		}
 
 		static void RunInvokes(MonoBehaviour mb)
@@ -460,7 +429,7 @@ namespace UnityEngine
 				else mb.m_Invokes.Remove(e);
 				MethodInfo m = Messages.Find(mb.GetType(), e.name);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + e.name + " couldn't be called.");
-				else Messages.Call(mb, m, null, false);
+				else Messages.Call(mb, m, null);
 			}
 		}
 
@@ -478,10 +447,7 @@ namespace UnityEngine
 		public static void SendToAll(string message, object arg)
 		{
 			foreach (MonoBehaviour mb in LiveBehaviours())
-			{
-				MethodInfo m = Messages.Find(mb.GetType(), message);
-				if (m != null) Messages.Call(mb, m, arg, true);
-			}
+				Call(mb, message, arg);
 		}
 
 		/// <summary>The application leaves: pause, then quit, and the saved data is written.</summary>
@@ -503,26 +469,23 @@ namespace UnityEngine
 
 		#region scenes
 
+		/// <summary>Whether a builder makes the scene; logs the engine's error when none does.</summary>
+		static bool SceneKnown(string name)
+		{
+			if (s_Scenes.ContainsKey(name)) return true;
+			Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+			return false;
+		}
+
 		internal static void RequestLoad(string name)
 		{
-			if (!s_Scenes.ContainsKey(name))
-			{
-				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
-			s_PendingScene = name;
+			if (SceneKnown(name)) s_PendingScene = name;
 		}
 
 		internal static AsyncOperation RequestLoadAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation(name);
-			if (!s_Scenes.ContainsKey(name))
-			{
-				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				op.m_Failed = true;
-				return op;
-			}
-			s_Loads.Add(op);
+			if (SceneKnown(name)) s_Loads.Add(op);
 			return op;
 		}
 
@@ -551,7 +514,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_Objects.ToArray())
 				if (go.transform.parent == null && !go.m_DontDestroy && !go.m_Destroyed) DestroyNow(go);
 			s_LoadedLevel = name;
-			s_LevelLoadTime = Time.time;
 			var deferred = new List<GameObject>();
 			List<GameObject> outer = s_Deferred;
 			s_Deferred = deferred;
@@ -568,13 +530,11 @@ namespace UnityEngine
 		internal string m_Scene;
 		internal float m_Progress;
 		internal bool m_Done;
-		internal bool m_Failed;
 
 		internal AsyncOperation(string scene) { m_Scene = scene; allowSceneActivation = true; }
 
 		public bool allowSceneActivation { get; set; }
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return m_Progress; } }
-		public int priority { get; set; }
 	}
 }

@@ -65,11 +65,6 @@ namespace UnityEngine
 			return Clone(original, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Clone(original, null, null);
-		}
-
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original))
@@ -156,26 +151,14 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (Object o in FindObjectsOfType(type)) return o;
-			return null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			var list = new List<Object>();
 			foreach (GameObject go in EngineLoop.SceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) list.Add(go);
+				if (type.IsInstanceOfType(go)) return go;
 				foreach (Component c in go.m_Components)
-					if (type.IsInstanceOfType(c)) list.Add(c);
+					if (type.IsInstanceOfType(c)) return c;
 			}
-			return list.ToArray();
+			return null;
 		}
 
 		#endregion
@@ -214,8 +197,6 @@ namespace UnityEngine
 			get { return m_Tag; }
 			set { m_Tag = value; }
 		}
-
-		public bool CompareTag(string tag) { return m_Tag == tag; }
 
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -286,21 +267,6 @@ namespace UnityEngine
 			return (T)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			var list = new List<Component>();
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-			return list.ToArray();
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			var list = new List<T>();
@@ -327,20 +293,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			var list = new List<T>();
 			CollectInChildren(this, includeInactive, list);
-			return list.ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			var list = new List<Component>();
-			foreach (Component c in GetComponentsInChildren<Component>(includeInactive))
-				if (type.IsInstanceOfType(c)) list.Add(c);
 			return list.ToArray();
 		}
 
@@ -355,10 +311,7 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
 		#endregion
 
@@ -366,7 +319,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -374,27 +326,6 @@ namespace UnityEngine
 			bool received = Messages.Send(this, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!activeInHierarchy) return;
-			bool received = Broadcast(this, methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		static bool Broadcast(GameObject go, string methodName, object parameter)
-		{
-			if (!go.activeInHierarchy) return false;
-			bool received = Messages.Send(go, methodName, parameter);
-			foreach (Transform child in go.m_Transform.m_Children.ToArray())
-				received |= Broadcast(child.gameObject, methodName, parameter);
-			return received;
 		}
 
 		#endregion
@@ -470,23 +401,23 @@ namespace UnityEngine
 				MethodInfo m = Find(c.GetType(), methodName);
 				if (m == null) continue;
 				received = true;
-				Call(c, m, value, true);
+				Call(c, m, value);
 			}
 			return received;
 		}
 
-		internal static object Call(object target, MethodInfo m, object value, bool passValue)
+		/// <summary>Calls m with value as its one argument (a value type's default for null), or with none.</summary>
+		internal static object Call(object target, MethodInfo m, object value)
 		{
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = null;
 			if (ps.Length == 1)
 			{
-				object arg = passValue ? value : null;
 				Type pt = ps[0].ParameterType;
-				if (arg == null && pt.IsValueType && !pt.IsByRef) arg = Activator.CreateInstance(pt);
-				else if (arg != null && !pt.IsInstanceOfType(arg) && arg is IConvertible && typeof(IConvertible).IsAssignableFrom(pt))
-					arg = Convert.ChangeType(arg, pt);
-				args = new object[] { arg };
+				if (value == null && pt.IsValueType && !pt.IsByRef) value = Activator.CreateInstance(pt);
+				else if (value != null && !pt.IsInstanceOfType(value) && value is IConvertible && typeof(IConvertible).IsAssignableFrom(pt))
+					value = Convert.ChangeType(value, pt);
+				args = new object[] { value };
 			}
 			try
 			{
@@ -504,6 +435,7 @@ namespace UnityEngine
 	internal static class Serializer
 	{
 		static readonly Assembly s_Engine = typeof(Object).Assembly;
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		internal static void CopyFields(object source, object target, Dictionary<Object, Object> map)
 		{
@@ -514,7 +446,7 @@ namespace UnityEngine
 					if (f.IsInitOnly || f.IsNotSerialized) continue;
 					if (f.Name == "m_GameObject") continue;
 					bool engineField = t.Assembly == s_Engine;
-					if (!engineField && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!engineField && !f.IsPublic) continue;
 					object value = f.GetValue(source);
 					bool ok;
 					object copy = Copy(value, map, engineField, out ok);
@@ -573,18 +505,12 @@ namespace UnityEngine
 			}
 			if (engineField || type.IsSerializable)
 			{
-				object dst = RuntimeCopy(value);
+				object dst = s_MemberwiseClone.Invoke(value, null);
 				CopyPlain(value, dst, map, engineField);
 				return dst;
 			}
 			ok = false;
 			return null;
-		}
-
-		static object RuntimeCopy(object value)
-		{
-			MethodInfo clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-			return clone.Invoke(value, null);
 		}
 
 		static void CopyPlain(object source, object target, Dictionary<Object, Object> map, bool engineField)

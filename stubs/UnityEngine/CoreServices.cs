@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get { return EngineLoop.s_LoadedLevel; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/'); } }
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
@@ -31,18 +30,15 @@ namespace UnityEngine
 			set { s_DataPath = value; PlayerPrefs.Reload(); }
 		}
 
-		/// <summary>Pages the game asked to open (the stand-in opens nothing).</summary>
-		public static readonly List<string> OpenedUrls = new List<string>();
-
 		public static void LoadLevel(string name) { EngineLoop.RequestLoad(name); }
 
 		public static AsyncOperation LoadLevelAsync(string name) { return EngineLoop.RequestLoadAsync(name); }
 
 		public static void Quit() { EngineLoop.QuitRequested = true; }
 
+		/// <summary>Opens nothing: the page is only logged.</summary>
 		public static void OpenURL(string url)
 		{
-			OpenedUrls.Add(url);
 			Debug.Log("OpenURL " + url);
 		}
 	}
@@ -52,7 +48,6 @@ namespace UnityEngine
 		string m_Text;
 		public TextAsset(string text) { m_Text = text; }
 		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
 	}
 
 	public static class Resources
@@ -99,8 +94,6 @@ namespace UnityEngine
 			blank.name = name;
 			return blank;
 		}
-
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static AsyncOperation UnloadUnusedAssets()
 		{
@@ -217,11 +210,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -285,8 +275,6 @@ namespace UnityEngine
 			s_KeysQueued.Clear();
 		}
 
-		internal static void EndFrame() { }
-
 		public static Vector3 mousePosition { get { return new Vector3(s_Pos.x, s_Pos.y, 0f); } }
 
 		public static bool GetMouseButton(int button) { return button == 0 && (s_Held || s_UpNow); }
@@ -294,14 +282,10 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_UpNow; }
 
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && s_DownNow; }
-		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && s_Held; }
-		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && s_UpNow; }
 
 		public static bool GetKey(KeyCode key) { return s_KeysNow.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_KeysNow.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool anyKeyDown { get { return s_KeysNow.Count > 0 || s_DownNow; } }
-		public static bool anyKey { get { return s_KeysNow.Count > 0 || s_Held; } }
 
 		public static int touchCount { get { return (s_Held || s_UpNow) ? 1 : 0; } }
 
@@ -311,8 +295,6 @@ namespace UnityEngine
 			Touch t = new Touch();
 			t.position = s_Pos;
 			t.deltaPosition = s_Pos - s_LastPos;
-			t.deltaTime = Time.deltaTime;
-			t.tapCount = 1;
 			t.phase = s_DownNow ? TouchPhase.Began : s_UpNow ? TouchPhase.Ended : (s_Pos.x != s_LastPos.x || s_Pos.y != s_LastPos.y) ? TouchPhase.Moved : TouchPhase.Stationary;
 			return t;
 		}
@@ -341,12 +323,8 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogException(Exception exception) { EngineLoop.ReportException(exception); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

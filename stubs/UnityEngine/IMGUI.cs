@@ -22,8 +22,6 @@ namespace UnityEngine
 	public class GUISkin
 	{
 		public GUIStyle label = new GUIStyle();
-		public GUIStyle button = new GUIStyle();
-		public GUIStyle box = new GUIStyle();
 	}
 
 	public static class GUI

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the engine's physics as the battle uses it: box colliders, rays, Raycast,
- * RaycastAll and OverlapSphere against the enabled colliders of active scene objects, and
+ * RaycastAll and OverlapSphere against the colliders of active scene objects, and
  * OnTriggerEnter when a trigger starts to overlap another collider. The game is 2D, so every
  * test is made in x/y: a ray along z hits the boxes that hold its point, a ray in the plane hits
  * the boxes it crosses.
@@ -12,14 +12,6 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool m_Enabled = true;
-
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
-
 		public bool isTrigger;
 
 		/// <summary>The world box this collider covers (rotation ignored).</summary>
@@ -70,7 +62,6 @@ namespace UnityEngine
 		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
 		public Vector3 point { get { return m_Point; } }
-		public float distance { get { return m_Distance; } }
 	}
 
 	public static class Physics
@@ -152,7 +143,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>The enabled colliders on active scene objects, in creation order.</summary>
+		/// <summary>The colliders on active scene objects, in creation order.</summary>
 		static List<Collider> Colliders()
 		{
 			var list = new List<Collider>();
@@ -162,7 +153,7 @@ namespace UnityEngine
 				foreach (Component c in go.m_Components)
 				{
 					Collider col = c as Collider;
-					if (col != null && !col.m_Destroyed && col.enabled) list.Add(col);
+					if (col != null && !col.m_Destroyed) list.Add(col);
 				}
 			}
 			return list;

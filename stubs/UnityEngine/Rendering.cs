@@ -34,12 +34,6 @@ namespace UnityEngine
 				m_OwnMaterial = true;
 			}
 		}
-
-		public Material sharedMaterial
-		{
-			get { return m_Material; }
-			set { m_Material = value; m_OwnMaterial = false; }
-		}
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -144,15 +138,11 @@ namespace UnityEngine
 		internal Color m_StartColor = Color.white;
 		internal Color m_EndColor = Color.white;
 
-		public LineRenderer() { }
-
 		public void SetPosition(int index, Vector3 position)
 		{
 			while (m_Positions.Count <= index) m_Positions.Add(Vector3.zero);
 			m_Positions[index] = position;
 		}
-
-		internal Vector3 GetPosition(int index) { return m_Positions[index]; }
 
 		public void SetColors(Color start, Color end)
 		{
