@@ -167,7 +167,6 @@ public class ProfileManager
 		{
 			data.package.currentEquips.Add(data.curPriWeaponIndex);
 		}
-		data.package.MaxIndex = GameConstant.GetMaxBagID(data.package.weapons);
 		data.package.skills = NewSkills();
 		data.package.characters = NewCharacters(data.userInfo.character);
 		GetWeaponUnlock();
@@ -457,7 +456,7 @@ public class ProfileManager
 				{
 					continue;
 				}
-				Character character = CharacterFactory.GetInstance().CreateEachCharacter(id.Substring(0, 2) + "01" + (bag == _ownBag ? 1 : 0));
+				Character character = CharacterFactory.GetInstance().CreateEachCharacter(id + (bag == _ownBag ? 1 : 0));
 				characters.Add(bag, character);
 				bag++;
 			}

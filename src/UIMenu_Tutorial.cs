@@ -44,12 +44,6 @@ public class UIMenu_Tutorial : MonoBehaviour
 	[HideInInspector]
 	public GameObject obj_CurBright;
 
-	/// <summary>
-	/// 当前被屏蔽的底部按钮
-	/// </summary>
-	[HideInInspector]
-	public List<GameObject> shieldedBtns = new List<GameObject>();
-
 	private float oldBrightPosZ;
 	private Vector3 generalMaskPos;
 
@@ -80,14 +74,6 @@ public class UIMenu_Tutorial : MonoBehaviour
 			return obj_CurBright;
 		}
 		return null;
-	}
-
-	/// <summary>
-	/// 按钮是否被屏蔽
-	/// </summary>
-	public bool IsShielded(GameObject _btn)
-	{
-		return shieldedBtns.Contains(_btn);
 	}
 	#endregion
 
@@ -247,21 +233,6 @@ public class UIMenu_Tutorial : MonoBehaviour
 	/// </summary>
 	public void ShieldBottomBtns()
 	{
-		shieldedBtns.Clear();
-		UIMenuControl menu = UIMenuControl.singleton;
-		GameObject[] btns = new GameObject[] {
-			menu.Button_Stage_Bright, menu.Button_Stage_Dark,
-			menu.Button_Equip_Bright, menu.Button_Equip_Dark,
-			menu.Button_Lottery_Bright, menu.Button_Lottery_Dark,
-			menu.Button_Social_Bright, menu.Button_Social_Dark,
-			menu.Button_Others_Bright, menu.Button_Others_Dark };
-		foreach (GameObject btn in btns)
-		{
-			if (btn != null && btn != obj_CurBright)
-			{
-				shieldedBtns.Add(btn);
-			}
-		}
 		if (obj_ShieldBottom != null)
 		{
 			obj_ShieldBottom.SetActive(true);
@@ -273,7 +244,6 @@ public class UIMenu_Tutorial : MonoBehaviour
 	/// </summary>
 	public void RestoreBottomBtns()
 	{
-		shieldedBtns.Clear();
 		if (obj_ShieldBottom != null)
 		{
 			obj_ShieldBottom.SetActive(false);

@@ -122,8 +122,7 @@ public class UIMenu_WeaponSkill : MonoBehaviour {
 
 		if (itemIndexs.Contains(index)) {
 			itemIndexs.Remove(index);
-			spirit.isSelected = false;
-			spirit.selectPic.SetActive(false);
+			Mark(spirit, false);
 		}
 		else {
 			Weapon weapon = GameRunningData.m_pIns.package.weapons[index];
@@ -139,8 +138,7 @@ public class UIMenu_WeaponSkill : MonoBehaviour {
 				return;
 			}
 			itemIndexs.Add(index);
-			spirit.isSelected = true;
-			spirit.selectPic.SetActive(true);
+			Mark(spirit, true);
 
 			if (isTutorial) {
 				GameTutorialManager.singleton.SkillUp_IntroduceProUp_First();
@@ -303,10 +301,15 @@ public class UIMenu_WeaponSkill : MonoBehaviour {
 		foreach (int index in itemIndexs) {
 			WeaponSpirit spirit = ScrollListManager.instance.packageList.GetItem(index + string.Empty) as WeaponSpirit;
 			if (spirit != null) {
-				spirit.isSelected = false;
-				spirit.selectPic.SetActive(false);
+				Mark(spirit, false);
 			}
 		}
+	}
+
+	private static void Mark (WeaponSpirit _spirit, bool _selected)
+	{
+		_spirit.isSelected = _selected;
+		_spirit.selectPic.SetActive(_selected);
 	}
 
 	private void OpenPackageList (WayToWeaponList _way)
@@ -335,9 +338,7 @@ public class UIMenu_WeaponSkill : MonoBehaviour {
 			// Also lays the remaining cards out again, which GetItem needs after hiding.
 			ScrollListManager.instance.SameSkillWeaponAtHead(list, weapon);
 			foreach (int index in itemIndexs) {
-				WeaponSpirit spirit = list.GetItem(index + string.Empty) as WeaponSpirit;
-				spirit.isSelected = true;
-				spirit.selectPic.SetActive(true);
+				Mark(list.GetItem(index + string.Empty) as WeaponSpirit, true);
 			}
 			if (list.spirits.Count == 0) {
 				DialogManager.instance.Init(GlobalText.Reward_TipHead, GlobalText.Equip_WeaponSKill_NoneSameWeapon, null);
