@@ -4,10 +4,10 @@
  * with the revive offer.
  */
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static BattleField;
 
 public class BattleTests
 {
@@ -15,36 +15,21 @@ public class BattleTests
 
 	/// <summary>
 	/// Starts the game, logs in as the start button does and enters a stage as the stage menu does
-	/// (MenuStageManager.GoToBattle/GoToNextScene and StageEntryLogic: chapter, stage, the entry
-	/// and mode the map gave the stage, no helper), then loads the battle as the loading scene
-	/// does; the player is past the tutorials. setup changes the player before the battle loads.
+	/// (BattleField.ChooseStage: no helper, entry 0 and the given mode), then loads the battle as the
+	/// loading scene does; the player is past the tutorials. setup changes the player before the
+	/// battle loads.
 	/// </summary>
 	static GameRun EnterStage(int chapter, int stage, CLEAR_MODE mode, Action<GameRunningData> setup = null)
 	{
 		GameRun game = new GameRun();
-		ProfileManager.GetSingleton().GetUserData();
-		GameRunningData.m_pIns.Init();
-		GameRunningData data = GameRunningData.m_pIns;
-		data.userInfo.tutorialProgress = -1;
+		GameRunningData data = LogIn();
 		data.tutorial.SetChangeWeapon();
-		data.currentStage = chapter;
-		data.currentSubStage = stage;
-		data.entryIndex = 0;
-		data.GameMode = mode;
-		data.isSurviveMode = false;
-		data.selectFriend = null;
-		data.curFriendWeaponIndex = string.Empty;
-		data.isNeedStoryPlot = false;
-		data.lastSceen = "Menu";
-		// The stage popup the menu showed: the battle's coin drops are scaled by its stage.
-		new GameObject("StagePopupFram").AddComponent<StagePopupFram>().stage = stage;
+		ChooseStage(data, chapter, stage, 0, mode);
 		if (setup != null)
 		{
 			setup(data);
 		}
-		EngineLoop.LoadSceneNow("Battle");
-		game.Do("wait 0.1");
-		return game;
+		return LoadBattle(game);
 	}
 
 	/// <summary>Puts these weapons (ids as WeaponFactory reads them) in the bag and equips them in order.</summary>
@@ -56,49 +41,6 @@ public class BattleTests
 			int bag = data.package.weapons.Keys.Max() + 1;
 			data.package.weapons.Add(bag, WeaponFactory.Instance().CreateWeapon(id));
 			data.package.currentEquips.Add(bag);
-		}
-	}
-
-	/// <summary>An enemy called up at a place (as a summon: outside the wave count), standing or walking.</summary>
-	static EnemyBase Spawn(ENEMY_TYPE type, int row, float x, int hp, float speed = 0f)
-	{
-		EnemyInfomation info = new EnemyInfomation(type, WEAPON_COLOR.RED, row, 0f);
-		info.postionX = x;
-		info.hp = hp;
-		info.speed = speed;
-		info.isSummon = true;
-		EnemyManager.m_pInstance.CreateEnemy(info);
-		EnemyBase enemy = EnemyManager.m_pInstance.aliveEnemyList.Last();
-		// Its Start (the move state) runs on the next frame.
-		EngineLoop.Frame();
-		return enemy;
-	}
-
-	static List<EnemyBase> Alive() { return EnemyManager.m_pInstance.aliveEnemyList.ToList(); }
-
-	/// <summary>The screen point of a world point (for touch).</summary>
-	static string Touch(Vector3 world)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		return "touch " + (int)p.x + " " + (int)p.y;
-	}
-
-	static void WaitUntil(GameRun game, Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.1f)
-		{
-			game.Do("wait 0.1");
-		}
-	}
-
-	/// <summary>Kills every enemy standing on the field at once (as the N-bomb's blast does).</summary>
-	static void KillAll()
-	{
-		MsgDamage blast = new MsgDamage();
-		blast.m_DirectHarm = 100000;
-		foreach (EnemyBase enemy in Alive())
-		{
-			enemy.gameObject.SendMessage("MSG_Game", blast);
 		}
 	}
 

@@ -8,69 +8,34 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static BattleField;
 
 public class BossResultTests
 {
 	#region entering a battle
 
 	/// <summary>
-	/// Enters a stage as the stage menu does (see BattleTests.EnterStage) for a player past the
+	/// Enters a stage as the stage menu does (BattleField.ChooseStage) for a player past the
 	/// tutorials: the stage's chapter, and the entry and mode its level's configuration gives it.
 	/// setup changes the saved player before the battle loads.
 	/// </summary>
 	static GameRun EnterStage(int stage, Action<GameRunningData> setup = null)
 	{
 		GameRun game = new GameRun();
-		ProfileManager.GetSingleton().GetUserData();
-		GameRunningData.m_pIns.Init();
-		GameRunningData data = GameRunningData.m_pIns;
-		data.userInfo.tutorialProgress = -1;
+		GameRunningData data = LogIn();
 		data.tutorial.SetAllTutorialOver();
 		foreach (KeyValuePair<int, List<int>> level in data.StageLevelConfig)
 		{
 			if (level.Value.Contains(stage)) GameConstant_StandAlone.ConfigStageinfo(level.Key);
 		}
 		StageConfig config = data.stageConfigs.Find(c => c.stageId == stage);
-		data.currentStage = GameConstant.GetChapterByStage(stage);
-		data.currentSubStage = stage;
-		data.entryIndex = config.enteryIndex;
-		data.GameMode = (CLEAR_MODE)config.gameMode;
-		data.isSurviveMode = false;
-		data.selectFriend = null;
-		data.curFriendWeaponIndex = string.Empty;
-		data.isNeedStoryPlot = false;
-		data.lastSceen = "Menu";
 		// Today's login bonus and gift prompt are behind him.
 		data.userInfo.lastLoginTime = DateTime.Now.ToString();
 		ProfileManager.GetSingleton().SetString("TodayFirstLoginTime", DateTime.Now.ToString());
-		new GameObject("StagePopupFram").AddComponent<StagePopupFram>().stage = stage;
+		ChooseStage(data, GameConstant.GetChapterByStage(stage), stage, config.enteryIndex, (CLEAR_MODE)config.gameMode);
 		if (setup != null) setup(data);
 		ProfileManager.GetSingleton().SaveAll();
-		EngineLoop.LoadSceneNow("Battle");
-		game.Do("wait 0.1");
-		return game;
-	}
-
-	static List<EnemyBase> Alive() { return EnemyManager.m_pInstance.aliveEnemyList.ToList(); }
-
-	/// <summary>Kills every common enemy standing on the field (bosses stay), as the shooting tests do.</summary>
-	static void KillAll()
-	{
-		MsgDamage blast = new MsgDamage();
-		blast.m_DirectHarm = 100000;
-		foreach (EnemyBase enemy in Alive())
-		{
-			enemy.gameObject.SendMessage("MSG_Game", blast);
-		}
-	}
-
-	static void WaitUntil(GameRun game, Func<bool> done, float seconds, bool clearField = false)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.1f)
-		{
-			if (clearField) KillAll();
-			game.Do("wait 0.1");
-		}
+		return LoadBattle(game);
 	}
 
 	/// <summary>Calls the waves early, clearing each, until the stage's boss has come.</summary>
@@ -91,24 +56,15 @@ public class BossResultTests
 		for (int i = 0; i < 600 && boss.HP > boss.baseHP * share; i++)
 		{
 			KillAll();
-			Vector3 p = Camera.main.WorldToScreenPoint(boss.transform.position + new Vector3(0, 60, 0));
-			game.Do("touch " + (int)p.x + " " + (int)p.y, "wait 0.1");
+			game.Do(Touch(boss.transform.position + new Vector3(0, 60, 0)), "wait 0.1");
 		}
 		game.Do("release");
 	}
 
-	/// <summary>Zombies called up where the player sees them (as summons, outside the wave count).</summary>
+	/// <summary>Zombies of 1000 HP called up where the player sees them, at their prefab's speed (as summons, outside the wave count).</summary>
 	static EnemyBase Spawn(int row, float x, bool elite = false)
 	{
-		EnemyInfomation info = new EnemyInfomation(ENEMY_TYPE.ENEMY_ZOMBIE_01, WEAPON_COLOR.RED, row, 0f);
-		info.postionX = x;
-		info.hp = 1000;
-		info.isSummon = true;
-		info.isElite = elite;
-		EnemyManager.m_pInstance.CreateEnemy(info);
-		EnemyBase enemy = EnemyManager.m_pInstance.aliveEnemyList.Last();
-		EngineLoop.Frame();
-		return enemy;
+		return BattleField.Spawn(ENEMY_TYPE.ENEMY_ZOMBIE_01, row, x, 1000, -1f, elite);
 	}
 
 	#endregion

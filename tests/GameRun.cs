@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +61,33 @@ public sealed class GameRun : IDisposable
 		if (setup != null) setup(data);
 		ProfileManager.GetSingleton().SaveAll();
 		return EnterMenu();
+	}
+
+	/// <summary>
+	/// As EnterMenuPastTutorial, for a player who has also seen today's shop prompt (the stage panel's
+	/// first-login offer).
+	/// </summary>
+	public GameRun EnterMenuPastShopPrompt(Action<GameRunningData> setup)
+	{
+		return EnterMenuPastTutorial(data =>
+		{
+			ProfileManager.GetSingleton().SetString("TodayFirstLoginTime", DateTime.Now.ToString());
+			setup(data);
+		});
+	}
+
+	/// <summary>The text of the screen line "name: text", null if there is none.</summary>
+	public static string Line(string screen, string name)
+	{
+		string line = screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ": "));
+		return line == null ? null : line.Substring(name.Length + 2);
+	}
+
+	/// <summary>The names on the screen's "buttons: " line.</summary>
+	public static string[] Buttons(string screen)
+	{
+		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
+		return line.Substring("buttons: ".Length).Trim().Split(new[] { ", " }, StringSplitOptions.None);
 	}
 
 	/// <summary>Leaves the game (pause and quit, as the start does) and starts it again on the same data.</summary>

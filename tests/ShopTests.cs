@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class ShopTests
 {
@@ -20,25 +21,12 @@ public class ShopTests
 	/// </summary>
 	static void Enter(GameRun game, Action<GameRunningData> setup)
 	{
-		game.EnterMenuPastTutorial(data =>
-		{
-			ProfileManager.GetSingleton().SetString("TodayFirstLoginTime", DateTime.Now.ToString());
-			setup(data);
-		});
-		game.Do("tap Button_ConfirmReward");
-	}
-
-	/// <summary>The text of the screen line "name: text".</summary>
-	static string Line(string screen, string name)
-	{
-		string line = screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ": "));
-		return line == null ? null : line.Substring(name.Length + 2);
+		game.EnterMenuPastShopPrompt(setup).Do("tap Button_ConfirmReward");
 	}
 
 	static bool HasButton(string screen, string name)
 	{
-		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
-		return line.Substring("buttons: ".Length).Trim().Split(new[] { ", " }, StringSplitOptions.None).Contains(name);
+		return Buttons(screen).Contains(name);
 	}
 
 	#region characters

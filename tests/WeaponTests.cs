@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 /// <summary>The equip tab's jobs: equipping, strengthening, evolution, selling weapons and materials.</summary>
 public class WeaponTests
@@ -21,39 +21,13 @@ public class WeaponTests
 		ProfileManager.GetSingleton().AddMaterialInfo(material);
 	}
 
-	/// <summary>
-	/// Enters the menu as a player past the tutorials who has seen today's shop prompt (the stage
-	/// panel's first-login offer), with what setup gives him.
-	/// </summary>
-	static void Enter(GameRun game, Action<GameRunningData> setup)
-	{
-		game.EnterMenuPastTutorial(data =>
-		{
-			ProfileManager.GetSingleton().SetString("TodayFirstLoginTime", DateTime.Now.ToString());
-			setup(data);
-		});
-	}
-
-	/// <summary>The text of the screen line "name: text".</summary>
-	static string Line(string screen, string name)
-	{
-		string line = screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ": "));
-		return line == null ? null : line.Substring(name.Length + 2);
-	}
-
-	static string[] Buttons(string screen)
-	{
-		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
-		return line.Substring("buttons: ".Length).Trim().Split(new[] { ", " }, StringSplitOptions.None);
-	}
-
 	[Fact]
 	public void EquippingIntoSlotTwoShowsItWithTheLeadershipAndOnePastTheLimitIsRefused()
 	{
 		using (GameRun game = new GameRun())
 		{
 			// Level 1: leadership limit 22; the starting Magnum (2) is equipped.
-			Enter(game, data =>
+			game.EnterMenuPastShopPrompt(data =>
 			{
 				AddWeapon(data, 3, "0113");	// M4A1, 3 stars: 8
 				AddWeapon(data, 4, "0715");	// Barrett, 5 stars: 16
@@ -87,7 +61,7 @@ public class WeaponTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Enter(game, data =>
+			game.EnterMenuPastShopPrompt(data =>
 			{
 				data.userInfo.gold = 5000;
 				AddWeapon(data, 3, "0113");	// M4A1, needs 40 exp for level 2, 80 for level 3
@@ -129,7 +103,7 @@ public class WeaponTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Enter(game, data =>
+			game.EnterMenuPastShopPrompt(data =>
 			{
 				data.userInfo.level = 5;
 				data.userInfo.tutorialProgress = GameConstant.Tutorial_UpgradeSkill_EndTeachNode;
@@ -178,7 +152,7 @@ public class WeaponTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Enter(game, data =>
+			game.EnterMenuPastShopPrompt(data =>
 			{
 				AddWeapon(data, 3, "0411");	// 100 gold each
 				AddWeapon(data, 4, "0511");
@@ -217,7 +191,7 @@ public class WeaponTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Enter(game, data => AddMaterial("0112", 3));	// 500 gold each
+			game.EnterMenuPastShopPrompt(data => AddMaterial("0112", 3));	// 500 gold each
 			int gold = GameRunningData.m_pIns.userInfo.gold;
 			game.Do("tap Button_Equip_Dark", "wait 1", "tap button_Sell", "wait 1", "tap button_ItemChange", "wait 1",
 				"tap Material_0112", "wait 1", "type textFieldCount 0", "tap button_SellMaterial", "tap Dialog_Yes");
@@ -246,7 +220,7 @@ public class WeaponTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Enter(game, data =>
+			game.EnterMenuPastShopPrompt(data =>
 			{
 				data.userInfo.level = 5;
 				data.userInfo.tutorialProgress = GameConstant.Tutorial_UpgradeSkill_EndTeachNode;
@@ -283,7 +257,7 @@ public class WeaponTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Enter(game, data => data.userInfo.gold = 5000);
+			game.EnterMenuPastShopPrompt(data => data.userInfo.gold = 5000);
 			int gold = GameRunningData.m_pIns.userInfo.gold;
 			game.Do("tap Button_Social_Dark", "wait 1", "tap Tab_Skills", "wait 1", "tap Skill_05", "tap button_UpgradeSkill", "wait 1");
 
