@@ -35,6 +35,8 @@ public static partial class Scenes
 		/// <summary>The world (enemies, player, fence) and the HUD roots.</summary>
 		public Transform world;
 		public Transform hud;
+		/// <summary>The camera's animation (its shakes).</summary>
+		public Animation cameraShake;
 		/// <summary>The skill bar's group, tagged SkillUIController.</summary>
 		public GameObject skillGroup;
 	}
@@ -51,13 +53,7 @@ public static partial class Scenes
 	[Scene("Battle")]
 	static void Battle()
 	{
-		BattleTuning();
-
-		GameObject camera = Obj("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
-		Animation shake = camera.AddComponent<Animation>();
+		Animation shake = MainCamera();
 		shake.playAutomatically = false;
 		shake.AddClip(new AnimationClip("Shake", 0.3f));
 
@@ -165,52 +161,40 @@ public static partial class Scenes
 		parts.bosses = bosses;
 		parts.world = world;
 		parts.hud = hud;
+		parts.cameraShake = shake;
 		parts.skillGroup = skillGroup;
 		BattleExtras(parts);
 	}
 
 	/// <summary>
-	/// Tuning values the battle reads from objects of the first scene (set in the editor there):
-	/// CombatData, the game speed of GameRunningData and the skill range of SkillData. The
-	/// Preload scene's builder should set them; until it does, the battle sets those still unset.
+	/// The combat tuning the battle (and the stage menu, CombatData.soloStages) reads, as the first
+	/// scene's CombatData holds it from the editor (Managers).
 	/// </summary>
-	public static void BattleTuning()
+	static void CombatTuning(CombatData combat)
 	{
-		CombatData combat = CombatData.m_pIns;
-		if (combat != null && (combat.comboPoint == null || combat.comboPoint.Length == 0))
-		{
-			combat.damageUp = 1.1f;
-			combat.damageDown = 0.9f;
-			combat.headshotDamage = 2f;
-			combat.firendDamageAdjust = 0.5f;
-			combat.angerRecover_restraint = 2;
-			combat.angerRecover_normal = 1;
-			combat.angerRecover_eachWave = 5;
-			combat.repelSpeed = 60f;
-			combat.repelSpeed_Shotgun = 120f;
-			combat.repelCD = 0.5f;
-			combat.repelTime = 0.15f;
-			combat.ShotgunAngle = 30;
-			combat.ShotgunOffest = 40;
-			combat.ShotgunHeadshotProbability = 10;
-			combat.ShotgunHitNumber = 5;
-			combat.soloStages = new int[] { 0 };
-			combat.WarnningWait = 2f;
-			combat.ManaReduceRate = 1f;
-			combat.comboPoint = new int[] { 5, 10, 20, 30, 50 };
-			combat.comboTime = new float[] { 3f, 3f, 2.5f, 2f, 1.5f };
-			combat.comboBonus = new int[] { 10, 20, 40, 60, 100 };
-			combat.snipeRatio = new float[] { 1f, 0.8f, 0.6f, 0.4f };
-			combat.shootOffSet = 50f;
-		}
-		if (GameRunningData.m_pIns != null && GameRunningData.m_pIns.GameSpeed == 0f)
-		{
-			GameRunningData.m_pIns.GameSpeed = 1f;
-		}
-		if (SkillData.m_pIns != null && SkillData.m_pIns.range == 0)
-		{
-			SkillData.m_pIns.range = 80;
-		}
+		combat.damageUp = 1.1f;
+		combat.damageDown = 0.9f;
+		combat.headshotDamage = 2f;
+		combat.firendDamageAdjust = 0.5f;
+		combat.angerRecover_restraint = 2;
+		combat.angerRecover_normal = 1;
+		combat.angerRecover_eachWave = 5;
+		combat.repelSpeed = 60f;
+		combat.repelSpeed_Shotgun = 120f;
+		combat.repelCD = 0.5f;
+		combat.repelTime = 0.15f;
+		combat.ShotgunAngle = 30;
+		combat.ShotgunOffest = 40;
+		combat.ShotgunHeadshotProbability = 10;
+		combat.ShotgunHitNumber = 5;
+		combat.soloStages = new int[] { 0 };
+		combat.WarnningWait = 2f;
+		combat.ManaReduceRate = 1f;
+		combat.comboPoint = new int[] { 5, 10, 20, 30, 50 };
+		combat.comboTime = new float[] { 3f, 3f, 2.5f, 2f, 1.5f };
+		combat.comboBonus = new int[] { 10, 20, 40, 60, 100 };
+		combat.snipeRatio = new float[] { 1f, 0.8f, 0.6f, 0.4f };
+		combat.shootOffSet = 50f;
 	}
 
 	#endregion
@@ -449,12 +433,7 @@ public static partial class Scenes
 		bool snipe = type == BULLET_TYPE.Snipe_1 || type == BULLET_TYPE.Snipe_2 || type == BULLET_TYPE.Snipe_3;
 		NormalBullet bullet = snipe ? go.AddComponent<SnipeBullet>() : go.AddComponent<NormalBullet>();
 		bullet.m_moveSpeed = snipe ? 20f : 15f;
-		if (!snipe)
-		{
-			BoxCollider box = go.AddComponent<BoxCollider>();
-			box.size = new Vector3(16f, 6f, 10f);
-			box.isTrigger = true;
-		}
+		if (!snipe) TriggerBox(go, Vector3.zero, new Vector3(16f, 6f, 10f));
 		return bullet;
 	}
 
@@ -494,16 +473,8 @@ public static partial class Scenes
 		clips.AddRange(extraClips);
 		animation.animations = clips.ToArray();
 
-		BoxCollider body = go.AddComponent<BoxCollider>();
-		body.center = new Vector3(0f, 40f, 0f);
-		body.size = new Vector3(50f, 80f, 10f);
-		body.isTrigger = true;
-
-		GameObject head = Obj("Head", go.transform, new Vector3(0f, 96f, 0f));
-		head.tag = "Head";
-		BoxCollider headBox = head.AddComponent<BoxCollider>();
-		headBox.size = new Vector3(36f, 32f, 10f);
-		headBox.isTrigger = true;
+		TriggerBox(go, new Vector3(0f, 40f, 0f), new Vector3(50f, 80f, 10f));
+		GameObject head = HeadTarget(go, 96f, new Vector3(36f, 32f, 10f));
 		head.AddComponent<Head>().Enemy = go;
 
 		GameObject hpGroup = Obj("HP", go.transform, new Vector3(0f, 130f, 0f));
@@ -546,9 +517,7 @@ public static partial class Scenes
 	{
 		EnemyZombie03 zombie = Zombie<EnemyZombie03>("Zombie03", "Zombie3_", ENEMY_TYPE.ENEMY_ZOMBIE_03, 60);
 		GameObject go = Obj("ZombieShield", zombie.transform, new Vector3(-40f, 45f, 0f));
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = new Vector3(36f, 90f, 10f);
-		box.isTrigger = true;
+		TriggerBox(go, Vector3.zero, new Vector3(36f, 90f, 10f));
 		ZombieShield shield = go.AddComponent<ZombieShield>();
 		shield.name = "ZombieShield_";
 		shield.master = zombie;
@@ -559,6 +528,25 @@ public static partial class Scenes
 		shield.spriteAnimation.animations = new SpriteAnimationClip[] { walk, Clip("ZombieShield_Attack", 0.6f), Clip("ZombieShield_Dead", 0.6f) };
 		zombie.shield = shield;
 		return zombie;
+	}
+
+	/// <summary>A trigger collider on go (bodies, heads, shields, bullets and hurricanes are hit by trigger).</summary>
+	static BoxCollider TriggerBox(GameObject go, Vector3 center, Vector3 size)
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.center = center;
+		box.size = size;
+		box.isTrigger = true;
+		return box;
+	}
+
+	/// <summary>The "Head" child (tagged Head: a hit there is a headshot) at height y above the body.</summary>
+	static GameObject HeadTarget(GameObject body, float y, Vector3 size)
+	{
+		GameObject head = Obj("Head", body.transform, new Vector3(0f, y, 0f));
+		head.tag = "Head";
+		TriggerBox(head, Vector3.zero, size);
+		return head;
 	}
 
 	static EnemyThrowZombie ThrowZombie()
@@ -586,10 +574,7 @@ public static partial class Scenes
 		GameObject go = Obj("GoldDrop");
 		go.AddComponent<SpriteRenderer>();
 		GoldDrop gold = go.AddComponent<GoldDrop>();
-		Animation animation = go.AddComponent<Animation>();
-		animation.playAutomatically = false;
-		animation.AddClip(new AnimationClip("GoldBounce", 0.5f));
-		gold.animation = animation;
+		gold.animation = Anim(go, 0.5f, null, "GoldBounce");
 		gold.shadow = Obj("Shadow", go.transform, new Vector3(0f, -10f, 0f));
 		gold.speed = 900f;
 		// The coins fly to the gold counter at the top left.
@@ -685,9 +670,7 @@ public static partial class Scenes
 		ui.Text_BullentNum = Text("Bullets", battleUI.transform);
 		ui.Text_Capacity = Text("Capacity", battleUI.transform);
 		ui.Text_BulletCost = Text("BulletCost", battleUI.transform);
-		ui.Anim_BulletCost = ui.Text_BulletCost.gameObject.AddComponent<Animation>();
-		ui.Anim_BulletCost.playAutomatically = false;
-		ui.Anim_BulletCost.AddClip(new AnimationClip("BulletCost", 0.6f));
+		ui.Anim_BulletCost = Anim(ui.Text_BulletCost.gameObject, 0.6f, null, "BulletCost");
 
 		// The current weapon's icon (ShowCurrentWeaponIcon) and the bar's slots (BindingWeaponIcons copies the icons into them).
 		GameObject current = Obj("CurrentWeapon", battleUI.transform);
@@ -766,9 +749,7 @@ public static partial class Scenes
 		ui.Panel_BoughtNBomb = Obj("BuyNBombPanel", go.transform);
 		Button("BuyNBomb", ui.Panel_BoughtNBomb.transform, ui, "Invoke_BuyNBomb");
 		Button("CloseNBomb", ui.Panel_BoughtNBomb.transform, ui, "Invoke_CloseNBombPanel");
-		ui.Anim_GainGold = ui.Text_Gold.gameObject.AddComponent<Animation>();
-		ui.Anim_GainGold.playAutomatically = false;
-		ui.Anim_GainGold.AddClip(new AnimationClip("GainGold", 0.4f));
+		ui.Anim_GainGold = Anim(ui.Text_Gold.gameObject, 0.4f, null, "GainGold");
 		ui.Character_Icons = new GameObject[6];
 		for (int i = 0; i < ui.Character_Icons.Length; i++)
 			ui.Character_Icons[i] = Obj("Character_" + (CHARACTER)i, battleUI.transform);
@@ -788,19 +769,13 @@ public static partial class Scenes
 		gameOver.mask = Obj("Mask", go.transform);
 
 		GameObject failed = Obj("Pic_Failed", go.transform);
-		Animation failedAnim = failed.AddComponent<Animation>();
-		failedAnim.playAutomatically = false;
-		AnimationClip failedClip = new AnimationClip("Failed", 1.5f);
-		failedClip.events.Add(new AnimationEvent { time = 1.5f, functionName = "AnimationEnd" });
-		failedAnim.AddClip(failedClip);
+		Anim(failed, 1.5f, "AnimationEnd", "Failed");
 		failed.AddComponent<AnimationEndCallBack>();
 		Text("FailedText", failed.transform, "Failed");
 		gameOver.Pic_Failed = failed;
 
 		GameObject confirm = Obj("ConfirmPanel", go.transform, false);
-		gameOver.confirmPanel = confirm.AddComponent<Animation>();
-		gameOver.confirmPanel.playAutomatically = false;
-		gameOver.confirmPanel.AddClip(new AnimationClip("ConfirmPop", 0.3f));
+		gameOver.confirmPanel = Anim(confirm, 0.3f, null, "ConfirmPop");
 		gameOver.describe = Text("Describe", confirm.transform);
 		gameOver.needGemNum = Text("NeedGem", confirm.transform);
 		Button("ConfirmRevive", confirm.transform, gameOver, "ConfirmCallBack");

@@ -38,8 +38,7 @@ public static partial class Scenes
 		BuildSkillBar(parts);
 
 		// The N-bomb shakes the camera with its own clip.
-		Animation shake = GameObject.Find("Main Camera").GetComponent<Animation>();
-		shake.AddClip(new AnimationClip("NBomb", 0.6f));
+		parts.cameraShake.AddClip(new AnimationClip("NBomb", 0.6f));
 
 		parts.logic.m_ResultManager = Prefab(() => ResultScreen().gameObject).GetComponent<ResultManager>();
 	}
@@ -67,16 +66,8 @@ public static partial class Scenes
 		animation.animations = clips.ToArray();
 		animation.clip = walk;
 
-		BoxCollider body = go.AddComponent<BoxCollider>();
-		body.center = new Vector3(0f, 60f, 0f);
-		body.size = new Vector3(90f, 120f, 10f);
-		body.isTrigger = true;
-
-		GameObject head = Obj("Head", go.transform, new Vector3(0f, 135f, 0f));
-		head.tag = "Head";
-		BoxCollider headBox = head.AddComponent<BoxCollider>();
-		headBox.size = new Vector3(50f, 40f, 10f);
-		headBox.isTrigger = true;
+		TriggerBox(go, new Vector3(0f, 60f, 0f), new Vector3(90f, 120f, 10f));
+		GameObject head = HeadTarget(go, 135f, new Vector3(50f, 40f, 10f));
 
 		GameObject hpGroup = Obj("HP", go.transform, new Vector3(0f, 175f, 0f));
 		UIProgressBar hpBar = Obj("BossHpBar", hpGroup.transform).AddComponent<UIProgressBar>();
@@ -121,9 +112,7 @@ public static partial class Scenes
 		spin.wrapMode = WrapMode.Loop;
 		animation.animations = new SpriteAnimationClip[] { spin };
 		animation.clip = spin;
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.center = new Vector3(0f, 60f, 0f);
-		box.isTrigger = true;
+		TriggerBox(go, new Vector3(0f, 60f, 0f), Vector3.one);
 		Hurricane hurricane = go.AddComponent<Hurricane>();
 		hurricane.hpBar = Obj("HurricaneHpBar", go.transform, new Vector3(0f, 130f, 0f)).AddComponent<UIProgressBar>();
 		return hurricane;
@@ -245,18 +234,13 @@ public static partial class Scenes
 
 		Transform root = Obj("Root_ResultUI", go.transform, false).transform;
 		result.Root_ResultUI = root.gameObject;
-		result.Text_GainCoins = Text("Text_GainCoins", root);
-		result.Text_PackageCoins = Text("Text_PackageCoins", root);
-		result.Text_GetExp = Text("Text_GetExp", root);
-		result.Bar_EXP = Obj("Bar_EXP", root).AddComponent<UIProgressBar>();
+		FieldsUnder(result, root, "Text_GainCoins", "Text_PackageCoins", "Text_GetExp", "Bar_EXP");
 		result.GetExpAnimation = Art("GetExpAnimation", root).GetComponent<Animation>();
 		result.Obj_NeedExp = Obj("Obj_NeedExp", root);
 		result.Text_NeedExp = Text("Text_NeedExp", result.Obj_NeedExp.transform);
 		result.obj_Combo = Obj("obj_Combo", root);
 		result.Text_ComboBonus = Text("Text_ComboBonus", result.obj_Combo.transform);
-		result.Add_Pic = Art("Add_Pic", root);
-		result.Text_Extra_GainCoins = Text("Text_Extra_GainCoins", root);
-		result.Text_Extra_Exp = Text("Text_Extra_Exp", root);
+		FieldsUnder(result, root, "Add_Pic", "Text_Extra_GainCoins", "Text_Extra_Exp");
 
 		// The level-up panel: its texts stay blank until a level-up fills them.
 		Transform levelUp = Art("LevelUpPanel", root).transform;
@@ -278,9 +262,7 @@ public static partial class Scenes
 		Transform reward = Art("RewardPanel", root).transform;
 		reward.gameObject.SetActive(false);
 		result.RewardPanel = reward.GetComponent<Animation>();
-		result.Text_RewardNUm = Text("Text_RewardNUm", reward);
-		result.Text_RewardEXPPanel = Text("Text_RewardEXPPanel", reward);
-		result.Text_RewardCoinPanel = Text("Text_RewardCoinPanel", reward);
+		FieldsUnder(result, reward, "Text_RewardNUm", "Text_RewardEXPPanel", "Text_RewardCoinPanel");
 
 		// The touch that goes on (a tap anywhere; `tap TouchScreen` touches it).
 		result.TouchScreen = Make<PackedSprite>("TouchScreen", root);
@@ -303,11 +285,7 @@ public static partial class Scenes
 	{
 		GameObject go = Obj(name);
 		go.AddComponent<MeshRenderer>();
-		Animation open = go.AddComponent<Animation>();
-		open.playAutomatically = false;
-		AnimationClip clip = new AnimationClip("BoxOpen", 1f);
-		clip.events.Add(new AnimationEvent { time = 1f, functionName = "AnimationCallback" });
-		open.AddClip(clip);
+		Animation open = Anim(go, 1f, "AnimationCallback", "BoxOpen");
 		Text("BoxLabel", go.transform, label);
 		OpenBoxListener box = go.AddComponent<OpenBoxListener>();
 		box.animation = open;

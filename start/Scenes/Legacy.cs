@@ -58,7 +58,8 @@ public static partial class Scenes
 	static void MainMenu()
 	{
 		MainCamera();
-		LegacyAudio();
+		// The music and sound players (each Awake makes itself the one in use).
+		SoundPlayers(null, "Music");
 		Make<InitLogic>("InitLogic");
 
 		GameObject background = Obj("BackGround");
@@ -119,7 +120,7 @@ public static partial class Scenes
 	static void Game()
 	{
 		MainCamera();
-		LegacyAudio();
+		SoundPlayers(null, "Music");
 
 		GameUIController game = Obj("GameUIController").AddComponent<GameUIController>();
 		MainLogic logic = Obj("MainLogic").AddComponent<MainLogic>();
@@ -164,14 +165,10 @@ public static partial class Scenes
 
 		// The weapon creator: weapon index, colour and stars, shown as text.
 		CreateWeapon creator = Obj("WeaponCreator", group).AddComponent<CreateWeapon>();
-		creator.colorBtn = Obj("ColorBtn", creator.transform).AddComponent<UIStateToggleBtn>();
+		creator.colorBtn = Control<UIStateToggleBtn>("ColorBtn", creator.transform, creator, "ChangeColor");
 		creator.colorBtn.stateNames = new string[] { "White", "Red", "Blue", "Green" };
-		creator.colorBtn.scriptWithMethodToInvoke = creator;
-		creator.colorBtn.methodToInvoke = "ChangeColor";
-		creator.starBtn = Obj("StarBtn", creator.transform).AddComponent<UIStateToggleBtn>();
+		creator.starBtn = Control<UIStateToggleBtn>("StarBtn", creator.transform, creator, "ChangeStar");
 		creator.starBtn.stateNames = new string[] { "1", "2", "3", "4", "5" };
-		creator.starBtn.scriptWithMethodToInvoke = creator;
-		creator.starBtn.methodToInvoke = "ChangeStar";
 		creator.text = Text("WeaponText", creator.transform);
 		Fill(creator);
 		Button("NextWeapon", creator.transform, creator, "Next");
@@ -208,18 +205,5 @@ public static partial class Scenes
 
 		// The message test: Receive_Msg to the group (no script receives it).
 		Obj("Test", group).AddComponent<Test>().m_ObjTarget = group.gameObject;
-	}
-
-	/// <summary>The music and sound players of a legacy scene (each Awake makes itself the one in use).</summary>
-	static void LegacyAudio()
-	{
-		GameObject sound = Obj("SoundController");
-		for (int i = 0; i < 4; i++) sound.AddComponent<AudioSource>();
-		SoundController soundController = Add<SoundController>(sound);
-		soundController.soundArray = new AudioClip[SoundNames.Length];
-		for (int i = 0; i < SoundNames.Length; i++) soundController.soundArray[i] = AudioClip.Create(SoundNames[i], 1f);
-
-		AudioManager audio = Make<AudioManager>("AudioManager");
-		audio.musicSource.clip = AudioClip.Create("Music", 60f);
 	}
 }

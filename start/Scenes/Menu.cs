@@ -73,7 +73,7 @@ public static partial class Scenes
 		Make<GoldAndGemShow>("GoldAndGemShow", parts.uiRoot);
 		Make<SomeTipsManager>("SomeTipsManager", parts.uiRoot);
 		Make<NewMenuUIController>("NewMenuUIController", parts.uiRoot);
-		Make<PlotDialogManager>("PlotDialogManager", parts.uiRoot);
+		PlotDialogs(parts.uiRoot);
 
 		MenuStagePanel(parts);
 		MenuWeaponShopPanel(parts);

@@ -180,10 +180,7 @@ public static partial class Scenes
 		Button("button_EvolveWithMaterials", pay, evolution, "Invoke_EvolutionWithMaterial");
 		Button("button_EvolveWithGems", pay, evolution, "Invoke_EvoltionWithGem");
 		Button("button_ClosePay", pay, evolution, "Invoke_ClosePanel");
-		evolution.costText1 = Text("costText1", pay);
-		evolution.costText2 = Text("costText2", pay);
-		evolution.coinPic = Art("coinPic", pay);
-		evolution.gemPic = Art("gemPic", pay);
+		FieldsUnder(evolution, pay, "costText1", "costText2", "coinPic", "gemPic");
 		Fill(evolution);
 		return root;
 	}
@@ -204,13 +201,7 @@ public static partial class Scenes
 		skill.baseWeapon = Border("skillBaseWeapon", main);
 		skill.itemWeapons = new WeaponBorder[4];
 		for (int i = 0; i < 4; i++) skill.itemWeapons[i] = Border("skillItemWeapon" + (i + 1), main);
-		skill.obj_SelectBase = Art("obj_SelectBase", main);
-		skill.obj_SelectItem = Art("obj_SelectItem", main);
-		skill.text_SkillName = Text("text_SkillName", main);
-		skill.text_SkillLevel = Text("text_SkillLevel", main);
-		skill.text_CostCoins = Text("text_CostCoins", main);
-		skill.text_CostGems = Text("text_CostGems", main);
-		skill.text_Probability = Text("text_Probability", main);
+		FieldsUnder(skill, main, "obj_SelectBase", "obj_SelectItem", "text_SkillName", "text_SkillLevel", "text_CostCoins", "text_CostGems", "text_Probability");
 		return root;
 	}
 
@@ -223,10 +214,8 @@ public static partial class Scenes
 		card.weaponSprite = card.weaponTexture;
 		card.mask = Obj("mask", card.transform).AddComponent<UIButton>();
 		card.pre_ExpCard = Prefab(() => ExperienceCard("ExperienceCard"));
-		Fill(card);
 		// An experience card's face is made from pre_ExpCard on first use.
-		Object.DestroyImmediate(card.obj_ExperienceCard);
-		card.obj_ExperienceCard = null;
+		Fill(card, "obj_ExperienceCard");
 		card.gameObject.AddComponent<CardTapName>().button = card.mask.gameObject;
 		return card;
 	}
@@ -276,8 +265,7 @@ public static partial class Scenes
 		info.title_WeaponLevel = Text(prefix + "_Level", weapon.transform);
 		info.anim_Weapon = Obj("anim_Weapon", weapon.transform);
 		info.anim_Weapon.AddComponent<SpriteAnimation>();
-		info.obj_Stars = new List<GameObject>();
-		for (int i = 0; i < 5; i++) info.obj_Stars.Add(Art("star" + (i + 1), weapon.transform));
+		info.obj_Stars = Arts("star", weapon.transform, 5);
 		Fill(info);
 		return info;
 	}
@@ -295,19 +283,15 @@ public static partial class Scenes
 		detail.weaponSprite = Obj("weaponSprite", plane);
 		detail.weaponSprite.AddComponent<SpriteAnimation>();
 		// The toggle's state is the weapon's lock (LOCK_STATE: 0 unlocked, 1 locked).
-		detail.btn_lockWeapon = Obj("button_LockWeapon", plane).AddComponent<UIStateToggleBtn>();
+		detail.btn_lockWeapon = Control<UIStateToggleBtn>("button_LockWeapon", plane, detail, "Invoke_LockWeapon");
 		detail.btn_lockWeapon.stateNames = new string[] { "Unlocked", "Locked" };
-		detail.btn_lockWeapon.scriptWithMethodToInvoke = detail;
-		detail.btn_lockWeapon.methodToInvoke = "Invoke_LockWeapon";
 		// The result's "touch the screen" mask; the screens that show a result set its method.
 		detail.maskBtn = Obj("DetailMask", plane).AddComponent<UIButton>();
 		detail.pic_TouchScreen = Obj("pic_TouchScreen", plane).AddComponent<PackedSprite>();
-		detail.listRarity = new List<GameObject>();
-		for (int i = 0; i < 5; i++) detail.listRarity.Add(Art("rarity" + (i + 1), plane));
-		detail.frameColor = new List<GameObject>();
-		for (int i = 0; i < 3; i++) detail.frameColor.Add(Art("frameColor" + (i + 1), plane));
+		detail.listRarity = Arts("rarity", plane, 5);
+		detail.frameColor = Arts("frameColor", plane, 3);
 		Fill(detail);
-		foreach (Transform part in new List<Transform>(ChildrenOf(detail.transform)))
+		foreach (Transform part in ChildrenOf(detail.transform))
 			if (part != plane) part.parent = plane;
 		return detail;
 	}

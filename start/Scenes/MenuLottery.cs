@@ -22,7 +22,7 @@ public static partial class Scenes
 		// The pools and the player's gold and gems.
 		menu.root_MainPanel = Obj("LotteryMain", t);
 		Transform main = menu.root_MainPanel.transform;
-		TextFields(menu, main, "text_FriendValueBtn", "text_CurFriendValue", "text_CurGem", "text_FriendLotteryTimes", "text_GemLotteryTimes");
+		FieldsUnder(menu, main, "text_FriendValueBtn", "text_CurFriendValue", "text_CurGem", "text_FriendLotteryTimes", "text_GemLotteryTimes");
 		LotteryPools(menu, main);
 
 		// The reveal.
@@ -53,7 +53,7 @@ public static partial class Scenes
 		draws.obj_TipDialog = Obj("LotteryTipDialog", draws.transform);
 		Transform tip = draws.obj_TipDialog.transform;
 		draws.anim_DetailLotteryInfo = draws.obj_TipDialog.AddComponent<Animation>();
-		TextFields(draws, tip, "text_Head", "text_FirstLine", "text_SeconsLine", "text_ThirdLine", "text_Coins", "text_LotteryCounts", "text_TwoLine", "text_ThreeLine");
+		FieldsUnder(draws, tip, "text_Head", "text_FirstLine", "text_SeconsLine", "text_ThirdLine", "text_Coins", "text_LotteryCounts", "text_TwoLine", "text_ThreeLine");
 		menu.button_ConfirmLottery = Button("Button_ConfirmDraw", tip, draws, "Invoke_Confirm").gameObject;
 		menu.button_CancelLottery = Button("Button_CancelDraw", tip, draws, "Invoke_Cancel").gameObject;
 		menu.button_OKLottery = Button("Button_OKDraw", tip, draws, "Invoke_UploadEndTeachNode").gameObject;
@@ -80,7 +80,7 @@ public static partial class Scenes
 
 		NewGashapon_UIControl ui = Obj("NewGashapon_UIControl", p).AddComponent<NewGashapon_UIControl>();
 		ui.obj_UniqueParent = pools.obj_UniqueOne.gameObject;
-		TextFields(ui, ui.obj_UniqueParent.transform, "one_TitleCounts", "one_MaxTimes", "one_CostGems", "one_TitleTimes", "one_TitleTimesBG");
+		FieldsUnder(ui, ui.obj_UniqueParent.transform, "one_TitleCounts", "one_MaxTimes", "one_CostGems", "one_TitleTimes", "one_TitleTimesBG");
 		Button("Button_UniqueDraw", ui.obj_UniqueParent.transform, ui, "Invoke_UniqueBtn");
 		Fill(ui);
 		pools.Script_NewGashaponUIControl = ui;
@@ -90,9 +90,8 @@ public static partial class Scenes
 		SimpleWeaponInfo prize = Obj("PoolPrize", p).AddComponent<SimpleWeaponInfo>();
 		prize.sprite = Obj("sprite", prize.transform).AddComponent<SpriteAnimation>();
 		prize.attribute = Obj("attribute", prize.transform).AddComponent<SpriteAnimation>();
-		prize.obj_Stars = new System.Collections.Generic.List<GameObject>();
-		for (int i = 1; i <= 6; i++) prize.obj_Stars.Add(Art("Star" + i, prize.transform));
-		TextFields(prize, prize.transform, "nameParent", "name", "attack", "rate", "capacity", "maxLevel", "weaponLevel",
+		prize.obj_Stars = Arts("Star", prize.transform, 6);
+		FieldsUnder(prize, prize.transform, "nameParent", "name", "attack", "rate", "capacity", "maxLevel", "weaponLevel",
 			"monopolize_Deac_1", "monopolize_Deac_2", "normalGems_Deac_1", "material_Descript", "material_Deac_1");
 		Fill(prize);
 		pools.Script_WebWeaponInfo = prize;
@@ -101,11 +100,7 @@ public static partial class Scenes
 	/// <summary>A pool page; paging plays its slide clips and waits their length.</summary>
 	static Animation Pool(string name, Transform parent)
 	{
-		Animation pool = Obj(name, parent).AddComponent<Animation>();
-		pool.playAutomatically = false;
-		foreach (string clip in new[] { "Anim_MoveLeft", "Anim_MoveRight", "anim_GemLottery", "anim_FriendLottery" })
-			pool.AddClip(new AnimationClip(clip, 0.4f));
-		return pool;
+		return Anim(Obj(name, parent), 0.4f, null, "Anim_MoveLeft", "Anim_MoveRight", "anim_GemLottery", "anim_FriendLottery");
 	}
 
 	static SpriteAnimation SpriteClip(string name, Transform parent, SpriteAnimationClip clip)

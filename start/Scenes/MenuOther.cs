@@ -1,8 +1,7 @@
 /*
  * The menu's other panel (Prefabs/Panel_Other, built on first use): the settings (music and sound
  * volume, the password, bag and friend-list expansion) and the social screen (friends, friend
- * requests, search by id), whose buttons share the settings' main panel. Also the parts of the
- * server loading overlay (ServerLoading) that the scenes need.
+ * requests, search by id), whose buttons share the settings' main panel.
  */
 using UnityEngine;
 using static SceneKit;
@@ -81,15 +80,5 @@ public static partial class Scenes
 		Fill(social);
 		Fill(friends);
 		return panel;
-	}
-
-	/// <summary>
-	/// The error panel's buttons of the server loading overlay (made in Managers): retry the call
-	/// that failed, or quit.
-	/// </summary>
-	public static void ServerLoadingParts(ServerLoading s)
-	{
-		Button("Button_ErrorConfirm", s.ErrorPanel.transform, s, "Invoke_ErrorConfirm");
-		Button("Button_ErrorCancel", s.ErrorPanel.transform, s, "Invoke_ErrorCancel");
 	}
 }

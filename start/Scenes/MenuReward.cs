@@ -4,7 +4,6 @@
  * (they live for the whole menu, the panel is opened by the menu's Button_Reward); and the daily
  * login award (DailyAward) with its three popups.
  */
-using System.Reflection;
 using UnityEngine;
 using static SceneKit;
 
@@ -21,12 +20,8 @@ public static partial class Scenes
 		controller.obj_RewardParent = panel;
 
 		// The two tabs: each (re)builds its list as it opens.
-		UIRadioBtn daily = Obj("Button_DailyAward", panel.transform).AddComponent<UIRadioBtn>();
-		daily.scriptWithMethodToInvoke = manager;
-		daily.methodToInvoke = "Invoke_DailyEntrance";
-		UIRadioBtn achievement = Obj("Button_AchievementAward", panel.transform).AddComponent<UIRadioBtn>();
-		achievement.scriptWithMethodToInvoke = manager;
-		achievement.methodToInvoke = "Invoke_AchieveementEntrance";
+		UIRadioBtn daily = Control<UIRadioBtn>("Button_DailyAward", panel.transform, manager, "Invoke_DailyEntrance");
+		UIRadioBtn achievement = Control<UIRadioBtn>("Button_AchievementAward", panel.transform, manager, "Invoke_AchieveementEntrance");
 		controller.btn_DailyAward = daily;
 		controller.btn_SuccessAward = achievement;
 		manager.button_Daily = daily.gameObject;
@@ -102,16 +97,5 @@ public static partial class Scenes
 		FieldsUnder(award, award.obj_ServerActivityParent.transform, "serverActivity_Head", "serveerActivity_Content", "serverActivity_GemCount");
 		Button("Button_CloseServerActivity", award.obj_ServerActivityParent.transform, award, "Invoke_CloseServerActivity");
 		award.obj_ServerActivityParent.SetActive(false);
-	}
-
-	/// <summary>Sets the named fields of c to new children of parent named after them (art, or the field's component).</summary>
-	static void FieldsUnder(Component c, Transform parent, params string[] fields)
-	{
-		foreach (string name in fields)
-		{
-			FieldInfo field = c.GetType().GetField(name);
-			object value = field.FieldType == typeof(GameObject) ? (object)Art(name, parent) : Obj(name, parent).AddComponent(field.FieldType);
-			field.SetValue(c, value);
-		}
 	}
 }

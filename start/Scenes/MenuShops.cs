@@ -8,13 +8,6 @@ using static SceneKit;
 
 public static partial class Scenes
 {
-	static GameObject[] Texts(string name, Transform parent, int count)
-	{
-		GameObject[] texts = new GameObject[count];
-		for (int i = 0; i < count; i++) texts[i] = Text(name + (i + 1), parent).gameObject;
-		return texts;
-	}
-
 	static partial void MenuShops(MenuParts parts)
 	{
 		// ShopController keeps itself across scene loads (DontDestroyOnLoad), so a menu loaded again
@@ -54,20 +47,19 @@ public static partial class Scenes
 			shop.givePics[i] = Art("givePic" + (i + 1), item);
 			shop.giveGems[i] = Text("giveGems" + (i + 1), item);
 		}
-		shop.Dis = new GameObject[7];
-		for (int i = 0; i < 7; i++) shop.Dis[i] = Art("Dis" + (i + 1), shop.obj_GemItemsParent.transform);
+		shop.Dis = Arts("Dis", shop.obj_GemItemsParent.transform, 7).ToArray();
 		shop.obj_NewPlayerParent = Obj("NewPlayerGift", panel);
-		TextFields(shop, shop.obj_NewPlayerParent.transform, "newGift_Gems", "newGift_Coins", "newGift_AwardD");
+		FieldsUnder(shop, shop.obj_NewPlayerParent.transform, "newGift_Gems", "newGift_Coins", "newGift_AwardD");
 		shop.obj_GenericGiftPar = Obj("GenericGift", panel);
-		TextFields(shop, shop.obj_GenericGiftPar.transform, "gift_Gems", "gift_AwardD", "gift_Cards", "gift_ScreenItems");
-		TextFields(shop, panel, "SomeGift_RMB");
+		FieldsUnder(shop, shop.obj_GenericGiftPar.transform, "gift_Gems", "gift_AwardD", "gift_Cards", "gift_ScreenItems");
+		FieldsUnder(shop, panel, "SomeGift_RMB");
 		shop.buyBtn = Button("Button_BuyGiftPack", panel, shop, "");
 		shop.NBombItem = Obj("NBombItem", panel);
 		Button("Button_BuyClearScreenItem", shop.NBombItem.transform, shop, "INvoke_SimpleClearScreenItem");
 		shop.itemCounts = Text("itemCounts", shop.NBombItem.transform);
 		shop.itemPrice = Text("itemPrice", shop.NBombItem.transform);
 		shop.obj_PersistTipsParent = Obj("PersistTips", panel);
-		TextFields(shop, shop.obj_PersistTipsParent.transform, "title_Line_1", "title_Line_2", "title_Line_3");
+		FieldsUnder(shop, shop.obj_PersistTipsParent.transform, "title_Line_1", "title_Line_2", "title_Line_3");
 		shop.obj_BGParent = Art("BG", panel);
 		Button("Button_CloseGemShop", panel, shop, "Invoke_CloseShopPanel");
 		Fill(shop);
@@ -112,10 +104,8 @@ public static partial class Scenes
 		gifts.giftPanel = Obj("GiftPanel", gifts.transform);
 		Transform panel = gifts.giftPanel.transform;
 		// Three amounts, then the seven lines of a pack's description.
-		gifts.freeGift_TextNums = new SpriteText[3 + GlobalText_StandAlone.GiftOne1_Describe.Length];
-		for (int i = 0; i < gifts.freeGift_TextNums.Length; i++) gifts.freeGift_TextNums[i] = Text("freeGift_Text" + (i + 1), panel);
-		gifts.ItemBorders = new GameObject[3];
-		for (int i = 0; i < 3; i++) gifts.ItemBorders[i] = Art("ItemBorder" + (i + 1), panel);
+		gifts.freeGift_TextNums = Texts("freeGift_Text", panel, 3 + GlobalText_StandAlone.GiftOne1_Describe.Length);
+		gifts.ItemBorders = Arts("ItemBorder", panel, 3).ToArray();
 		gifts.ItemBase = Obj("ItemBase", panel, false);
 		gifts.Items = new GameObject[4];
 		string[] items = { "Gold", "Gem", "DoubleReward", "NBomb" };

@@ -26,9 +26,6 @@ public static partial class Scenes
 
 	static partial void MenuStagePanel(MenuParts parts)
 	{
-		// The combat values the stage menu reads before any battle (CombatData.soloStages).
-		BattleTuning();
-
 		GameObject panel = Obj("Panel_Stage", parts.uiRoot);
 		parts.menu.Panel_Stage = panel;
 		UIMenu_Stage stage = Obj("UIMenu_Stage", panel.transform).AddComponent<UIMenu_Stage>();
@@ -51,11 +48,8 @@ public static partial class Scenes
 
 		// The head of the map: back, the normal/event switch, the notice board.
 		stage.Button_Back = Button("Button_Back", root, stage, "Invoke_Back").gameObject;
-		UIStateToggleBtn toggle = Obj("Button_Event", root).AddComponent<UIStateToggleBtn>();
-		toggle.scriptWithMethodToInvoke = stage;
-		toggle.methodToInvoke = "ChangeActivityStage";
-		stage.Button_Event = toggle;
-		stage.anim_ActivityBtn = Obj("anim_ActivityBtn", toggle.transform).AddComponent<EasyMotion2D.SpriteAnimation>();
+		stage.Button_Event = Control<UIStateToggleBtn>("Button_Event", root, stage, "ChangeActivityStage");
+		stage.anim_ActivityBtn = Obj("anim_ActivityBtn", stage.Button_Event.transform).AddComponent<EasyMotion2D.SpriteAnimation>();
 		stage.noticeBtnChange = Button("Button_Notice", root, stage, null);
 		stage.obj_DailyTexture = Art("obj_DailyTexture", stage.noticeBtnChange.transform);
 		stage.Title_Event = Text("Title_Event", root);
@@ -96,10 +90,10 @@ public static partial class Scenes
 			chapters.maps.Add(Obj("Map" + (i + 1), area.transform));
 			chapters.pre_SimpleMap.Add(Prefab(() => Art("SimpleMap")));
 		}
-		chapters.anim_Area_1 = AreaAnimation(chapters.areas[0]);
-		chapters.anim_Area_2 = AreaAnimation(chapters.areas[1]);
-		chapters.anim_Area_3 = AreaAnimation(chapters.areas[2]);
-		chapters.anim_Area_4 = AreaAnimation(chapters.areas[3]);
+		chapters.anim_Area_1 = Anim(chapters.areas[0], 0.5f, null, "anim_Area");
+		chapters.anim_Area_2 = Anim(chapters.areas[1], 0.5f, null, "anim_Area");
+		chapters.anim_Area_3 = Anim(chapters.areas[2], 0.5f, null, "anim_Area");
+		chapters.anim_Area_4 = Anim(chapters.areas[3], 0.5f, null, "anim_Area");
 
 		chapters.obj_Chapters = new List<GameObject>();
 		chapters.area_Chapter_UnlockObj = new List<GameObject>();
@@ -121,25 +115,10 @@ public static partial class Scenes
 		Fill(chapters);
 	}
 
-	static Animation AreaAnimation(GameObject area)
-	{
-		Animation anim = area.AddComponent<Animation>();
-		anim.playAutomatically = false;
-		anim.AddClip(new AnimationClip("anim_Area", 0.5f));
-		return anim;
-	}
-
 	/// <summary>The slide of the normal and event maps; its end lets the map switch again (StageAnimEvent).</summary>
 	static Animation SlideAnimation(GameObject map)
 	{
-		Animation anim = map.AddComponent<Animation>();
-		anim.playAutomatically = false;
-		foreach (string name in new[] { "anim_UpToDown", "anim_DownToBottom" })
-		{
-			AnimationClip clip = new AnimationClip(name, 0.5f);
-			clip.events.Add(new AnimationEvent { time = 0.5f, functionName = "ChangeNormalAndActivityAnim" });
-			anim.AddClip(clip);
-		}
+		Animation anim = Anim(map, 0.5f, "ChangeNormalAndActivityAnim", "anim_UpToDown", "anim_DownToBottom");
 		map.AddComponent<StageAnimEvent>();
 		return anim;
 	}
@@ -150,12 +129,7 @@ public static partial class Scenes
 		UIMenu_ChapterActivity activity = Obj(name, parent).AddComponent<UIMenu_ChapterActivity>();
 		activity.obj_Parent = Obj("obj_Parent", activity.transform);
 		Transform p = activity.obj_Parent.transform;
-		activity.obj_AP = Art("obj_AP", p);
-		activity.obj_AP_1 = Art("obj_AP_1", p);
-		activity.obj_Box = Art("obj_Box", p);
-		activity.obj_Coin = Art("obj_Coin", p);
-		activity.pic_BG_1 = Art("pic_BG_1", p);
-		activity.pic_BG_2 = Art("pic_BG_2", p);
+		FieldsUnder(activity, p, "obj_AP", "obj_AP_1", "obj_Box", "obj_Coin", "pic_BG_1", "pic_BG_2");
 		activity.text_Time = Text("text_ActivityTime", p);
 		activity.text_BG_1 = Text("text_ActivityUnit", p);
 		activity.text_BG_2 = Text("text_ActivityName", p, GlobalText.User_Activity);
@@ -169,11 +143,7 @@ public static partial class Scenes
 	{
 		Transform sub = stage.Root_StageSub.transform;
 		stage.obj_substage = Obj("obj_substage", sub);
-		stage.Tittle_CurStage = Text("Tittle_CurStage", sub);
-		stage.Tittle_CurStageSub = Text("Tittle_CurStageSub", sub);
-		stage.obj_StageProgress = Art("obj_StageProgress", sub);
-		stage.obj_GemTip_Three = Art("obj_GemTip_Three", sub);
-		stage.Pic_GemTip_Six = Art("Pic_GemTip_Six", sub);
+		FieldsUnder(stage, sub, "Tittle_CurStage", "Tittle_CurStageSub", "obj_StageProgress", "obj_GemTip_Three", "Pic_GemTip_Six");
 		stage.anim_NormalStage_Head = Art("anim_NormalStage_Head", sub).GetComponent<Animation>();
 		stage.anim_NormalStage_Main = Art("anim_NormalStage_Main", sub).GetComponent<Animation>();
 		stage.normalStageActivityController = ChapterActivity("NormalStageActivity", sub);

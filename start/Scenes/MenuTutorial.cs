@@ -5,8 +5,7 @@
  *   and shields the bottom tabs (ShieldBottom), GameTutorialManager opens the step's lines;
  * - by the Tutorial flags: Tutorial_MenuManager starts the first-day steps, Tutorial_MenuUI points
  *   at the stage doors, the weapon shop's tabs and its top bar, Tutorial_PlotLoading opens the lines.
- * Both speak through the plot dialogue (Plot.cs), which this file gives to the menu's
- * PlotDialogManager.
+ * Both speak through the plot dialogue (Plot.cs) of the menu's PlotDialogManager.
  */
 using UnityEngine;
 using static SceneKit;
@@ -15,8 +14,6 @@ public static partial class Scenes
 {
 	static partial void MenuTutorial(MenuParts parts)
 	{
-		PlotDialogParts(parts.uiRoot.GetComponentInChildren<PlotDialogManager>());
-
 		UIMenu_Tutorial tutorial = Obj("UIMenu_Tutorial", parts.uiRoot).AddComponent<UIMenu_Tutorial>();
 		tutorial.obj_Tutorial = Obj("TutorialMask", tutorial.transform, new Vector3(0, 0, -100));
 		tutorial.obj_GeneralMask = Art("GeneralMask", tutorial.obj_Tutorial.transform);

@@ -38,11 +38,8 @@ public static partial class Scenes
 		shop.sprite = Prefab(ShopWeaponCard).GetComponent<WeaponShopSprite>();
 		shop.pre_BagGift = Prefab(() => ShopCityPanel("Panel_GiftPacks", true));
 		shop.pre_Gems = Prefab(() => ShopCityPanel("Panel_GemPacks", false));
-		Fill(shop);
 		// The gift and gem panels are made from their prefabs on first use.
-		Object.DestroyImmediate(shop.obj_BagGiftPanel);
-		Object.DestroyImmediate(shop.obj_GemsPanel);
-		shop.obj_BagGiftPanel = shop.obj_GemsPanel = null;
+		Fill(shop, "obj_BagGiftPanel", "obj_GemsPanel");
 
 		Transform home = shop.obj_MainPanel.transform;
 		Button("Button_WeaponShop", home, shop, "Invoke_BuyWeaponBtn");
@@ -63,9 +60,7 @@ public static partial class Scenes
 		string[] methods = { "Invoke_OpenWeaponPanel", "Invoke_OpenGemAndGoldShopPanel", "Invoke_OpenSkillPanel", "Invoke_OpenCharactShop" };
 		for (int i = 0; i < 4; i++)
 		{
-			UIStateToggleBtn b = Obj("Tab_" + names[i], tabs.transform).AddComponent<UIStateToggleBtn>();
-			b.scriptWithMethodToInvoke = tabs;
-			b.methodToInvoke = methods[i];
+			UIStateToggleBtn b = Control<UIStateToggleBtn>("Tab_" + names[i], tabs.transform, tabs, methods[i]);
 			tabs.TopButtonList[i] = b;
 			// The tab's picture: a state sprite with no action of its own.
 			tabs.Pic[i] = Obj("Pic_" + names[i], b.transform).AddComponent<UIStateToggleBtn>();
@@ -117,9 +112,8 @@ public static partial class Scenes
 		upgrade.obj_Parent = Obj("WeaponUpgradePanel", upgrade.transform);
 		upgrade.button_UpgradeOne = Button("Button_WeaponUpgradeOne", upgrade.obj_Parent.transform, upgrade, "");
 		upgrade.button_Close = Button("Button_WeaponUpgradeClose", upgrade.obj_Parent.transform, upgrade, "Invoke_Close");
-		TextFields(upgrade, upgrade.obj_Parent.transform, "title_Name", "title_CurLevel", "title_NextLevel", "title_Coin", "title_Gem");
-		foreach (string name in new[] { "bar_Attack", "bar_Rate", "bar_Crit" })
-			typeof(WeaponUpgradeManager).GetField(name).SetValue(upgrade, Obj(name, upgrade.obj_Parent.transform).AddComponent<UIProgressBar>());
+		FieldsUnder(upgrade, upgrade.obj_Parent.transform, "title_Name", "title_CurLevel", "title_NextLevel", "title_Coin", "title_Gem");
+		FieldsUnder(upgrade, upgrade.obj_Parent.transform, "bar_Attack", "bar_Rate", "bar_Crit");
 		upgrade.obj_Parent.SetActive(false);
 	}
 
@@ -181,25 +175,24 @@ public static partial class Scenes
 		Button("Button_Restore", page, shop, "Invoke_Restore");
 
 		Transform popups = Obj("ShopPopups", parts.uiRoot).transform;
-		shop.panel_Success = Obj("panel_BuySuccess", popups);
-		Text("text_BuySuccess", shop.panel_Success.transform, "Thank you! Your purchase is complete.");
-		Button("Button_CloseBuySuccess", shop.panel_Success.transform, shop, "Invoke_CloseBuyTipPanel");
-		shop.panel_failed = Obj("panel_BuyFailed", popups);
-		Text("text_BuyFailed", shop.panel_failed.transform, "The purchase failed: the store did not take the payment.");
-		Button("Button_CloseBuyFailed", shop.panel_failed.transform, shop, "Invoke_CloseBuyTipPanel");
+		shop.panel_Success = ShopPopup(popups, "panel_BuySuccess", "Thank you! Your purchase is complete.", "Button_CloseBuySuccess", shop, "Invoke_CloseBuyTipPanel");
+		shop.panel_failed = ShopPopup(popups, "panel_BuyFailed", "The purchase failed: the store did not take the payment.", "Button_CloseBuyFailed", shop, "Invoke_CloseBuyTipPanel");
 		shop.Processing_Mask = Art("Processing_Mask", popups);
-		shop.Panel_CannotConnectToStore = Obj("Panel_CannotConnectToStore", popups);
-		Text("text_CannotConnectToStore", shop.Panel_CannotConnectToStore.transform, "Cannot connect to the store.");
-		Button("Button_CloseNoStore", shop.Panel_CannotConnectToStore.transform, shop, "Panel_Close");
-		shop.Panel_NothingRestore = Obj("Panel_NothingRestore", popups);
-		Text("text_NothingRestore", shop.Panel_NothingRestore.transform, "Nothing to restore.");
-		Button("Button_CloseNothingRestore", shop.Panel_NothingRestore.transform, shop, "Panel_Close");
-		shop.Panel_SuccessRestore = Obj("Panel_SuccessRestore", popups);
-		Text("text_SuccessRestore", shop.Panel_SuccessRestore.transform, "Remove ads restored.");
-		Button("Button_CloseRestored", shop.Panel_SuccessRestore.transform, shop, "Panel_Close");
+		shop.Panel_CannotConnectToStore = ShopPopup(popups, "Panel_CannotConnectToStore", "Cannot connect to the store.", "Button_CloseNoStore", shop, "Panel_Close");
+		shop.Panel_NothingRestore = ShopPopup(popups, "Panel_NothingRestore", "Nothing to restore.", "Button_CloseNothingRestore", shop, "Panel_Close");
+		shop.Panel_SuccessRestore = ShopPopup(popups, "Panel_SuccessRestore", "Remove ads restored.", "Button_CloseRestored", shop, "Panel_Close");
 		foreach (GameObject p in new[] { shop.panel_Success, shop.panel_failed, shop.Processing_Mask, shop.Panel_CannotConnectToStore, shop.Panel_NothingRestore, shop.Panel_SuccessRestore })
 			p.SetActive(false);
 		Fill(shop);
+	}
+
+	/// <summary>A popup of the store: the panel (panel_NAME or Panel_NAME), its message text_NAME and its close button.</summary>
+	static GameObject ShopPopup(Transform parent, string name, string message, string close, ShopUIManager shop, string method)
+	{
+		GameObject popup = Obj(name, parent);
+		Text("text_" + name.Substring(name.IndexOf('_') + 1), popup.transform, message);
+		Button(close, popup.transform, shop, method);
+		return popup;
 	}
 	#endregion
 
@@ -216,11 +209,10 @@ public static partial class Scenes
 		view.button_Equiped = Button("Button_EquipCharacter", page, view, "");
 		view.button_Upgrade = Button("Button_UpgradeCharacter", page, view, "");
 		view.obj_Money = Obj("obj_Money", page);
-		TextFields(view, view.obj_Money.transform, "title_CostGems", "title_CostCoins", "title_CostRMB", "title_OwnCoins", "title_OwnGems");
-		TextFields(view, page, "title_Name", "title_DescName", "title_Desc", "title_DescBG");
+		FieldsUnder(view, view.obj_Money.transform, "title_CostGems", "title_CostCoins", "title_CostRMB", "title_OwnCoins", "title_OwnGems");
+		FieldsUnder(view, page, "title_Name", "title_DescName", "title_Desc", "title_DescBG");
 		view.pic_OwnEquiped = Art("pic_OwnEquiped", page);
-		foreach (string name in new[] { "bar_Attack", "bar_HP", "bar_Armor" })
-			typeof(CharacterShop_View).GetField(name).SetValue(view, Obj(name, page).AddComponent<UIProgressBar>());
+		FieldsUnder(view, page, "bar_Attack", "bar_HP", "bar_Armor");
 
 		Character_Slider slider = Obj("Character_Slider", managers).AddComponent<Character_Slider>();
 		slider.info_Parent = Obj("CharacterInfo", page);
@@ -243,21 +235,17 @@ public static partial class Scenes
 		upgrade.button_Upgrade = Button("Button_CharacterLevelUp", up, upgrade, "");
 		upgrade.button_OneKey = Button("Button_CharacterMaxLevel", up, upgrade, "");
 		upgrade.button_Close = Button("Button_CharacterUpgradeClose", up, upgrade, "Invoke_Close");
-		TextFields(upgrade, up, "title_Name", "title_Desc", "title_CurLevel", "title_Coin", "title_Gem");
-		upgrade.head_Characters = Heads("UpgradeHead", up);
-		foreach (string name in new[] { "bar_Attack", "bar_HP", "bar_Armor" })
-			typeof(Character_Upgrade).GetField(name).SetValue(upgrade, Obj(name, up).AddComponent<UIProgressBar>());
+		FieldsUnder(upgrade, up, "title_Name", "title_Desc", "title_CurLevel", "title_Coin", "title_Gem");
+		upgrade.head_Characters = Arts("UpgradeHead", up, CharacterCount);
+		FieldsUnder(upgrade, up, "bar_Attack", "bar_HP", "bar_Armor");
 		upgrade.anim_Parent = Obj("anim_Parent", up);
-		foreach (string name in new[] { "anim_Attack", "anim_HP", "anim_Armor" })
-		{
-			Animation anim = Obj(name, upgrade.anim_Parent.transform).AddComponent<Animation>();
+		FieldsUnder(upgrade, upgrade.anim_Parent.transform, "anim_Attack", "anim_HP", "anim_Armor");
+		foreach (Animation anim in new[] { upgrade.anim_Attack, upgrade.anim_HP, upgrade.anim_Armor })
 			anim.AddClip(new AnimationClip("LevelUp", 0.8f));
-			typeof(Character_Upgrade).GetField(name).SetValue(upgrade, anim);
-		}
 		Fill(upgrade);
 
 		ManualSelectCharacters select = Obj("ManualSelectCharacters", managers).AddComponent<ManualSelectCharacters>();
-		select.head_Characters = Heads("Head", page);
+		select.head_Characters = Arts("Head", page, CharacterCount);
 		select.head_Frames = new System.Collections.Generic.List<UIButton>();
 		for (int i = 0; i < CharacterCount; i++)
 			select.head_Frames.Add(Button("Button_SelectCharacter" + (i + 1), select.head_Characters[i].transform, select, ""));
@@ -266,18 +254,6 @@ public static partial class Scenes
 		Fill(select);
 	}
 
-	/// <summary>Texts for the named SpriteText fields of c, as children of parent.</summary>
-	static void TextFields(Component c, Transform parent, params string[] fields)
-	{
-		foreach (string f in fields) c.GetType().GetField(f).SetValue(c, Text(f, parent));
-	}
-
-	static System.Collections.Generic.List<GameObject> Heads(string name, Transform parent)
-	{
-		var heads = new System.Collections.Generic.List<GameObject>();
-		for (int i = 0; i < CharacterCount; i++) heads.Add(Art(name + (i + 1), parent));
-		return heads;
-	}
 	#endregion
 
 	#region slot machines
@@ -293,9 +269,8 @@ public static partial class Scenes
 		slot.ItemHight = 83;
 		slot.slotSpeed = -1000;
 		slot.sprite = Prefab(() => Obj("SlotItem").AddComponent<ItemBase>().gameObject).GetComponent<ItemBase>();
-		slot.Text_GirlDialog = new SpriteText[3];
 		slot.DialogPar = Obj("DialogPar", panel.transform);
-		for (int i = 0; i < 3; i++) slot.Text_GirlDialog[i] = Text("Text_GirlDialog" + (i + 1), slot.DialogPar.transform);
+		slot.Text_GirlDialog = Texts("Text_GirlDialog", slot.DialogPar.transform, 3);
 		slot.SlotBar = new GameObject[3];
 		string[] machines = { "Gold", "GoldAndGem", "Gem" };
 		string[] spins = { "OpenGoldSlot", "OpenGoldAndGemSlot", "OpenGemSlot" };
@@ -315,7 +290,9 @@ public static partial class Scenes
 			typeof(UISlot).GetField("SlotEffect" + (i + 1)).SetValue(slot, Obj("SlotEffect" + (i + 1), machine).AddComponent<Animation>());
 		}
 		Button("Button_SlotGirl", panel.transform, slot, "DialogShow");
-		Button("Button_SlotClose", panel.transform, parts.uiRoot.GetComponentInChildren<State_ManagerTransition>(), "GoToMainMenu");
+		// State_ViewPanel opens and closes the machines as its panel_Plot.
+		State_ManagerTransition view = parts.uiRoot.GetComponentInChildren<State_ManagerTransition>();
+		Button("Button_SlotClose", panel.transform, view, "GoToMainMenu");
 		slot.AK_GetPanel = Obj("AK_GetPanel", panel.transform);
 		Button("Button_CloseAkGet", slot.AK_GetPanel.transform, slot, "Invoke_CloseAkGet");
 		GameObject ak = Obj("Effect_AK1", Obj("Effect_AKPos", slot.AK_GetPanel.transform).transform);
@@ -328,8 +305,6 @@ public static partial class Scenes
 			typeof(SlotFreeLogic).GetField("slot" + i + "LeftTime").SetValue(free, Text("slot" + i + "LeftTime", panel.transform, "00:00:00"));
 		Fill(free);
 
-		// State_ViewPanel opens and closes the machines as its panel_Plot.
-		State_ManagerTransition view = parts.uiRoot.GetComponentInChildren<State_ManagerTransition>();
 		Object.DestroyImmediate(view.panel_Plot);
 		view.panel_Plot = panel;
 		panel.SetActive(false);

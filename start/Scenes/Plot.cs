@@ -20,13 +20,14 @@ public static partial class Scenes
 	static readonly string[] PlotSpeakers = { "Guide", "Captain" };
 	static readonly DialogNPCExpression_Type[] PlotExpressions = { DialogNPCExpression_Type.Normal, DialogNPCExpression_Type.Angry };
 
-	/// <summary>Gives a PlotDialogManager its dialogue prefab; the dialogue itself is made on the first line.</summary>
-	public static void PlotDialogParts(PlotDialogManager manager)
+	/// <summary>A PlotDialogManager with its dialogue prefab; the dialogue itself is made on the first line.</summary>
+	public static PlotDialogManager PlotDialogs(Transform parent = null)
 	{
-		if (manager.obj_PlotDialog != null) UnityEngine.Object.DestroyImmediate(manager.obj_PlotDialog);
-		manager.obj_PlotDialog = null;
+		PlotDialogManager manager = Obj("PlotDialogManager", parent).AddComponent<PlotDialogManager>();
+		Fill(manager, "obj_PlotDialog");
 		manager.obj_PrefabDialog = Prefab(() => PlotDialog(manager));
 		manager.DebugChapterName = string.Empty;
+		return manager;
 	}
 
 	static GameObject PlotDialog(PlotDialogManager manager)
@@ -102,7 +103,7 @@ public static partial class Scenes
 	static void StoryPlot()
 	{
 		MainCamera();
-		PlotDialogParts(Make<PlotDialogManager>("PlotDialogManager"));
+		PlotDialogs();
 		// The skip button ends the stage-9 and stage-105 stories through it.
 		Make<GameTutorialManager>("GameTutorialManager");
 		StoryPlotSceneLogic logic = Make<StoryPlotSceneLogic>("StoryPlotSceneLogic");
@@ -118,7 +119,7 @@ public static partial class Scenes
 	{
 		Make<GameTutorialManager>("GameTutorialManager");
 		Make<Tutorial_PlotLoading>("Tutorial_PlotLoading");
-		PlotDialogParts(Make<PlotDialogManager>("PlotDialogManager"));
+		PlotDialogs();
 		return Make<UIBattle_Tutorial>("UIBattle_Tutorial", hud);
 	}
 }

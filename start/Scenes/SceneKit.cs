@@ -53,14 +53,17 @@ public static class SceneKit
 		return Add<T>(Obj(name, parent));
 	}
 
-	/// <summary>Fills the unset public fields of engine and kit types with placeholders named after the field.</summary>
-	public static void Fill(Component c)
+	/// <summary>
+	/// Fills the unset public fields of engine and kit types with placeholders named after the field;
+	/// the fields named in leave stay unset (the code fills them itself).
+	/// </summary>
+	public static void Fill(Component c, params string[] leave)
 	{
 		for (Type t = c.GetType(); t != null && t.Assembly != s_Stubs; t = t.BaseType)
 		{
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 			{
-				if (f.IsInitOnly || f.GetValue(c) != null) continue;
+				if (f.IsInitOnly || f.GetValue(c) != null || Array.IndexOf(leave, f.Name) >= 0) continue;
 				object value = Placeholder(f.FieldType, f.Name, c.transform);
 				if (value != null) f.SetValue(c, value);
 			}
@@ -105,13 +108,20 @@ public static class SceneKit
 			|| (typeof(Component).IsAssignableFrom(type) && type.Assembly == s_Stubs && (!type.IsAbstract || type == typeof(Renderer) || type == typeof(Collider)));
 	}
 
+	/// <summary>A control of the UI kit (button, toggle, radio button) that calls target.method when tapped.</summary>
+	public static T Control<T>(string name, Transform parent, MonoBehaviour target, string method) where T : EZControl
+	{
+		T c = Obj(name, parent).AddComponent<T>();
+		c.scriptWithMethodToInvoke = target;
+		c.methodToInvoke = method;
+		return c;
+	}
+
 	/// <summary>A button that calls target.method (or method(param), as the project's methodWithParam does).</summary>
 	public static UIButton Button(string name, Transform parent, MonoBehaviour target, string method, string param = null)
 	{
-		UIButton b = Obj(name, parent).AddComponent<UIButton>();
-		b.scriptWithMethodToInvoke = target;
-		if (param == null) b.methodToInvoke = method;
-		else b.methodWithParam = method + "(" + param + ")";
+		UIButton b = Control<UIButton>(name, parent, target, param == null ? method : "");
+		if (param != null) b.methodWithParam = method + "(" + param + ")";
 		return b;
 	}
 
@@ -120,6 +130,50 @@ public static class SceneKit
 		SpriteText t = Obj(name, parent).AddComponent<SpriteText>();
 		t.Text = text;
 		return t;
+	}
+
+	/// <summary>count texts named name1, name2, ... under parent.</summary>
+	public static SpriteText[] Texts(string name, Transform parent, int count)
+	{
+		SpriteText[] texts = new SpriteText[count];
+		for (int i = 0; i < count; i++) texts[i] = Text(name + (i + 1), parent);
+		return texts;
+	}
+
+	/// <summary>count pieces of blank art named name1, name2, ... under parent.</summary>
+	public static List<GameObject> Arts(string name, Transform parent, int count)
+	{
+		List<GameObject> arts = new List<GameObject>();
+		for (int i = 0; i < count; i++) arts.Add(Art(name + (i + 1), parent));
+		return arts;
+	}
+
+	/// <summary>Sets the named fields of c to new children of parent named after them (art, or the field's component).</summary>
+	public static void FieldsUnder(Component c, Transform parent, params string[] fields)
+	{
+		foreach (string name in fields)
+		{
+			FieldInfo field = c.GetType().GetField(name);
+			object value = field.FieldType == typeof(GameObject) ? (object)Art(name, parent) : Obj(name, parent).AddComponent(field.FieldType);
+			field.SetValue(c, value);
+		}
+	}
+
+	/// <summary>
+	/// An engine animation on go that plays only when the code calls it, holding clips of one length
+	/// (each raising endEvent, if given, as it ends).
+	/// </summary>
+	public static Animation Anim(GameObject go, float length, string endEvent, params string[] clips)
+	{
+		Animation anim = go.AddComponent<Animation>();
+		anim.playAutomatically = false;
+		foreach (string name in clips)
+		{
+			AnimationClip clip = new AnimationClip(name, length);
+			if (endEvent != null) clip.events.Add(new AnimationEvent { time = length, functionName = endEvent });
+			anim.AddClip(clip);
+		}
+		return anim;
 	}
 
 	/// <summary>An animation clip for the sprite-animation kit, with optional events (time, string).</summary>

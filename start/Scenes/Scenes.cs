@@ -59,13 +59,14 @@ public static partial class Scenes
 		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 	}
 
-	static void MainCamera()
+	/// <summary>The scene's camera; returns its animation (the battle shakes the camera with it).</summary>
+	static Animation MainCamera()
 	{
 		GameObject cam = Obj("Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 0, -10);
 		cam.AddComponent<Camera>();
-		cam.AddComponent<Animation>();
+		return cam.AddComponent<Animation>();
 	}
 
 	/// <summary>The logo and login screen, with the managers that live for the whole run.</summary>
@@ -87,15 +88,7 @@ public static partial class Scenes
 	/// </summary>
 	public static void Audio(Transform parent, params string[] music)
 	{
-		GameObject sound = Obj("SoundController", parent);
-		for (int i = 0; i < 4; i++) sound.AddComponent<AudioSource>();
-		SoundController soundController = Add<SoundController>(sound);
-		soundController.soundArray = new AudioClip[SoundNames.Length];
-		for (int i = 0; i < SoundNames.Length; i++) soundController.soundArray[i] = AudioClip.Create(SoundNames[i], 1f);
-
-		AudioManager audio = Make<AudioManager>("AudioManager", parent);
-		audio.musicSource.clip = AudioClip.Create(music.Length > 0 ? music[0] : "Music", 60f);
-
+		SoundPlayers(parent, music.Length > 0 ? music[0] : "Music");
 		MusicController tracks = Obj("MusicController", parent).AddComponent<MusicController>();
 		tracks.audioSource = new AudioSource[music.Length];
 		for (int i = 0; i < music.Length; i++)
@@ -105,10 +98,23 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>The objects the first scene keeps alive across scenes (DontDestroyOnLoad).</summary>
+	/// <summary>The sound player with a clip of each sound the code plays, and the music manager playing music.</summary>
+	static void SoundPlayers(Transform parent, string music)
+	{
+		GameObject sound = Obj("SoundController", parent);
+		for (int i = 0; i < 4; i++) sound.AddComponent<AudioSource>();
+		SoundController soundController = Add<SoundController>(sound);
+		soundController.soundArray = new AudioClip[SoundNames.Length];
+		for (int i = 0; i < SoundNames.Length; i++) soundController.soundArray[i] = AudioClip.Create(SoundNames[i], 1f);
+
+		AudioManager audio = Make<AudioManager>("AudioManager", parent);
+		audio.musicSource.clip = AudioClip.Create(music, 60f);
+	}
+
+	/// <summary>The objects the first scene keeps alive across scenes (DontDestroyOnLoad), with the tuning set in their inspectors.</summary>
 	static void Managers()
 	{
-		Make<GameRunningData>("GameRunningData");
+		Make<GameRunningData>("GameRunningData").GameSpeed = 1f;
 		Make<LoadingTipsManager>("LoadingTipsManager");
 
 		Audio(null, "Music");
@@ -118,9 +124,12 @@ public static partial class Scenes
 		Make<DailyTime>("DailyTime");
 		Make<C2SManager>("C2SManager");
 		Make<PGHighScoreBinding>("PGHighScoreBinding");
-		ServerLoadingParts(Make<ServerLoading>("ServerLoading"));
-		Make<CombatData>("CombatData");
-		Make<SkillData>("SkillData");
+		// The server loading overlay; its error panel retries the call that failed, or quits.
+		ServerLoading loading = Make<ServerLoading>("ServerLoading");
+		Button("Button_ErrorConfirm", loading.ErrorPanel.transform, loading, "Invoke_ErrorConfirm");
+		Button("Button_ErrorCancel", loading.ErrorPanel.transform, loading, "Invoke_ErrorCancel");
+		CombatTuning(Make<CombatData>("CombatData"));
+		Make<SkillData>("SkillData").range = 80;
 		Make<CharactorAnimation>("CharactorAnimation");
 	}
 }
