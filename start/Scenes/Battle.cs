@@ -506,9 +506,8 @@ public static partial class Scenes
 		enemy.m_Attack = attack;
 		enemy.m_AttackRate = 1f;
 		enemy.m_EffectList = new List<GameObject>();
-		Fill(enemy);
 		// The shadow is art; a blank prefab would leave one empty object per spawn.
-		enemy.m_ShadowPrefab = null;
+		Fill(enemy, "m_ShadowPrefab");
 		return enemy;
 	}
 

@@ -41,9 +41,8 @@ public static partial class Scenes
 		TabButtons(menu, "Lottery", "Invoke_LotteryPanel", "Invoke_Lottery_Bright");
 		TabButtons(menu, "Social", "Invoke_SocialPanel", "Invoke_Social_Bright");
 		TabButtons(menu, "Others", "Invoke_OthersPanel", "Invoke_Other_Bright");
-		Fill(menu);
 		// The equip, lottery and other panels are built from their prefabs on first use.
-		menu.Panel_Equip = menu.Panel_Lottery = menu.Panel_Others = null;
+		Fill(menu, "Panel_Equip", "Panel_Lottery", "Panel_Others");
 		Button("Button_Reward", menu.transform, menu, "Invoke_RewardSystem");
 		Button("Button_GemShop", menu.transform, menu, "Invoke_DisplayShop");
 		Button("Button_CoinShop", menu.transform, menu, "Invoke_DisplayCoinShop");
@@ -129,9 +128,7 @@ public static partial class Scenes
 	static WeaponManager MenuWeaponManager(Transform parent)
 	{
 		WeaponManager weapons = Make<WeaponManager>("WeaponManager", parent);
-		string[] names = System.Enum.GetNames(typeof(WEAPON_NAME));
-		weapons.AnimationClips = new EasyMotion2D.SpriteAnimationClip[names.Length];
-		for (int i = 0; i < names.Length; i++) weapons.AnimationClips[i] = Clip(names[i], 1f);
+		weapons.AnimationClips = WeaponClips();
 		return weapons;
 	}
 

@@ -61,8 +61,7 @@ public static partial class Scenes
 		FriendSelect(stage);
 		Confirming(stage);
 		EntryDoors(stage);
-		Fill(stage);
-		stage.pre_TipStage = null;
+		Fill(stage, "pre_TipStage");
 	}
 
 	/// <summary>The chapter map: areas of chapters (1-3, 4-7, 8-13, 14-19), each area with its map.</summary>

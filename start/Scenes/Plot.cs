@@ -24,7 +24,7 @@ public static partial class Scenes
 	public static PlotDialogManager PlotDialogs(Transform parent = null)
 	{
 		PlotDialogManager manager = Obj("PlotDialogManager", parent).AddComponent<PlotDialogManager>();
-		Fill(manager, "obj_PlotDialog");
+		Fill(manager, "obj_PlotDialog", "obj_PrefabDialog");
 		manager.obj_PrefabDialog = Prefab(() => PlotDialog(manager));
 		manager.DebugChapterName = string.Empty;
 		return manager;
