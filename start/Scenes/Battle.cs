@@ -786,6 +786,7 @@ public static partial class Scenes
 		Button("Skip", tips.transform, gameOver, "Invoke_Skip");
 		gameOver.tipsPanel = tips;
 		gameOver.touchScreen = Make<PackedSprite>("TouchScreen", go.transform);
+		gameOver.touchScreen.gameObject.AddComponent<BoxCollider>().size = new Vector3(800f, 480f, 1f);
 		Text("TouchToContinue", gameOver.touchScreen.transform, "Touch the screen");
 		Fill(gameOver);
 		return gameOver;
