@@ -264,6 +264,7 @@ public class ShopController : MonoBehaviour
     public void Purchase()
     {
         isBuySuccess = false;
+        PGIAPManager.m_pIns.BuyItemTrigger(currentPurchaseIndex, (item) => PurchaseGemSuccess("" + (PGIAPManager.m_pIns.payInfo.itemList.IndexOf(item) - 1)), (item) => PurchaseGemFailed());
     }
 
     //执行购买成功后的逻辑
@@ -347,6 +348,7 @@ public class ShopController : MonoBehaviour
     public void Invoke_PurchaseGift(string _index)
     {
         SoundController.m_pIns.PlaySoundByName("Select");
+        PGIAPManager.m_pIns.BuyItemTrigger(int.Parse(_index) + 2, (item) => { if (_index == "0") Successs_NewPlayerGift(); else Success_GenericGift(); }, (item) => Purchase_Failed());
     }
 
     //新手礼包购买成功
@@ -424,6 +426,7 @@ public class ShopController : MonoBehaviour
     public void INvoke_SimpleClearScreenItem()
     {
         SoundController.m_pIns.PlaySoundByName("Select");
+        PGIAPManager.m_pIns.BuyItemTrigger(0, (item) => Purchase_ItemsSuccess(), (item) => Purchase_Failed());
     }
 
     void Purchase_ItemsSuccess(params string[] str)

@@ -522,8 +522,12 @@ public class BattleTests
 			string screen = game.Screen();
 			Assert.Contains("FailedText: Failed", screen);
 			Assert.False(BattleUIControler.m_pIns.resurgenPanel.activeInHierarchy);
-			// The offer to revive for money; refusing it leads out of the battle.
-			game.Do("tap RefuseRevive", "tap Dialog_Yes");
+			// The offer to revive for money: the store answers unpaid, so it ends as refusing does,
+			// out of the battle.
+			game.Do("tap ConfirmRevive", "wait 1");
+			Assert.Equal(GlobalText.Result_ConfirmEnd, GameRun.Line(game.Screen(), "Dialog_Text"));
+			Assert.Equal(1, GameRunningData.m_pIns.userInfo.gem);
+			game.Do("tap Dialog_Yes");
 			Assert.Contains("Skip", game.Screen());
 			game.Do("tap Skip", "wait 2");
 			Assert.Contains("scene: NewMenu", game.Screen());

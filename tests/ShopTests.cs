@@ -256,6 +256,24 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheGemShopsPacksAndGiftsReachTheStoreAndEndInItsFailureDialogWithNothingAdded()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Enter(game, data => data.userInfo.gem = 5);
+			int gold = User.gold;
+			game.Do("tap Button_GemShop", "wait 1", "tap Button_GemItem4", "wait 1");
+			Assert.Equal(GlobalText.Shop_Dialog_BuyFailed, Line(game.Screen(), "Dialog_Text"));
+			game.Do("tap Dialog_Yes", "tap Button_GemShop", "wait 1", "tap Button_BuyGiftPack", "wait 1");
+			Assert.Equal(GlobalText.BoughtGame_Failed, Line(game.Screen(), "Dialog_Text"));
+			Assert.Equal(5, User.gem);
+			Assert.Equal(gold, User.gold);
+			Assert.Equal(0, User.isBugNewGift);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void APaidStorePurchaseGrantsItsPack()
 	{
 		using (GameRun game = new GameRun())
