@@ -125,7 +125,7 @@ public class GameOverManager : MonoBehaviour {
 	/// </summary>
 	public void Resurgence()
 	{
-		PGIAPManager.m_pIns.BuyItemTrigger(6, (item) => ResurgenceSuccess(), (item) => ResurgenceFailed());
+		PGIAPManager.m_pIns.BuyItemTrigger(4, (item) => ResurgenceSuccess(), (item) => ResurgenceFailed());
 	}
 	
 	/// <summary>

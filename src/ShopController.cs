@@ -426,7 +426,7 @@ public class ShopController : MonoBehaviour
     public void INvoke_SimpleClearScreenItem()
     {
         SoundController.m_pIns.PlaySoundByName("Select");
-        PGIAPManager.m_pIns.BuyItemTrigger(0, (item) => Purchase_ItemsSuccess(), (item) => Purchase_Failed());
+        PGIAPManager.m_pIns.BuyItemTrigger(7, (item) => Purchase_ItemsSuccess(), (item) => Purchase_Failed());
     }
 
     void Purchase_ItemsSuccess(params string[] str)
