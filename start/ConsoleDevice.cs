@@ -1,6 +1,6 @@
 /*
  * The console device: stands in for the phone's touch screen and display. It reads one command a
- * line (tap NAME, touch X Y, release, key escape, type NAME TEXT, wait SECONDS, screen, quit) and
+ * line (tap NAME [N], touch X Y, release, key escape, type NAME TEXT, wait SECONDS, screen, quit) and
  * prints what the screen shows on standard output.
  */
 using System;
@@ -27,12 +27,16 @@ public class ConsoleDevice
 		switch (parts[0])
 		{
 			case "tap":
-				if (parts.Length < 2) { output.WriteLine("usage: tap NAME"); break; }
-				Tap(line.Trim().Substring(4).Trim());
+				if (parts.Length < 2) { output.WriteLine("usage: tap NAME [N]"); break; }
+				string name = line.Trim().Substring(4).Trim();
+				int space = name.LastIndexOf(' '), n;
+				if (space > 0 && int.TryParse(name.Substring(space + 1), out n)) Tap(name.Substring(0, space), n);
+				else Tap(name);
 				break;
 			case "touch":
-				if (parts.Length < 3) { output.WriteLine("usage: touch X Y"); break; }
-				Input.Press(new Vector2(Parse(parts[1]), Parse(parts[2])));
+				float x, y;
+				if (parts.Length < 3 || !Parse(parts[1], out x) || !Parse(parts[2], out y)) { output.WriteLine("usage: touch X Y"); break; }
+				Input.Press(new Vector2(x, y));
 				EngineLoop.Frame();
 				break;
 			case "release":
@@ -49,7 +53,9 @@ public class ConsoleDevice
 				Type(parts[1], parts[2]);
 				break;
 			case "wait":
-				EngineLoop.Run(parts.Length > 1 ? Parse(parts[1]) : 1f);
+				float seconds = 1f;
+				if (parts.Length > 1 && !Parse(parts[1], out seconds)) { output.WriteLine("usage: wait SECONDS"); break; }
+				EngineLoop.Run(seconds);
 				break;
 			case "screen":
 				output.Write(Screen());
@@ -64,18 +70,19 @@ public class ConsoleDevice
 		return !EngineLoop.QuitRequested;
 	}
 
-	static float Parse(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static bool Parse(string s, out float value) { return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value); }
 
 	static IEnumerable<GameObject> Active()
 	{
 		return EngineLoop.SceneObjects().Where(go => go.activeInHierarchy);
 	}
 
-	static GameObject FindActive(string name)
+	/// <summary>The nth active object named name (counted as screen lists them: the buttons first).</summary>
+	static GameObject FindActive(string name, int n = 1)
 	{
 		if (name.Contains("/")) return GameObject.Find(name);
-		return Active().FirstOrDefault(go => go.name == name && Tappable(go) != null)
-			?? Active().FirstOrDefault(go => go.name == name);
+		return Active().Where(go => go.name == name && Listed(go)).ElementAtOrDefault(n - 1)
+			?? Active().Where(go => go.name == name).ElementAtOrDefault(n - 1);
 	}
 
 	static ITappable Tappable(GameObject go)
@@ -83,10 +90,19 @@ public class ConsoleDevice
 		return go.GetComponents<Component>().OfType<ITappable>().FirstOrDefault();
 	}
 
-	/// <summary>Touches an active button or collider named NAME, or an on-screen (IMGUI) button with that label.</summary>
-	public void Tap(string name)
+	/// <summary>Whether screen lists go among the buttons: it holds an enabled button.</summary>
+	static bool Listed(GameObject go)
 	{
-		GameObject go = FindActive(name);
+		return go.GetComponents<Component>().Any(c => c is ITappable && (!(c is Behaviour) || ((Behaviour)c).enabled));
+	}
+
+	/// <summary>
+	/// Touches the nth active button or collider named NAME (screen lists the second as "NAME 2"),
+	/// or an on-screen (IMGUI) button with that label.
+	/// </summary>
+	public void Tap(string name, int n = 1)
+	{
+		GameObject go = FindActive(name, n);
 		ITappable button = go == null ? null : Tappable(go);
 		if (button != null)
 		{
@@ -109,7 +125,7 @@ public class ConsoleDevice
 			EngineLoop.Frame();
 			return;
 		}
-		output.WriteLine("no active button named " + name);
+		output.WriteLine("no active button named " + name + (n > 1 ? " " + n : ""));
 	}
 
 	void Type(string name, string text)
@@ -133,11 +149,18 @@ public class ConsoleDevice
 		sb.AppendLine("scene: " + Application.loadedLevelName);
 		var buttons = new List<string>();
 		var texts = new List<string>();
+		var counts = new Dictionary<string, int>();
 		foreach (GameObject go in Active())
 		{
+			// The second and later of equal names as "NAME N", the form tap takes.
+			if (Listed(go))
+			{
+				counts.TryGetValue(go.name, out int n);
+				counts[go.name] = ++n;
+				buttons.Add(n == 1 ? go.name : go.name + " " + n);
+			}
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				if (c is ITappable && (!(c is Behaviour) || ((Behaviour)c).enabled)) buttons.Add(go.name);
 				if (c is SpriteText && !string.IsNullOrEmpty(((SpriteText)c).Text)) texts.Add(go.name + ": " + ((SpriteText)c).Text.Replace("\n", " "));
 				else if (c is UIProgressBar) texts.Add(go.name + " = " + ((UIProgressBar)c).Value.ToString("0.##", CultureInfo.InvariantCulture));
 				else if (c is UISlider) texts.Add(go.name + " = " + ((UISlider)c).Value.ToString("0.##", CultureInfo.InvariantCulture));
@@ -145,7 +168,7 @@ public class ConsoleDevice
 				else if (c is UIStateToggleBtn) texts.Add(go.name + " state " + ((UIStateToggleBtn)c).StateNum);
 			}
 		}
-		sb.AppendLine("buttons: " + string.Join(", ", buttons.Distinct()));
+		sb.AppendLine("buttons: " + string.Join(", ", buttons));
 		foreach (string t in texts) sb.AppendLine("  " + t);
 		foreach (string g in GUI.Shown) sb.AppendLine("  gui " + g);
 		return sb.ToString();

@@ -73,6 +73,20 @@ public class StageTests
 	}
 
 	[Fact]
+	public void AVeteranHelperIsPaidInCoinsWhenTheStageStarts()
+	{
+		using (GameRun game = AtChapterOne())
+		{
+			int gold = GameRunningData.m_pIns.userInfo.gold;
+			// The helper cards are all named mask; the third is a 3-star veteran.
+			game.Do("tap Chapter1", "tap SubStage2", "tap mask 3", "tap Button_Start", "wait 3");
+			Assert.Contains("scene: Battle", game.Screen());
+			Assert.Equal(LansquenetType.Veteran_3Star, GameRunningData.m_pIns.selectFriend.lansquenetType);
+			Assert.Equal(gold - GameConstant.Lansquenet_CostCoins_3Star, GameRunningData.m_pIns.userInfo.gold);
+		}
+	}
+
+	[Fact]
 	public void TooLittleApOffersTheGemRefillAndStaysOnTheStages()
 	{
 		using (GameRun game = AtChapterOne(data => data.userInfo.fatigue = 1))

@@ -15,4 +15,16 @@ public class StartTests
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
+
+	[Fact]
+	public void ABadNumberPrintsTheUsageAndTheGameGoesOn()
+	{
+		using (GameRun game = new GameRun())
+		{
+			game.Do("touch 1touch 2", "wait x", "tap StartButton", "wait 3");
+			Assert.Contains("usage: touch X Y", game.Output.ToString());
+			Assert.Contains("usage: wait SECONDS", game.Output.ToString());
+			Assert.Contains("scene: NewMenu", game.Screen());
+		}
+	}
 }
