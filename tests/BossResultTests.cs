@@ -113,6 +113,24 @@ public class BossResultTests
 	}
 
 	[Fact]
+	public void TheBirdSwoopsOnceThreeHurricanesStand()
+	{
+		using (GameRun game = EnterStage(12))
+		{
+			BirdZombie bird = (BirdZombie)CallTheBoss(game);
+			List<GameObject> hurricanes = BattleRunningData.instance.birdHurricanes;
+			Func<BossSkillBase> cast = () => { bird.ReleaseSkill(); bird.ChangeState(BOSS_STATE.SKILL); return ((BossStateSkill)bird.bossState).skill; };
+			// Its think picks the skill at chance times; cast() picks it at once. Below three standing
+			// hurricanes it raises more (two a cast on this stage); at three it swoops.
+			Assert.IsType<BirdSkillHurricane>(cast());
+			WaitUntil(game, () => hurricanes.Count == 2, 60, true);
+			Assert.IsType<BirdSkillHurricane>(cast());
+			WaitUntil(game, () => hurricanes.Count >= 3, 60, true);
+			Assert.IsType<BirdSkillSubduction>(cast());
+		}
+	}
+
+	[Fact]
 	public void ABossKilledByTheNBombDiesAndEndsTheStage()
 	{
 		using (GameRun game = EnterStage(6, d => d.userInfo.NBombNum = 1))

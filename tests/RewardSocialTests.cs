@@ -140,6 +140,7 @@ public class RewardSocialTests
 
 			game.Do("tap Button_Stage_Dark", "tap Button_Others_Dark", "wait 1");
 			Assert.Contains("friendRequestCounts: 2", game.Screen());
+			Assert.Contains("text_RequestCounts: 2", game.Screen());
 			game.Do("tap Button_FriendRequest");
 			ScrollListManager.instance.Invoke_WeaponSpiritClick(accepted);
 			game.Do("tap Button_AgreeRequest", "wait 1", "tap Dialog_Yes");
@@ -149,6 +150,8 @@ public class RewardSocialTests
 			game.Do("tap Button_Stage_Dark", "tap Button_Others_Dark", "wait 1");
 			Assert.Equal(new[] { accepted }, GameRunningData.m_pIns.friends.Keys);
 			Assert.Empty(GameRunningData.m_pIns.friendsRequest);
+			// The menu's badge goes with its number.
+			Assert.Null(GameRun.Line(game.Screen(), "text_RequestCounts"));
 			Assert.DoesNotContain("no active button", game.Output.ToString());
 		}
 	}

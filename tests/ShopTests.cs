@@ -216,6 +216,7 @@ public class ShopTests
 			// The first spins stop on rows 3, 4 or 8: 1200, 1500 or 2000 gold.
 			int prize = User.gold - gold;
 			Assert.Contains(prize, new[] { 1200, 1500, 2000 });
+			Assert.Contains("text_GoldNum: " + prize, game.Screen());
 			Assert.Equal(1, ProfileManager.GetSingleton().GetInt("isSlot1Free"));
 			string timer = Line(game.Screen(), "slot1LeftTime");
 			Assert.NotEqual("00:00:00", timer);

@@ -187,6 +187,21 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void AMaterialsDetailCardShowsItsDescriptionWithoutAWeaponsLockOrStats()
+	{
+		using (GameRun game = new GameRun())
+		{
+			game.EnterMenuPastShopPrompt(data => AddMaterial("0112", 1));
+			game.Do("tap Button_Equip_Dark", "wait 1", "tap button_Package", "wait 1", "tap Weapon_0", "wait 1", "tap Button_Back", "wait 1",
+				"tap button_ItemChange", "wait 1", "tap Material_0112", "wait 1");
+			string screen = game.Screen();
+			Assert.Equal(Bag.materials["0112"].describe, Line(screen, "material_Descripe"));
+			Assert.DoesNotContain("button_LockWeapon", Buttons(screen));
+			Assert.Null(Line(screen, "text_rank"));
+		}
+	}
+
+	[Fact]
 	public void AMaterialSoldInAQuantityOfNoneOrMoreThanOwnedIsRefused()
 	{
 		using (GameRun game = new GameRun())

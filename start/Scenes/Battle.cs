@@ -186,7 +186,7 @@ public static partial class Scenes
 		combat.ShotgunAngle = 30;
 		combat.ShotgunOffest = 40;
 		combat.ShotgunHeadshotProbability = 10;
-		combat.ShotgunHitNumber = 5;
+		combat.ShotgunHitNumber = 2;
 		combat.soloStages = new int[] { 0 };
 		combat.WarnningWait = 2f;
 		combat.ManaReduceRate = 1f;

@@ -41,6 +41,9 @@ public static partial class Scenes
 		TabButtons(menu, "Lottery", "Invoke_LotteryPanel", "Invoke_Lottery_Bright");
 		TabButtons(menu, "Social", "Invoke_SocialPanel", "Invoke_Social_Bright");
 		TabButtons(menu, "Others", "Invoke_OthersPanel", "Invoke_Other_Bright");
+		// The friend-request badge holds its count.
+		menu.obj_RequestCount = Art("obj_RequestCount", menu.transform);
+		menu.text_RequestCounts = Text("text_RequestCounts", menu.obj_RequestCount.transform);
 		// The equip, lottery and other panels are built from their prefabs on first use.
 		Fill(menu, "Panel_Equip", "Panel_Lottery", "Panel_Others");
 		Button("Button_Reward", menu.transform, menu, "Invoke_RewardSystem");

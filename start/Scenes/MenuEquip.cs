@@ -282,8 +282,20 @@ public static partial class Scenes
 		detail.detailPanel = plane.gameObject;
 		detail.weaponSprite = Obj("weaponSprite", plane);
 		detail.weaponSprite.AddComponent<SpriteAnimation>();
+		// The weapon's stats and lock, its exp bar and its skill, which a material's card hides.
+		detail.obj_WeaponCardInfo = Obj("obj_WeaponCardInfo", plane);
+		Transform card = detail.obj_WeaponCardInfo.transform;
+		FieldsUnder(detail, card, "text_rank", "text_attack", "text_rate", "text_Capacity", "text_CP", "pic_Strength_Attack", "pic_Strength_Rate",
+			"pic_Strength_Capacity", "title_BG_Attack", "title_BG_Rate", "title_BG_Capacity");
+		detail.expBar = Art("expBar", plane);
+		FieldsUnder(detail, detail.expBar.transform, "progressBar", "ExpPercent");
+		detail.obj_SkillParent = Obj("obj_SkillParent", plane);
+		detail.text_NoneSkill = Text("text_NoneSkill", detail.obj_SkillParent.transform);
+		detail.obj_SkillInfo = Obj("obj_SkillInfo", detail.obj_SkillParent.transform);
+		FieldsUnder(detail, detail.obj_SkillInfo.transform, "text_SkillType", "obj_ActiveType", "text_Angry", "text_AngryBG", "text_CD", "text_CdBg",
+			"text_SkillName", "text_SkillNameBG", "text_SkillLevel", "text_SkillIntroduce", "text_SkillBG");
 		// The toggle's state is the weapon's lock (LOCK_STATE: 0 unlocked, 1 locked).
-		detail.btn_lockWeapon = Control<UIStateToggleBtn>("button_LockWeapon", plane, detail, "Invoke_LockWeapon");
+		detail.btn_lockWeapon = Control<UIStateToggleBtn>("button_LockWeapon", card, detail, "Invoke_LockWeapon");
 		detail.btn_lockWeapon.stateNames = new string[] { "Unlocked", "Locked" };
 		// The result's "touch the screen" mask; the screens that show a result set its method.
 		detail.maskBtn = Obj("DetailMask", plane).AddComponent<UIButton>();

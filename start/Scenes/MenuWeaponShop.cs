@@ -268,7 +268,8 @@ public static partial class Scenes
 		UISlot slot = panel.AddComponent<UISlot>();
 		slot.ItemHight = 83;
 		slot.slotSpeed = -1000;
-		slot.sprite = Prefab(() => Obj("SlotItem").AddComponent<ItemBase>().gameObject).GetComponent<ItemBase>();
+		// A reel's item (Item): the prizes' pictures and the gold or gem count it shows.
+		slot.sprite = Prefab(() => Make<Item>("SlotItem").gameObject).GetComponent<Item>();
 		slot.DialogPar = Obj("DialogPar", panel.transform);
 		slot.Text_GirlDialog = Texts("Text_GirlDialog", slot.DialogPar.transform, 3);
 		slot.SlotBar = new GameObject[3];
