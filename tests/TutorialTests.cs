@@ -81,13 +81,36 @@ public class TutorialTests
 			Assert.Contains("text_Content: 要不要追进去？", game.Screen());
 			// A branch line goes on only by its answers.
 			game.Do(TapScreen);
-			Assert.Contains("text_Content: 要不要追进去？", game.Screen());
-			game.Do("tap Button_Branch(Clone)", "wait 1");
-			Assert.Contains("text_Content: 好，继续追击。", game.Screen());
+			screen = game.Screen();
+			Assert.Contains("text_Content: 要不要追进去？", screen);
+			Assert.DoesNotContain("Button_NextLine", GameRun.Buttons(screen));
+			game.Do("tap Button_Branch(Clone) 2", "wait 1");
+			Assert.Contains("text_Content: 先返回营地，明天再来。", game.Screen());
 
 			game.Do("tap Button_SkipPlot", "wait 5");
 			Assert.Contains("scene: Battle", game.Screen());
 			Assert.Equal(105, GameRunningData.m_pIns.currentSubStage);
+		}
+	}
+
+	[Fact]
+	public void SkipLeavesEachStagesPlotForItsBattle()
+	{
+		using (GameRun game = EnterMenuAt(1, -1))
+		{
+			GameRunningData data = GameRunningData.m_pIns;
+			foreach (int stage in MenuStageManager.instance.storyPlotStagesList)
+			{
+				// The newest stage, chosen on the stage menu (MenuStageManager.GoToNextScene).
+				data.userInfo.stageProgress = data.currentSubStage = stage;
+				MenuStageManager.instance.GoToNextScene();
+				game.Do("wait 5");
+				Assert.Contains("scene: StoryPlot", game.Screen());
+				game.Do("tap Button_SkipPlot", "wait 5");
+				Assert.Contains("scene: Battle", game.Screen());
+				EngineLoop.LoadSceneNow(GameConstant_StandAlone.MenuSceneName);
+				game.Do("wait 1");
+			}
 		}
 	}
 

@@ -18,8 +18,11 @@ using static SceneKit;
 
 public static partial class Scenes
 {
-	/// <summary>Stages whose first clear plays a plot before the battle (Chapter_Stage<n>, ending by leaving the scene; Chapter_Stage1-5 hold tutorial lines).</summary>
-	static readonly int[] StoryPlotStages = { 9, 105 };
+	/// <summary>
+	/// Stages whose first clear plays a plot before the battle (Chapter_Stage<n>, ending by leaving the scene; Chapter_Stage1-5 hold tutorial
+	/// lines). None is 9 or 106, where the plot's skip ends a tutorial story instead (DialogViewController.Invoke_SkipPlot).
+	/// </summary>
+	static readonly int[] StoryPlotStages = { 6, 105 };
 
 	/// <summary>The scene of the story plot (StoryPlotSceneLogic), as the loading scene and the stage menu name it.</summary>
 	public const string StoryPlotSceneName = "StoryPlot";

@@ -104,7 +104,7 @@ public static partial class Scenes
 	{
 		MainCamera();
 		PlotDialogs();
-		// The skip button ends the stage-9 and stage-105 stories through it.
+		// The skip button ends the tutorial stories (stage progress 9 and 106) through it.
 		Make<GameTutorialManager>("GameTutorialManager");
 		StoryPlotSceneLogic logic = Make<StoryPlotSceneLogic>("StoryPlotSceneLogic");
 		logic.DebugChapterName = string.Empty;
