@@ -37,7 +37,12 @@ public static class Program
 		{
 			Scenes.RegisterAll();
 			EngineLoop.LoadSceneNow(FirstScene);
-			if (legacy) Scenes.LegacyPreload();
+			if (legacy)
+			{
+				// The splash leaves before any start button: the saved player is loaded here, as the start button does.
+				ProfileManager.GetSingleton().GetUserData();
+				Scenes.LegacyPreload();
+			}
 			EngineLoop.Run(1f);
 			var device = new ConsoleDevice(Console.Out);
 			string line;
