@@ -1,7 +1,7 @@
 /*
  * Characters, gashapon, slot machines and shops (issue 8): the character shop (buy, equip, upgrade),
  * the draws and their items in the package, the slot machines' odds and free spins, the store's
- * packs (billing answers unpaid; one test pays by GoogleIAB.TestPaid) and the coin shop.
+ * packs (billing answers unpaid; one test answers the game's request paid itself) and the coin shop.
  */
 using System;
 using System.Collections.Generic;
@@ -261,14 +261,16 @@ public class ShopTests
 		using (GameRun game = new GameRun())
 		{
 			Enter(game, data => data.userInfo.gem = 5);
-			GoogleIAB.TestPaid = true;
+			// The store answers the product the game asks for as paid, through the plug-in's success hook.
+			Action<string> failed = GoogleIAB.PurchaseFailed;
+			GoogleIAB.PurchaseFailed = sku => GoogleIAB.PurchaseSucceeded(new GooglePurchase { productId = sku });
 			try
 			{
 				game.Do("tap Button_Social_Dark", "wait 1", "tap Tab_Shop", "wait 1", "tap Button_BuyGems1", "wait 1");
 			}
 			finally
 			{
-				GoogleIAB.TestPaid = false;
+				GoogleIAB.PurchaseFailed = failed;
 			}
 			// gems1: 20 gems; any purchase also removes the ads.
 			Assert.Equal(25, User.gem);

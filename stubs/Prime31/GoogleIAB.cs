@@ -2,11 +2,9 @@
  * Stand-in for the Prime31 Google billing plug-in: GoogleIAB and GooglePurchase, with the events the
  * plug-in's manager raises as hooks. The store is reachable (init answers BillingSupported) but
  * answers unpaid: every purchase ends in failure through the PurchaseFailed hook, and the
- * inventory holds nothing. TestPaid (set by tests alone) makes a purchase end through
- * PurchaseSucceeded instead, and the products so bought are in the inventory.
+ * inventory holds nothing.
  */
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class GooglePurchase
@@ -22,16 +20,12 @@ public static class GoogleIAB
 	public static Action BillingSupported;
 	/// <summary>Called with the product id when a purchase fails or is cancelled (every purchase).</summary>
 	public static Action<string> PurchaseFailed;
-	/// <summary>Called with the purchase when TestPaid is on.</summary>
+	/// <summary>Called with a paid purchase (never by this stand-in).</summary>
 	public static Action<GooglePurchase> PurchaseSucceeded;
 	/// <summary>Called by queryInventory with the ids of the products the player owns.</summary>
 	public static Action<string[]> QueryInventorySucceeded;
-	/// <summary>Tests only: purchases end paid.</summary>
-	public static bool TestPaid;
 
 	static bool s_Logging;
-	static int s_Orders;
-	static readonly List<string> s_Owned = new List<string>();
 
 	public static void init(string publicKey)
 	{
@@ -44,30 +38,15 @@ public static class GoogleIAB
 		s_Logging = shouldEnable;
 	}
 
-	/// <summary>Answers the products owned: only those paid while TestPaid was on.</summary>
+	/// <summary>Answers the products owned: none.</summary>
 	public static void queryInventory(string[] skus)
 	{
-		List<string> owned = new List<string>();
-		if (skus != null)
-			foreach (string sku in skus)
-				if (s_Owned.Contains(sku)) owned.Add(sku);
-		Log("queryInventory " + (skus == null ? "" : string.Join(",", skus)) + ": owned " + owned.Count);
-		if (QueryInventorySucceeded != null) QueryInventorySucceeded(owned.ToArray());
+		Log("queryInventory " + (skus == null ? "" : string.Join(",", skus)) + ": owned 0");
+		if (QueryInventorySucceeded != null) QueryInventorySucceeded(new string[0]);
 	}
 
 	public static void purchaseProduct(string sku)
 	{
-		if (TestPaid)
-		{
-			GooglePurchase purchase = new GooglePurchase();
-			purchase.orderId = "TEST." + (++s_Orders);
-			purchase.productId = sku;
-			purchase.purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			if (!s_Owned.Contains(sku)) s_Owned.Add(sku);
-			Log("purchaseProduct " + sku + ": paid (test)");
-			if (PurchaseSucceeded != null) PurchaseSucceeded(purchase);
-			return;
-		}
 		Log("purchaseProduct " + sku + ": failed, not paid");
 		if (PurchaseFailed != null) PurchaseFailed(sku);
 	}
