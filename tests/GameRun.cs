@@ -5,6 +5,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -88,6 +90,23 @@ public sealed class GameRun : IDisposable
 	{
 		string line = screen.Split('\n').First(l => l.StartsWith("buttons: "));
 		return line.Substring("buttons: ".Length).Trim().Split(new[] { ", " }, StringSplitOptions.None);
+	}
+
+	/// <summary>Another player's game: posts a form to the server stand-in and gives its reply.</summary>
+	public static string Post(string script, string form)
+	{
+		using (HttpClient client = new HttpClient())
+		{
+			StringContent body = new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded");
+			return client.PostAsync(EngineLoop.ServerUrl + "/" + script, body).Result.Content.ReadAsStringAsync().Result;
+		}
+	}
+
+	/// <summary>Another player registers on the server stand-in as the game's login does (a new name makes an account); gives its id.</summary>
+	public static string NewPlayer(string name = "")
+	{
+		string reply = Post("login_player.php", "name=" + name + "&password=&type=0");
+		return reply.Split('\n')[1].Split('|')[1].Split("str:")[0];
 	}
 
 	/// <summary>Leaves the game (pause and quit, as the start does) and starts it again on the same data.</summary>

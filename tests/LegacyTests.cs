@@ -131,9 +131,14 @@ public class LegacyTests
 		GameServerHost server = GameServerHost.Start(0, folder);
 		try
 		{
-			// The player logged in as the server's account 10001 (the standalone flow logs in nowhere).
-			using (GameRun game = ToMainMenu(data => { EngineLoop.ServerUrl = server.Url; data.userInfo.userId = "10001"; }))
+			// The player holds an account made on the server (the standalone flow logs in nowhere).
+			string me = null;
+			using (GameRun game = ToMainMenu(data => { EngineLoop.ServerUrl = server.Url; data.userInfo.userId = me = GameRun.NewPlayer(); }))
 			{
+				// Its welcome message is deleted on the fourth press, as gifts are sent.
+				game.Do("tap Get Message");
+				Settle(game, 1);
+				game.Do("tap Delete Message", "tap Delete Message", "tap Delete Message", "tap Delete Message");
 				game.Do("tap Send Gift", "tap Send Gift", "tap Send Gift");
 				Settle(game, 0.5f);
 				Assert.Empty(GameServerStore.Open(folder).Mails);
@@ -145,7 +150,7 @@ public class LegacyTests
 				Settle(game, 1);
 			}
 			GameServerStore.Mail mail = Assert.Single(GameServerStore.Open(folder).Mails);
-			Assert.Equal("10001", mail.ReceiverId);
+			Assert.Equal(me, mail.ReceiverId);
 			Assert.Equal("GIFT", mail.Title);
 			Assert.True(mail.Read);
 		}

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
-using System.Text;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class RewardSocialTests
 {
@@ -91,16 +90,22 @@ public class RewardSocialTests
 			Assert.Contains(GlobalText.SearchFriend_NotFriendLength, game.Screen());
 			game.Do("tap Dialog_Yes", "type textField_FriendID 99999", "tap Button_Search", "wait 1");
 			Assert.Contains(GlobalText.Social_Search_NoPlayer, game.Screen());
-			game.Do("tap Dialog_Yes", "type textField_FriendID 10001", "tap Button_Search", "wait 1");
-			Assert.Equal("Hunter", SocialManager.singleton.searchFriendInfo.name);
+			string name = "Friend" + DateTime.Now.Ticks;
+			string other = NewPlayer(name);
+			game.Do("tap Dialog_Yes", "type textField_FriendID " + other, "tap Button_Search", "wait 1");
+			Assert.Equal(name, SocialManager.singleton.searchFriendInfo.name);
 			game.Do("tap Button_AddFriend", "wait 1", "tap Dialog_Yes");
 
-			// The other side accepts; the list shows the friend when the panel is opened again.
+			// The other side's game finds the request at its login and accepts; the list shows the friend
+			// when the panel is opened again.
+			string me = GameRunningData.m_pIns.userInfo.userId;
+			Assert.Contains("\"id\":\"" + me + "\"", Post("login_player.php", "name=" + other + "&password=&type=1"));
+			Post("add_friend.php", "uid=" + other + "&friendid=" + me);
 			game.Do("tap Button_Stage_Dark", "tap Button_Others_Dark", "wait 1", "tap Button_MyFriend");
-			Assert.True(GameRunningData.m_pIns.friends.ContainsKey("10001"));
+			Assert.True(GameRunningData.m_pIns.friends.ContainsKey(other));
 			Assert.Contains("text_friendCounts: 1/", game.Screen());
 
-			ScrollListManager.instance.Invoke_WeaponSpiritClick("10001");
+			ScrollListManager.instance.Invoke_WeaponSpiritClick(other);
 			game.Do("tap Button_DeleteFriend", "tap Dialog_Yes", "wait 1");
 			Assert.Empty(GameRunningData.m_pIns.friends);
 			game.Do("tap Button_Stage_Dark", "tap Button_Others_Dark", "wait 1");
@@ -109,20 +114,9 @@ public class RewardSocialTests
 		}
 	}
 
-	/// <summary>Another player's client: posts a form to the server stand-in and gives its reply.</summary>
-	static string Post(string script, string form)
-	{
-		using (HttpClient client = new HttpClient())
-		{
-			StringContent body = new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded");
-			return client.PostAsync(EngineLoop.ServerUrl + "/" + script, body).Result.Content.ReadAsStringAsync().Result;
-		}
-	}
-
 	static string NewPlayerAsking(string me)
 	{
-		string reply = Post("login_player.php", "name=&password=&type=0");
-		string id = reply.Split('\n')[1].Split('|')[1].Split("str:")[0];
+		string id = NewPlayer();
 		Post("friend_request.php", "idp=" + id + "&idt=" + me);
 		return id;
 	}

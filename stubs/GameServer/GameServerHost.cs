@@ -288,7 +288,6 @@ public class GameServerHost
 			{
 				if (me == null) return Fail("99", "no such player");
 				if (Number(f, "level") > 0) me.Level = Number(f, "level");
-				s.SettleRequests();
 				List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
 				foreach (string id in me.Friends)
 				{
@@ -461,7 +460,6 @@ public class GameServerHost
 		}
 		player.PreviousLogin = player.LastLogin;
 		player.LastLogin = now;
-		m_Store.SettleRequests();
 
 		Dictionary<string, string> user = Row("IDP", player.Id, "LEVEL", player.Level.ToString(), "EXP", player.Exp.ToString(),
 			"FATIGUE", player.Fatigue.ToString(), "GOLD", player.Gold.ToString(), "GEM", player.Gem.ToString(),

@@ -32,8 +32,6 @@ public class GameServerStore
 		public List<string> Friends = new List<string>();
 		/// <summary>Ids of the players who asked to be this player's friend.</summary>
 		public List<string> Requests = new List<string>();
-		/// <summary>Accepts the friend requests it receives (the seeded extra player).</summary>
-		public bool AutoAccept;
 		public DateTime LastLogin;
 		public DateTime PreviousLogin;
 		public int TotalDays;
@@ -120,7 +118,7 @@ public class GameServerStore
 
 	public static readonly string[] StarterWeapons = new string[] { "111101000000", "000101000000", "122201000000" };
 
-	public int NextPlayerId = 10002;
+	public int NextPlayerId = 10001;
 	public int NextMailId = 1;
 	public int NextOrderId = 1;
 	public Dictionary<string, Player> Players = new Dictionary<string, Player>();
@@ -178,17 +176,6 @@ public class GameServerStore
 
 	void Seed()
 	{
-		Player extra = new Player();
-		extra.Id = "10001";
-		extra.Name = "Hunter";
-		extra.Password = string.Empty;
-		extra.Level = 12;
-		extra.AutoAccept = true;
-		extra.LastLogin = DateTime.Now.AddHours(-5);
-		extra.Weapons.Add(new Weapon { BagId = 0, WeaponId = "122201000000" });
-		extra.Equips = new int[] { 0, -1, -1 };
-		Players.Add(extra.Id, extra);
-
 		for (int stage = 1; stage <= 30; stage++)
 		{
 			StageAps.Add(new StageAp { Stage = stage, Fatigue = 4 + (stage - 1) / 10 });
@@ -305,22 +292,5 @@ public class GameServerStore
 		a.Requests.Remove(b.Id);
 		b.Requests.Remove(a.Id);
 		return null;
-	}
-
-	/// <summary>Players that accept requests do so now (when the game asks for friend data).</summary>
-	public void SettleRequests()
-	{
-		foreach (Player player in Players.Values)
-		{
-			if (!player.AutoAccept) continue;
-			foreach (string id in player.Requests.ToArray())
-			{
-				Player asker = Find(id);
-				if (asker == null || MakeFriends(player, asker) == "-1")
-				{
-					player.Requests.Remove(id);
-				}
-			}
-		}
 	}
 }
