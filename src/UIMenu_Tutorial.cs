@@ -63,20 +63,6 @@ public class UIMenu_Tutorial : MonoBehaviour
 	}
 	#endregion
 
-	#region 状态
-	/// <summary>
-	/// 正在高亮的按钮（引导关闭时为 null）
-	/// </summary>
-	public GameObject GetBrightObject()
-	{
-		if (obj_Tutorial.activeSelf && obj_CurBright != null)
-		{
-			return obj_CurBright;
-		}
-		return null;
-	}
-	#endregion
-
 	#region 通用
 	/// <summary>
 	/// 打开遮罩，把按钮提到遮罩前面，箭头指向它；上一个高亮先还原

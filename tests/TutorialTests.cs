@@ -5,6 +5,7 @@
  * the chain after stage 4), each saved so that a restart resumes at it.
  */
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,13 +27,14 @@ public class TutorialTests
 		return game.EnterMenu();
 	}
 
-	/// <summary>The button the tutorial lifts in front of its mask (a card's own button for a card).</summary>
+	/// <summary>The button that stands in front of the tutorial's dark mask while it is shown (a card's own button for a card).</summary>
 	static string Bright()
 	{
-		GameObject bright = UIMenu_Tutorial.singleton.GetBrightObject();
-		if (bright == null) return null;
-		UIButton button = bright.GetComponent<UIButton>() ?? bright.GetComponentInChildren<UIButton>();
-		return button != null ? button.name : bright.name;
+		GameObject mask = UIMenu_Tutorial.singleton.obj_Tutorial;
+		if (!mask.activeSelf) return null;
+		UIButton button = EngineLoop.SceneObjects().Where(go => go.activeInHierarchy && go.transform.position.z < mask.transform.position.z)
+			.Select(go => go.GetComponent<UIButton>()).FirstOrDefault(b => b != null);
+		return button != null ? button.name : null;
 	}
 
 	static int SavedTutorialProgress()

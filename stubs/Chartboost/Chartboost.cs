@@ -30,12 +30,8 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> didCacheInterstitial;
 #pragma warning restore 67
 
-		/// <summary>The locations asked for, in order.</summary>
-		public static readonly System.Collections.Generic.List<CBLocation> CacheRequests = new System.Collections.Generic.List<CBLocation>();
-
 		public static void cacheInterstitial(CBLocation location)
 		{
-			CacheRequests.Add(location);
 			Debug.Log("Chartboost cacheInterstitial " + location + ": no ad");
 		}
 	}
