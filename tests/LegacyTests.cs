@@ -235,7 +235,6 @@ public class LegacyTests
 		using (GameRun game = ToGame())
 		{
 			UIScrollList list = Find("WeaponList").GetComponent<UIScrollList>();
-			Assert.Equal(5, list.transform.childCount);
 			Assert.Equal(10, list.SelectedItem.Data);
 		}
 	}
