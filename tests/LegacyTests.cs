@@ -135,10 +135,7 @@ public class LegacyTests
 			string me = null;
 			using (GameRun game = ToMainMenu(data => { EngineLoop.ServerUrl = server.Url; data.userInfo.userId = me = GameRun.NewPlayer(); }))
 			{
-				// Its welcome message is deleted on the fourth press, as gifts are sent.
-				game.Do("tap Get Message");
-				Settle(game, 1);
-				game.Do("tap Delete Message", "tap Delete Message", "tap Delete Message", "tap Delete Message");
+				// A gift is sent on the fourth press.
 				game.Do("tap Send Gift", "tap Send Gift", "tap Send Gift");
 				Settle(game, 0.5f);
 				Assert.Empty(GameServerStore.Open(folder).Mails);

@@ -203,7 +203,7 @@ public class GameServerStore
 		return null;
 	}
 
-	/// <summary>A new account with the starter weapons and a welcome message holding a gift.</summary>
+	/// <summary>A new account with the starter weapons.</summary>
 	public Player CreatePlayer(string name, string password)
 	{
 		Player player = new Player();
@@ -218,7 +218,6 @@ public class GameServerStore
 			player.Weapons.Add(new Weapon { BagId = i, WeaponId = StarterWeapons[i] });
 		}
 		Players.Add(player.Id, player);
-		AddMail("0", player.Id, "system", "Welcome", "A gift for joining the defence.", "4:10;");
 		return player;
 	}
 
