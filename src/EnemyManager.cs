@@ -378,6 +378,7 @@ public class EnemyManager : MonoBehaviour {
 		else
 		{
 			GetStageInfo();
+			DecideDrop();
 		}
 		Relogic();
 		ModeLogic();

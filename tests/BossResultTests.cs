@@ -74,14 +74,14 @@ public class BossResultTests
 	[Fact]
 	public void TheBirdOfABossStageComesInRaisesHurricanesAndDiesToShotsDroppingItsBox()
 	{
-		using (GameRun game = EnterStage(12))
+		// On this seed the stage's box draw (EnemyManager.DecideDrop) gives its boss the last box, 420
+		// coins, and no other.
+		using (GameRun game = EnterStage(12, d => UnityEngine.Random.seed = 4))
 		{
 			// Every sixth stage is a boss stage.
 			Assert.Equal(CLEAR_MODE.BossMode, GameRunningData.m_pIns.GameMode);
 			EnemyManager enemies = EnemyManager.m_pInstance;
-			// The stage's box draw (EnemyManager.DecideDrop) gave its boss the last box: gems.
-			enemies.stageInfo.bosslist[0].drop = 3;
-			enemies.stageInfo.bosslist[0].dropItemId = "4;5";
+			Assert.Equal("2;420", enemies.stageInfo.bosslist[0].dropItemId);
 
 			BossBase boss = CallTheBoss(game);
 			Assert.IsType<BirdZombie>(boss);
@@ -101,13 +101,13 @@ public class BossResultTests
 			Assert.True(GameRunningData.m_pIns.isGameOver);
 			game.Do("wait 2");
 			string screen = game.Screen();
-			Assert.Contains("DropBox: Gold box", screen);
+			Assert.Contains("DropBox: Normal box", screen);
 			Assert.Contains("VictoryText: Victory", screen);
-			Assert.Equal("4;5", Assert.Single(enemies.droplist).dropItemId);
+			Assert.Equal("2;420", Assert.Single(enemies.droplist).dropItemId);
 			game.Do("wait 3");
 			Assert.Empty(enemies.bossList);
 			Assert.True(boss == null);
-			Assert.Contains("BoxLabel: Gold box", game.Screen());
+			Assert.Contains("BoxLabel: Normal box", game.Screen());
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
@@ -204,25 +204,20 @@ public class BossResultTests
 	[Fact]
 	public void WinningCountsTheRewardsOpensTheBoxesIntoThePackageAndGoesBackToTheMenu()
 	{
+		// On this seed the stage's box draw (EnemyManager.DecideDrop) gives a zombie of the first wave
+		// (which a time-limit stage does not bring back) its first box, 110 coins.
 		GameRun game = EnterStage(2, d =>
 		{
 			d.userInfo.stageProgress = 2;
 			d.userInfo.level = 1;
 			d.userInfo.exp = d.userLevelUPExp[1] - 10;
+			UnityEngine.Random.seed = 10;
 		});
 		try
 		{
 			GameRunningData data = GameRunningData.m_pIns;
 			EnemyManager enemies = EnemyManager.m_pInstance;
-			// The stage's box draw (EnemyManager.DecideDrop) gave the first zombie a weapon box.
-			foreach (EnemyInfomation info in enemies.stageInfo.waves.SelectMany(w => w))
-			{
-				info.drop = 0;
-			}
-			enemies.stageInfo.waves[0][0].drop = 1;
-			enemies.stageInfo.waves[0][0].dropItemId = "1;0111";
-			string won = WeaponFactory.Instance().CreateWeapon("0111").name;
-			int weapons = data.package.weapons.Count;
+			Assert.Equal(new[] { "2;110" }, enemies.stageInfo.waves.SelectMany(w => w).Where(e => e.drop != 0).Select(e => e.dropItemId));
 
 			for (int i = 0; i < 90 && !data.isGameOver; i++)
 			{
@@ -235,6 +230,8 @@ public class BossResultTests
 			Assert.Contains("Text_GainCoins: 120", screen);
 			Assert.Contains("Text_GetExp: +140", screen);
 			Assert.Contains("BoxLabel: Normal box", screen);
+			// The stage's coins and its combo bonus are in the bag at once; the box is opened later.
+			int credited = data.userInfo.gold;
 
 			// The exp passes the level: the level-up panel waits for a touch.
 			WaitUntil(game, () => game.Screen().Contains("Text_levelup"), 10);
@@ -245,15 +242,13 @@ public class BossResultTests
 			Assert.Contains("Text_GainCoins: 0", screen);
 			Assert.Contains("Text_ComboBonus: 0", screen);
 			Assert.Contains("Text_PackageCoins: " + data.userInfo.gold, screen);
-			Assert.Contains("ItemWeapon: Item", screen);
-			Assert.Equal(weapons + 1, data.package.weapons.Count);
+			Assert.Equal(credited + 110, data.userInfo.gold);
 
 			game.Do("tap TouchScreen", "wait 3");
 			screen = game.Screen();
 			Assert.Contains("scene: NewMenu", screen);
 			Assert.Contains("Player_Rank: 2", screen);
 			Assert.Contains("Player_GoldCoins: " + data.userInfo.gold, screen);
-			Assert.True(screen.Contains(": " + won), won + screen);
 			Assert.Equal(3, data.userInfo.stageProgress);
 			int gold = data.userInfo.gold;
 
@@ -261,7 +256,6 @@ public class BossResultTests
 			screen = game.Do("tap Button_Equip_Dark").Screen();
 			Assert.Contains("Player_Rank: 2", screen);
 			Assert.Contains("Player_GoldCoins: " + gold, screen);
-			Assert.Contains(": " + won, screen);
 			game.Do("tap Button_Stage_Dark", "tap Chapter1");
 			screen = game.Screen();
 			Assert.Contains("SubStage3", screen);
