@@ -630,8 +630,8 @@ public class AnalyseData
         newPlayerInfo.stageProgress = 1;
         newPlayerInfo.tutorialProgress = 2;
         newPlayerInfo.fireSkill = 0;
-        newPlayerInfo.iceSkill = 1;
-        newPlayerInfo.windSkill = 2;
+        newPlayerInfo.iceSkill = 0;
+        newPlayerInfo.windSkill = 0;
         newPlayerInfo.totalLoginDays = 0;
         newPlayerInfo.monthLoginDays = 0;
         newPlayerInfo.persistenceLoginDays = 0;

@@ -267,6 +267,9 @@ public class WeaponTests
 			Assert.Equal("1", Line(screen, "SkillLevel_05"));
 			Assert.Equal(gold - 500, GameRunningData.m_pIns.userInfo.gold);
 			Assert.Equal(5, GameRunningData.m_pIns.userInfo.iceSkill);
+			// A new player starts with no skill equipped: the other series' slots stay empty.
+			Assert.Equal(0, GameRunningData.m_pIns.userInfo.fireSkill);
+			Assert.Equal(0, GameRunningData.m_pIns.userInfo.windSkill);
 
 			Assert.Empty(EngineLoop.Exceptions);
 			using (GameRun again = game.Restart())
