@@ -659,10 +659,15 @@ public class GameRunningData : MonoBehaviour
         {
             StatisticsDialyAwardData.ClearAwardInfo_Daily();
             // Rolls a fresh set from GameConstant.DailyAward_TotalTasks and saves the reward
-            // config. The login time is stamped by DailyAward.DistinguishDailyReward, which
-            // compares the same time for the login award on the menu; a restart later the same
-            // day then takes the else branch.
+            // config. Past the first-run tutorial the login time is stamped by
+            // DailyAward.DistinguishDailyReward, which compares the same time for the login award
+            // on the menu; while the tutorial lasts that award does not run, so it is stamped
+            // here. A restart later the same day then takes the else branch.
             RewardAnalyseDataSource.GetSingleton().AnalyseDailyTaskAward(dailyTaskAwardsXMLInfo.RefreshDailyTask(GameConstant.DailyAward_TotalTasks));
+            if (userInfo.tutorialProgress >= 0)
+            {
+                userInfo.lastLoginTime = DateTime.Now.ToString();
+            }
           ProfileManager.GetSingleton().SaveUserInfo();
           ProfileManager.GetSingleton().SaveRewardSystem_ConfigData();
 

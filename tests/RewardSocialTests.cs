@@ -79,6 +79,28 @@ public class RewardSocialTests
 	}
 
 	[Fact]
+	public void ATutorialPlayersDailyTasksAndTheirCountsStayTheSameAfterARestartThatDay()
+	{
+		using (GameRun game = new GameRun())
+		{
+			game.EnterMenu();
+			Assert.True(GameRunningData.m_pIns.userInfo.tutorialProgress >= 0);
+			List<int> tasks = new List<int>(GameRunningData.m_pIns.EveryDayTaskIDs);
+			Assert.NotEmpty(tasks);
+			// What the result screen of a won stage runs.
+			StatisticsDialyAwardData.DailyInfo_Stage(false, 7);
+
+			using (GameRun again = game.Restart())
+			{
+				again.EnterMenu();
+				Assert.Equal(tasks, GameRunningData.m_pIns.EveryDayTaskIDs);
+				Assert.Equal(7, GameRunningData.m_pIns.taskSchedule.killZombieCounts);
+				Assert.Equal(1, GameRunningData.m_pIns.taskSchedule.completeAnyStageTimes);
+			}
+		}
+	}
+
+	[Fact]
 	public void AFriendIsFoundInvitedAcceptedAndDeleted()
 	{
 		using (GameRun game = new GameRun())
