@@ -112,6 +112,11 @@ public class DailyAward : MonoBehaviour
         // same culture.
         if ((curLoginTime.Date != lastLoginTime.Date) || GameRunningData.m_pIns.isEndGemTutorial)
         {
+            // Today counts as a login day: consecutive days go on from yesterday and restart
+            // after a missed day, month days restart in a new month.
+            userInfo.totalLoginDays++;
+            userInfo.persistenceLoginDays = lastLoginTime.Date == curLoginTime.Date.AddDays(-1) ? userInfo.persistenceLoginDays + 1 : 1;
+            userInfo.monthLoginDays = lastLoginTime.Year == curLoginTime.Year && lastLoginTime.Month == curLoginTime.Month ? userInfo.monthLoginDays + 1 : 1;
             SoundController.m_pIns.PlaySoundByName("GainGems");
             DistributeDailyAward();
             GameRunningData.m_pIns.isTodayFirstLogin = true;

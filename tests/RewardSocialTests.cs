@@ -62,9 +62,15 @@ public class RewardSocialTests
 			{
 				data.userInfo.lastLoginTime = DateTime.Now.AddDays(-1).ToString();
 				data.userInfo.gold = 50;
+				data.userInfo.persistenceLoginDays = 2;
+				data.userInfo.totalLoginDays = 5;
 			});
-			Assert.Contains("text_GetGoldCoins_2: 100", game.Screen());
-			Assert.Equal(150, GameRunningData.m_pIns.userInfo.gold);
+			// The third day in a row (100 + 3 × 50 coins) and the sixth in all.
+			UserInfo user = GameRunningData.m_pIns.userInfo;
+			Assert.Contains("text_GetGoldCoins_2: 250", game.Screen());
+			Assert.Equal(300, user.gold);
+			Assert.Equal(3, user.persistenceLoginDays);
+			Assert.Equal(6, user.totalLoginDays);
 			game.Do("tap Button_ConfirmReward");
 			Assert.DoesNotContain("Button_ConfirmReward", game.Screen());
 
@@ -72,9 +78,31 @@ public class RewardSocialTests
 			{
 				again.EnterMenu();
 				Assert.DoesNotContain("Button_ConfirmReward", again.Screen());
-				Assert.Equal(150, GameRunningData.m_pIns.userInfo.gold);
+				Assert.Equal(300, GameRunningData.m_pIns.userInfo.gold);
+				Assert.Equal(6, GameRunningData.m_pIns.userInfo.totalLoginDays);
 				Assert.Empty(EngineLoop.Exceptions);
 			}
+		}
+	}
+
+	[Fact]
+	public void AMissedDayRestartsTheConsecutiveLoginDaysAndANewMonthItsMonthDays()
+	{
+		using (GameRun game = new GameRun())
+		{
+			// Two days before this month began: a day was missed, and it was last month.
+			game.EnterMenuPastTutorial(data =>
+			{
+				data.userInfo.lastLoginTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddDays(-2).ToString();
+				data.userInfo.persistenceLoginDays = 4;
+				data.userInfo.monthLoginDays = 9;
+				data.userInfo.totalLoginDays = 12;
+			});
+			UserInfo user = GameRunningData.m_pIns.userInfo;
+			Assert.Equal(1, user.persistenceLoginDays);
+			Assert.Equal(1, user.monthLoginDays);
+			Assert.Equal(13, user.totalLoginDays);
+			Assert.Contains("text_GetGoldCoins_2: 150", game.Screen());
 		}
 	}
 
