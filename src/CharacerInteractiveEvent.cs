@@ -49,6 +49,7 @@ public class CharacerInteractiveEvent : MonoBehaviour {
 		GameRunningData.m_pIns.package.characters [int.Parse (_bagid)].SetBuyingPlayer ();
 
 		ProfileManager.GetSingleton ().SaveCharacterInfo ();
+		StatisticsDialyAwardData.Calc_OwnCharacters ();
 
         SomeTipsManager.m_pIns.RefreshData();
 		CharacterShop_View.instance.SetCharacterEvent (int.Parse (_bagid));

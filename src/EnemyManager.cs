@@ -1427,6 +1427,7 @@ public class EnemyManager : MonoBehaviour {
         {
             gameTime = Time.time - gameTime;
         }
+        StatisticsDialyAwardData.Calc_FightTimes(gameTime / 60f);
 		
 		EffectFactory.m_pInstance.DestoryAll();
 		ComboManager.m_Ins.ComboFinish();

@@ -946,6 +946,7 @@ public class ResultManager : MonoBehaviour
                     Weapon gainWeapon = WeaponFactory.Instance().CreateWeapon(boxlist[i].dropItem);
                     GameRunningData.m_pIns.package.weapons.Add(GameConstant.GetMaxBagID(GameRunningData.m_pIns.package.weapons) + 1, gainWeapon);
                     ProfileManager.GetSingleton().SavePackageInfo();
+                    StatisticsDialyAwardData.Calc_OwnWeapons();
                     lotteryList.Add(new LotteryItemInfo((int)LotteryType.Weapon, boxlist[i].dropItem));
                     break;
 

@@ -333,6 +333,7 @@ public class ScrollListManager : MonoBehaviour {
         weapon.Init("" + _index, _weapon);
         packageList.AddItem(weapon);
         packageList.RefushChildernPosition();
+        StatisticsDialyAwardData.Calc_OwnWeapons();
     }
 
     /// <summary>

@@ -225,6 +225,8 @@ public class BossResultTests
 				game.Do("tap NextWave", "wait 1");
 			}
 			Assert.True(data.isGameOver);
+			// The battle's minutes count toward the fight-time achievement.
+			Assert.Equal(enemies.gameTime / 60f, data.achieveProgress.FightTimes, 3);
 			WaitUntil(game, () => game.Screen().Contains("Text_GainCoins"), 5);
 			string screen = game.Screen();
 			Assert.Contains("Text_GainCoins: 120", screen);

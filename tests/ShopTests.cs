@@ -43,6 +43,7 @@ public class ShopTests
 			Assert.Equal(gold - 8000, User.gold);
 			Assert.True(Bag.characters[1].IsBuyingPlayer());
 			Assert.Equal(1, User.character);
+			Assert.Equal(1, GameRunningData.m_pIns.achieveProgress.OwnCharacters);
 			Assert.True(HasButton(game.Screen(), "Button_UpgradeCharacter"));
 
 			// Ace costs 15000: the popup offers the store's coin pack and nothing changes.
@@ -170,6 +171,8 @@ public class ShopTests
 			game.Do("tap Button_SkipReveal", "wait 1");
 			Assert.True(HasButton(game.Screen(), "Button_LotteryResultBack"));
 			AssertDrawnItemsInPackage(drawn, before);
+			// Each weapon that entered the bag counts toward the "own N weapons" achievement.
+			Assert.Equal(drawn.Count(i => i.type == 0), GameRunningData.m_pIns.achieveProgress.OwnWeapons);
 			Assert.Empty(EngineLoop.Exceptions);
 
 			using (GameRun again = game.Restart())
