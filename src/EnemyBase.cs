@@ -1315,6 +1315,7 @@ public class EnemyBase : EnemySpuerBase
         color = _info.color;
         drop = _info.drop;
         dropItemId = _info.dropItemId;
+        _info.drop = 0;//time-limit mode plays its waves again; a box drops once
         m_HP = m_BaseHP = _info.hp;
         isSummon = _info.isSummon;
         //如果是波次表读取的怪物，速度应读取自波次表中

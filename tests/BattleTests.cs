@@ -371,10 +371,12 @@ public class BattleTests
 			for (int i = 0; i < 45 && !GameRunningData.m_pIns.isGameOver; i++)
 			{
 				KillAll();
-				game.Do("wait 1");
+				game.Do("tap NextWave", "wait 1");
 			}
 			Assert.True(GameRunningData.m_pIns.isGameOver);
 			Assert.Equal(50f, EnemyManager.m_pInstance.gameTime);
+			// Its waves come round again, but each box of the stage's draw drops once.
+			Assert.InRange(EnemyManager.m_pInstance.droplist.Count, 1, EnemyManager.m_pInstance.droplistStr.Length);
 			game.Do("wait 1.5");
 			Assert.False(BattleLogicManager.instance.BattleUI.activeSelf);
 		}
