@@ -27,7 +27,11 @@ public class AudioManager : MonoBehaviour {
 	{
 		musicVolume = _volume;
 		if(null == musicSource) return;
-		musicSource.volume = musicVolume;
+		string clipName = musicSource.clip != null ? musicSource.clip.name : "";
+		if (clipName == "Battle" || clipName == "Boss")
+			musicSource.volume = musicVolume * DebugAudioVolum.singleton.MusicVolumUpdate(clipName);
+		else
+			musicSource.volume = musicVolume;
 	}
 
 	public  void        UpdateAudioVolum(float _volume)
@@ -54,9 +58,8 @@ public class AudioManager : MonoBehaviour {
 
 	public  void		SetSourceAndPlay(AudioSource	_audioSource,	bool  _isLoop)
 	{
-		// This reads mute before any null check, so musicSource must already be assigned. While it
-		// is muted, new tracks are ignored.
-		if (musicSource.mute) 
+		// While the current source is muted, new tracks are ignored.
+		if (musicSource != null && musicSource.mute) 
 			return;
 
 		if (_audioSource != null )
@@ -89,9 +92,13 @@ public class AudioManager : MonoBehaviour {
 	public void		SetMute(bool _able)
 	{
 		if(null == musicSource) return;
+		if(_able && !musicSource.mute) savedSoundVolume = soundVolume;
+		else if(!_able && musicSource.mute) soundVolume = savedSoundVolume;
 		musicSource.mute =  _able;
-		soundVolume = 0;
+		if(_able) soundVolume = 0;
 	}
+
+	private float		savedSoundVolume = 1.0f;
 	
 	public	void		SetPause(bool	_able)
 	{
