@@ -79,10 +79,13 @@ public class BattleUIManager : MonoBehaviour {
 
     void Tutorial_Battle_TouchScreen()
     {
-        // Unlike Tutorial_Battle, this skips no null entries and throws on one.
+        // Like Tutorial_Battle, the loop skips null entries.
         for (int i = 0; i < m_TeachGroup.Length; ++i)
         {
-            m_TeachGroup[i].SetActiveRecursively(true);
+            if (m_TeachGroup[i] != null)
+            {
+                m_TeachGroup[i].SetActiveRecursively(true);
+            }
         }
         m_TeachGroup[5].SetActiveRecursively(false);
         m_TeachGroup[6].SetActiveRecursively(false);
