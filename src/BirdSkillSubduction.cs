@@ -2,7 +2,7 @@
  * Swoop skill. The boss walks to x = 160 on its own row, mirrored while heading right, then plays
  * the skill clip. Animation events then drive a small state machine. FlyBegin lifts the boss up
  * and left. Subduction dives it down and left, moving the shadow by the opposite height.
- * SubductionEnd stops all motion and sends the boss's damage to its target.
+ * SubductionEnd stops all motion and sends the configured swoop damage to its target.
  */
 using System;
 using UnityEngine;
@@ -107,7 +107,7 @@ public class BirdSkillSubduction : BossSkillBase
             // Nothing here returns to state 1, so another cast needs SkillInit to run again.
             flyState = 4;
             MsgDamage msgdamage = new MsgDamage();
-            msgdamage.m_DirectHarm = ((BirdZombie)boss).damage;
+            msgdamage.m_DirectHarm = damage;
             boss.attactTraget.SendMessage("MSG_Game", msgdamage);
         }
     }
