@@ -40,7 +40,8 @@ public class BulletFight : MonoBehaviour
     #region Unity Function
 	private void Awake()
 	{
-        
+        kInfo = new MsgBattle();
+        kInfo_HeadShoot = new MsgBattle();
 	}
 	
 	private void FixedUpdate()
