@@ -133,10 +133,10 @@ public class CharacterBehavior : MonoBehaviour {
 	private void AddTextContent(char _char) {
 		this.text_Content.Text += _char;
 		
-		// Once the label would need more than two lines it is cleared, so long text goes on from a
-		// blank box.
+		// Once the label would need more than two lines it is restarted with the new character (a
+		// line break is dropped), so long text goes on in a fresh box.
 		if (this.text_Content.GetDisplayLineCount() > 2) {
-			this.text_Content.Text = string.Empty;	
+			this.text_Content.Text = _char == '\n' ? string.Empty : _char.ToString();	
 		}
 
 		//Extra Work
@@ -178,7 +178,9 @@ public class CharacterBehavior : MonoBehaviour {
 		this.isDisplayEnding = false;
 		this.isNextBtnShow = false;
 		this.hasNextBtn = false;
-		// Assumes obj_NextBtn is assigned, unlike the check in Awake.
-		this.obj_NextBtn.active = false;
+		// obj_NextBtn may be unassigned, as the check in Awake allows.
+		if (this.obj_NextBtn != null) {
+			this.obj_NextBtn.active = false;
+		}
 	}
 }
