@@ -144,9 +144,10 @@ public class ComboManager : MonoBehaviour
 	
 	public void ComboFinish()
 	{
-		// Streaks shorter than the first combo point end quietly and the count is not reset.
+		// Streaks shorter than the first combo point end quietly and the count is reset.
 		if (this.nCombo < CombatData.m_pIns.comboPoint[0])
 		{
+			this.nCombo = 0;
 			return;
 		}
 		this.finishTimer = Time.time;
