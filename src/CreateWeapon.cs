@@ -22,8 +22,8 @@ public class CreateWeapon : MonoBehaviour
         color = 1;
         star = 3;
         colorBtn.PlayAnim(1);
-        Createweapon();
         text.Text = string.Empty;
+        Createweapon();
     }
 
     void Next()
@@ -57,11 +57,12 @@ public class CreateWeapon : MonoBehaviour
 
     void ChangeStar()
     {
-        // Index 3 is locked to 4 stars on this button, while check sets it to 5.
+        // Index 3 is locked to 5 stars on this button, as check sets it.
         if (currentIndex == 3)
         {
             starBtn.PlayAnim(4);
-            star = 4;
+            star = 5;
+            Createweapon();
             return;
         }
         else if (currentIndex == 0 || currentIndex == 11)
@@ -184,7 +185,7 @@ public class CreateWeapon : MonoBehaviour
             default: name = "白"; break;
         }
 
-        text.Text = "武器 ：" + name + "色" + star + "星";
+        text.Text = "武器 " + id + "：" + name + "色" + star + "星";
     }
 
     void CreatWp()

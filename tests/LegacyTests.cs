@@ -183,12 +183,12 @@ public class LegacyTests
 	{
 		using (GameRun game = ToGame())
 		{
-			Assert.Contains("WeaponText: 武器 ：紅色3星", game.Do("tap NextWeapon").Screen());
-			Assert.Contains("WeaponText: 武器 ：藍色3星", game.Do("tap ColorBtn").Screen());
-			Assert.Contains("WeaponText: 武器 ：藍色4星", game.Do("tap StarBtn").Screen());
+			Assert.Contains("WeaponText: 武器 0113：紅色3星", game.Do("tap NextWeapon").Screen());
+			Assert.Contains("WeaponText: 武器 0123：藍色3星", game.Do("tap ColorBtn").Screen());
+			Assert.Contains("WeaponText: 武器 0124：藍色4星", game.Do("tap StarBtn").Screen());
 			// Weapon 3 is white and five stars whatever is tapped.
 			game.Do("tap NextWeapon", "tap NextWeapon", "tap ColorBtn");
-			Assert.Contains("WeaponText: 武器 ：白色5星", game.Screen());
+			Assert.Contains("WeaponText: 武器 0305：白色5星", game.Screen());
 			game.Do("tap CreateWeapon");
 			Assert.True(DialogManager.instance.dialogPanel.activeSelf);
 		}
