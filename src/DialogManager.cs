@@ -212,13 +212,13 @@ public class DialogManager : MonoBehaviour {
 			if(i + 1 < _content.Length && _content[i]=='\\' && _content[i+1]=='n')
 			{
 				ss+="/n";
-				// Advances by 2 and the loop adds 1 more, so the character right after the escape
-				// is also skipped: "a\nbc" yields "a/nc".
-				i=i+2;
+				// Advances by 1 and the loop adds 1 more, so both characters of the escape are
+				// consumed: "a\nbc" yields "a/nbc".
+				i=i+1;
 			}else if(i + 1 < _content.Length && _content[i]=='\\' && _content[i+1]=='t')
 			{
 				ss+="/t";
-				i=i+2;
+				i=i+1;
 			}else{
 				ss+=_content[i];
 			}
