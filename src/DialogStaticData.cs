@@ -35,7 +35,7 @@ public class DialogStaticData : MonoBehaviour
     private static DialogStaticData singleton = null;
     public static DialogStaticData GetSingleton()
     {
-        if (singleton == null)
+        if ((object)singleton == null)
         {
             singleton = new DialogStaticData();
         }
@@ -63,10 +63,13 @@ public class DialogStaticData : MonoBehaviour
         // The path is taken relative to a Resources folder, under PlotDialog/Chinese, and is given
         // without a file extension.
         TextAsset textAsset = (TextAsset)Resources.Load("PlotDialog/Chinese/" + _path);
+        if (textAsset == null || textAsset.text.Length < 1)
+        {
+            Debug.LogError("Resource Error!!!");
+            return;
+        }
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(textAsset.text);
-        if (textAsset.text.Length < 1)
-            Debug.LogError("Resource Error!!!");
 
         // Chapters are the direct children of the root UI element, and each of them holds that
         // chapter's dialog lines.
@@ -94,8 +97,8 @@ public class DialogStaticData : MonoBehaviour
                 string _contentName = node.GetAttribute("name");
                 string _contentText = node.GetAttribute("text");
                 // Each of these attributes must be present and parse, or loading stops with an
-                // exception; float.Parse follows the current culture's decimal separator.
-                float _contentSize = float.Parse(node.GetAttribute("textSize"));
+                // exception; float.Parse reads a decimal point whatever the culture.
+                float _contentSize = float.Parse(node.GetAttribute("textSize"), System.Globalization.CultureInfo.InvariantCulture);
                 int _curLovelyFace = int.Parse(node.GetAttribute("curLovelyFace"));			// 卡通脸
                 int _faceState = int.Parse(node.GetAttribute("faceState"));					// 卡通脸动画状态
                 int _nextIndex = int.Parse(node.GetAttribute("nextIndex"));
@@ -143,7 +146,7 @@ public class DialogStaticData : MonoBehaviour
                             npcInfo.npcExpression = ((DialogNPCExpression_Type)(int.Parse(nodeChild.GetAttribute("npcExpression"))));
                             npcInfo.npcBrightness = int.Parse(nodeChild.GetAttribute("npcBrightness"));
                             npcInfo.npcPlace = ((DialogNPCPlace_Type)(int.Parse(nodeChild.GetAttribute("npcPlace"))));
-                            npcInfo.npcDepth = float.Parse(nodeChild.GetAttribute("npcDepth"));
+                            npcInfo.npcDepth = float.Parse(nodeChild.GetAttribute("npcDepth"), System.Globalization.CultureInfo.InvariantCulture);
                             npcInfo.npcState = ((DialogNPCState_Type)(int.Parse(nodeChild.GetAttribute("npcAppearState"))));
                             dialogNPCInfo.Add(npcInfo);
                         }
