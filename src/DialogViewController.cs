@@ -267,8 +267,7 @@ public class DialogViewController : MonoBehaviour
 
 	private void InitDialog_Face(DialogLovelyFace _face)
 	{
-		// When the state is not Show, only the previous face is hidden, so curLovelyFace stays
-		// where it was placed.
+		// When the state is not Show, the current face is hidden and parked off screen.
 		if (curSingleDialogContent.curLovelyFaceState == (int)DialogLovelyState_Type.State_Show)
 		{
 			if (lovelyFacesDic.ContainsKey(_face.ToString()))
@@ -286,10 +285,10 @@ public class DialogViewController : MonoBehaviour
 		}
 		else
 		{
-			if (lastLovelyFace != null)
+			if (curLovelyFace != null)
 			{
-				lastLovelyFace.active = false;
-				lastLovelyFace.transform.localPosition = new Vector3(1000, 0, -1);
+				curLovelyFace.active = false;
+				curLovelyFace.transform.localPosition = new Vector3(1000, 0, -1);
 			}
 		}
 	}
