@@ -81,8 +81,8 @@ public class DropManager : MonoBehaviour {
 	{
 		SoundController.m_pIns.PlaySoundByName ("DropBox");
 		currentNum ++;
-		// position and rarity are shared fields, so a second Drop before the first DropAnim
-		// resumes makes both boxes use the later values.
+		// position and rarity are shared fields; DropAnim copies them before its first wait,
+		// so each box keeps the values of its own Drop call.
 		position = _po;
 		rarity = _rarity;
 
@@ -108,7 +108,6 @@ public class DropManager : MonoBehaviour {
 	
 	private int rarity;
 	private Vector2 position;
-	private int speed;
 	/// <summary>
 	/// 掉落动画的过程
 	/// </summary>
@@ -121,13 +120,15 @@ public class DropManager : MonoBehaviour {
 	public IEnumerator DropAnim (int num)
 	{
 		// The wait always uses the length of the "normal" clip, whatever rarity was played.
+		int rarity = this.rarity;
+		Vector2 position = this.position;
 		yield return new WaitForSeconds (dropAnimation.animationStates ["normal"].endTime);
 
 		// The background is parked far off screen at 1000,1000 until the box lands, then moved
 		// under its slot.
 		GameObject bg = Instantiate (dropBg,new Vector3(1000,1000,5),Quaternion.identity) as GameObject;
 		dropBgList.Add (bg);
-		speed = 200;
+		int speed = 200;
 		//box初始的位置，根据类型需要在掉落动画的位置上生成箱子
 		GameObject box = null;
 		switch (rarity)
