@@ -201,10 +201,10 @@ public class EnemyBase : EnemySpuerBase
         
         if (BattleRunningData.instance.HeadKillEnable)
         {
-            // Random.Range(int, int) excludes the upper bound, so this draws 0..99 and the "<="
-            // test gives one extra hit: a HeadKillPro of 0.05 passes on 0..5, which is 6 of 100
-            // rolls, not 5.
-            if (UnityEngine.Random.Range(0, 100) <= WeaponSkillConstant.HeadKillPro * 100)
+            // Random.Range(int, int) excludes the upper bound, so this draws 0..99 and the "<"
+            // test passes on HeadKillPro * 100 of them: a HeadKillPro of 0.05 passes on 0..4,
+            // which is 5 of 100 rolls.
+            if (UnityEngine.Random.Range(0, 100) < WeaponSkillConstant.HeadKillPro * 100)
             {
                 m_HP = 0;
                 isHeadKKill = true;
@@ -387,8 +387,7 @@ public class EnemyBase : EnemySpuerBase
                 m_HP -= damage;
                 BeDamage(damage, snipeMessage.isFriend, snipeMessage.isHeadShoot, false, isSnipeCritical);
                 // isAttachDot keeps a second sniper DoT from stacking while one is running; it is
-                // set to false only when the coroutine runs to the end, so a DoT cut short by
-                // death leaves it set.
+                // set to false when the coroutine ends, including when death cuts it short.
                 if (snipeMessage.HashDotSkill && !isAttachDot)
                 {
                     StartCoroutine(SnipeDot(snipeMessage.dotDamage, snipeMessage.dotDuration, snipeMessage.dotInterval));
@@ -785,7 +784,7 @@ public class EnemyBase : EnemySpuerBase
             bJiTui = false;
             if (!bStun && !isShotGunSlow && !isRest)
             {
-                m_MoveSpeed = m_BaseMoveSpeed;
+                m_MoveSpeed = bSlowDown ? m_BaseMoveSpeed / 2 : m_BaseMoveSpeed;
             }
             if (m_HP > 0)
             {
@@ -1174,9 +1173,12 @@ public class EnemyBase : EnemySpuerBase
     }
     void LaserShotGunRecover()
     {
-        if (!m_bDead && isLaser && !isRest)
+        if (!m_bDead && isShotGunSlow)
         {
-            m_MoveSpeed = m_BaseMoveSpeed;
+            if (!isRest)
+            {
+                m_MoveSpeed = m_BaseMoveSpeed;
+            }
             changeSpeed(1f);
             isShotGunSlow = false;
         }
@@ -1226,8 +1228,8 @@ public class EnemyBase : EnemySpuerBase
     }
     IEnumerator IRest(float _duration)
     {
-        // Doubles all damage taken and stops the enemy for the duration; if the enemy died or
-        // changed tag, motion is not restored.
+        // Doubles all damage taken and stops the enemy for the duration; if the enemy died,
+        // changed tag or is stunned, motion is not restored.
         amplifyDamageRatio = 2;
         this.m_MoveSpeed = 0;
         isRest = true;
@@ -1235,7 +1237,7 @@ public class EnemyBase : EnemySpuerBase
         yield return new WaitForSeconds(_duration);
         amplifyDamageRatio = 1;
         isRest = false;
-        if (!m_bDead && tag == "Enemy")
+        if (!m_bDead && tag == "Enemy" && !bStun)
         {
             m_MoveSpeed = m_BaseMoveSpeed;
             spriteAnimation.StopAll();
@@ -1521,6 +1523,7 @@ public class EnemyBase : EnemySpuerBase
             // time after another hit has already killed the enemy.
             if (m_HP <= 0)
             {
+                isAttachDot = false;
                 yield break;
             }
             m_HP -= (int)_damage;
@@ -1583,11 +1586,10 @@ public class EnemyBase : EnemySpuerBase
             // Character 3 gets 1.4 times the crit ratio, truncated: a ratio of 150 becomes 210.
             _critRatio = (int)(1.4f * _critRatio);
         }
-        // Random.Range(int, int) excludes 3000, so critRandom is 0..2999 and the "<=" test makes a
-        // ratio of 300 pass on 301 rolls, about 10%; a ratio of 0 still crits on a roll of 0, so
-        // crits are never fully off.
+        // Random.Range(int, int) excludes 3000, so critRandom is 0..2999 and the "<" test makes a
+        // ratio of 300 pass on 300 rolls, 10%; a ratio of 0 never crits.
         int critRandom = UnityEngine.Random.Range(0, 3000);
-        if (critRandom <= _critRatio)
+        if (critRandom < _critRatio)
         {
             _isCritical = true;
             // A critical hit triples the damage before any headshot or buff factor is applied, so
