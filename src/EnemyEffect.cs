@@ -6,14 +6,17 @@ public class EnemyEffect : MonoBehaviour {
 
     public SpriteAnimation[] animations;
     private EasyMotion2D.SpriteRenderer[] renderers;
+    private int[] playIds;
 
     void Awake()
     {
         // renderers lines up with animations by index, and the ENEMY_EFFECT value is the index.
         renderers = new EasyMotion2D.SpriteRenderer[animations.Length];
+        playIds = new int[animations.Length];
         for (int i = 0, j = animations.Length; i < j; ++i)
         {
-            renderers[i] = animations[i].gameObject.GetComponent<EasyMotion2D.SpriteRenderer>();
+            if (animations[i] != null)
+                renderers[i] = animations[i].gameObject.GetComponent<EasyMotion2D.SpriteRenderer>();
         }
     }
 
@@ -32,11 +35,13 @@ public class EnemyEffect : MonoBehaviour {
     public IEnumerator PlayAnim(int _depth, ENEMY_EFFECT _effect,float _duration)
     {
 		if (animations [(int)_effect] != null && renderers [(int)_effect] != null) {
+			int id = ++playIds [(int)_effect];
 			renderers [(int)_effect].depth = _depth;
 			animations [(int)_effect].StopAll ();
 			animations [(int)_effect].Play ();
 			yield return new WaitForSeconds (_duration);
-			animations [(int)_effect].StopAll ();
+			if (playIds [(int)_effect] == id)
+				animations [(int)_effect].StopAll ();
 		}
     }
 
@@ -44,7 +49,8 @@ public class EnemyEffect : MonoBehaviour {
     {
         for (int i = 0; i < animations.Length; i++)
         {
-            animations[i].StopAll();
+            if (animations[i] != null)
+                animations[i].StopAll();
         }
     }
 }
