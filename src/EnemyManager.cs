@@ -177,7 +177,8 @@ public class EnemyManager : MonoBehaviour {
                 BattleRunningData.instance.EnemyKilled = 0;
                 if (GameRunningData.m_pIns.GameMode == CLEAR_MODE.TimeLimit)
                 {
-                    StartCoroutine(TimeModeTimer());
+                    StopCoroutine("TimeModeTimer");
+                    StartCoroutine("TimeModeTimer");
                 }
                 else if (GameRunningData.m_pIns.GameMode == CLEAR_MODE.Defence)
                 {
@@ -521,6 +522,7 @@ public class EnemyManager : MonoBehaviour {
 			}
 		}
 		
+		eliteDic.Clear();
 		for(int i = 0; i < stageInfo.waves.Count; i++)
 		{
 			eliteDic.Add(i, new List<EliteInfo>());
@@ -557,14 +559,14 @@ public class EnemyManager : MonoBehaviour {
 		
 		if(stageInfo.elites.Count > 0)
 		{
-			// Elite waves are clamped to 1 through waves.Count before being filed in eliteDic.
+			// Elite waves are clamped to 1 through waves.Count - 1 before being filed in eliteDic.
 			// CheckEliteEnemy is called only from nextWave after currentWave rises, so no elite
 			// spawns in wave 0.
 			foreach(EliteInfo elite in stageInfo.elites)
 			{
-				if(elite.wave > stageInfo.waves.Count)
+				if(elite.wave > stageInfo.waves.Count - 1)
 				{
-					elite.wave = stageInfo.waves.Count;
+					elite.wave = stageInfo.waves.Count - 1;
 				}
 				else if(elite.wave <= 0)
 				{
@@ -784,7 +786,7 @@ public class EnemyManager : MonoBehaviour {
         // Otherwise the next wave starts as soon as this schedule ends, whether or not this wave's
         // enemies are dead.
         SurviveBossStage(currentWave);
-        if (bossList.Count == 0 && GameRunningData.m_pIns.isSurviveMode)
+        if (bossList.Count == 0 && GameRunningData.m_pIns.isSurviveMode && (currentWave + 2) % 6 != 0)
         {
             nextWave();
         }
@@ -1603,7 +1605,7 @@ public class EnemyManager : MonoBehaviour {
 		List<DropItem> items = new List<DropItem>();
 		List<string> haveItems = new List<string>();
 		int min = 0;
-		for (int i = 0; i < _boxCount - 1; i++)
+		for (int i = 0; i < _boxCount; i++)
 		{
 			DropItem item = new DropItem(stageInfo.NormalBoxPro[i],stageInfo.NormalBoxId[i]);
 			item.id = i + 2;
@@ -1777,7 +1779,7 @@ public class EnemyManager : MonoBehaviour {
 	{
 		// Starts the next wave early at the player's request. Each second left on the countdown
 		// adds to the coin ratio: 4 s left adds (1 + 4) / 25 = 0.2. The next wave's HP and speed
-		// rise by a random 5 to 10 % and are truncated to int, so 100 HP at 1.07 becomes 107 and a
+		// rise by a random 5 to 10 %; HP is truncated to int, so 100 HP at 1.07 becomes 107, and a
 		// -1 speed stays -1.
 		SoundController.m_pIns.PlaySoundByName("GainGold");
 		if(currentWave >= totalWave - 1)
@@ -1794,7 +1796,7 @@ public class EnemyManager : MonoBehaviour {
 		foreach(EnemyInfomation info in stageInfo.waves[currentWave + 1])
 		{
 			info.hp = (int)(info.hp * rat);
-			info.speed = (int)(info.speed * rat);
+			info.speed = info.speed < 0 ? info.speed : info.speed * rat;
 		}
 		nextWave();
 	}

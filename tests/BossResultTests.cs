@@ -74,14 +74,14 @@ public class BossResultTests
 	[Fact]
 	public void TheBirdOfABossStageComesInRaisesHurricanesAndDiesToShotsDroppingItsBox()
 	{
-		// On this seed the stage's box draw (EnemyManager.DecideDrop) gives its boss the last box, 420
-		// coins, and no other.
+		// On this seed the stage's box draw (EnemyManager.DecideDrop) gives its boss the last box, a gem, and
+		// no other.
 		using (GameRun game = EnterStage(12, d => UnityEngine.Random.seed = 4))
 		{
 			// Every sixth stage is a boss stage.
 			Assert.Equal(CLEAR_MODE.BossMode, GameRunningData.m_pIns.GameMode);
 			EnemyManager enemies = EnemyManager.m_pInstance;
-			Assert.Equal("2;420", enemies.stageInfo.bosslist[0].dropItemId);
+			Assert.Equal("4;1", enemies.stageInfo.bosslist[0].dropItemId);
 
 			BossBase boss = CallTheBoss(game);
 			Assert.IsType<BirdZombie>(boss);
@@ -101,13 +101,13 @@ public class BossResultTests
 			Assert.True(GameRunningData.m_pIns.isGameOver);
 			game.Do("wait 2");
 			string screen = game.Screen();
-			Assert.Contains("DropBox: Normal box", screen);
+			Assert.Contains("DropBox: Gold box", screen);
 			Assert.Contains("VictoryText: Victory", screen);
-			Assert.Equal("2;420", Assert.Single(enemies.droplist).dropItemId);
+			Assert.Equal("4;1", Assert.Single(enemies.droplist).dropItemId);
 			game.Do("wait 3");
 			Assert.Empty(enemies.bossList);
 			Assert.True(boss == null);
-			Assert.Contains("BoxLabel: Normal box", game.Screen());
+			Assert.Contains("BoxLabel: Gold box", game.Screen());
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
