@@ -70,7 +70,7 @@ public class EnemyNurse : EnemyBase {
             {
                 AddBlood();
                 this.target = boss;
-                break;
+                return;
             }
         }
         EnemyBase emenytemp = null;
