@@ -187,7 +187,7 @@ public class EnemyZombie02 : EnemyBase
             }
             count++;
             //目标点
-            if (Mathf.Abs(transform.position.y - (Common.ENEMY_SPAWN_MIN_X + row * Common.ENEMY_SPAWN_ROW_WIDTH)) <= this.m_MoveSpeed * Time.deltaTime)
+            if (Mathf.Abs(transform.position.y - (Common.ENEMY_SPAWN_MIN_X + row * Common.ENEMY_SPAWN_ROW_WIDTH)) <= this.m_MoveSpeed * ((GameRunningData.m_pIns.GameMode == CLEAR_MODE.Defence || GameRunningData.m_pIns.GameMode == CLEAR_MODE.TimeLimit) ? 1 : 3) * Time.deltaTime)
             {
                 transform.position = new Vector3(transform.position.x, Common.ENEMY_SPAWN_MIN_X + row * Common.ENEMY_SPAWN_ROW_WIDTH, transform.position.z);
                 break;
