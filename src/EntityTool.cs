@@ -46,11 +46,11 @@ public class EntityTool
 			string temptype=tempPro.PropertyType.ToString();
 			string tempname=tempPro.Name;
 			
-			// Matching by type-name prefix means Int16 and Int64 also take this branch, but the
-			// (int) unbox only succeeds for an actual Int32.
+			// Matching by type-name prefix means Int16 and Int64 also take this branch, so the
+			// value is converted to int before it is stored.
 			if (temptype.StartsWith("System.Int"))
 			{
-				ProfileManager.GetSingleton().SetInt(_profileKey + typeof(T).Name + tempPro.Name, (int)tempPro.GetValue(t, null));
+				ProfileManager.GetSingleton().SetInt(_profileKey + typeof(T).Name + tempPro.Name, Convert.ToInt32(tempPro.GetValue(t, null)));
 			}
 			else if (temptype.StartsWith("System.String"))
 			{
@@ -86,9 +86,17 @@ public class EntityTool
 		{
 			string tempname=tempPro.Name;
 			
-			// Only the scalar keys are removed; list items stored as key + index are left in the
-			// profile.
+			// The scalar key is removed, and for list properties the items stored as key + index
+			// are removed as well.
 			ProfileManager.GetSingleton().DeleteKey(_profileKey + typeof(T).Name + tempPro.Name);
+			
+			if (tempPro.PropertyType.ToString().StartsWith("System.Collections.Generic.List"))
+			{
+				for (int i = 0; ProfileManager.GetSingleton().HasKey(_profileKey + typeof(T).Name + tempPro.Name + i); i++)
+				{
+					ProfileManager.GetSingleton().DeleteKey(_profileKey + typeof(T).Name + tempPro.Name + i);
+				}
+			}
 		}
 	}
 	
@@ -101,8 +109,8 @@ public class EntityTool
 	public static void ListToProfile(IList list,string _listName,string _profileKey)
 	{
 		// An empty list writes nothing, and the element type is taken from list[0] alone, so every
-		// item must share that type. Items from an earlier longer save are not removed, and
-		// loading reads until a missing index, so they can reappear.
+		// item must share that type. Items from an earlier longer save are removed, since
+		// loading reads until a missing index.
 		if (list.Count > 0)
 		{
 			if (list[0].GetType().ToString().StartsWith("System.Int"))
@@ -133,6 +141,11 @@ public class EntityTool
 			{
 				Debug.LogWarning("List集合泛型类型不满足要求，请阅读EntityTool类的详细说明！");
 			}
+		}
+		
+		for (int i = list.Count; ProfileManager.GetSingleton().HasKey(_profileKey + _listName + i); i++)
+		{
+			ProfileManager.GetSingleton().DeleteKey(_profileKey + _listName + i);
 		}
 	}
 	
@@ -209,7 +222,7 @@ public class EntityTool
 			
 			if (temptype.StartsWith("System.Int"))
 			{
-				tempPro.SetValue(entity, ProfileManager.GetSingleton().GetInt(_profileKey + typeof(T).Name + tempPro.Name, (int)tempPro.GetValue(entity, null)), null);
+				tempPro.SetValue(entity, Convert.ChangeType(ProfileManager.GetSingleton().GetInt(_profileKey + typeof(T).Name + tempPro.Name, Convert.ToInt32(tempPro.GetValue(entity, null))), tempPro.PropertyType), null);
 			}
 			else if (temptype.StartsWith("System.String"))
 			{
