@@ -423,9 +423,10 @@ public class Fence : MonoBehaviour
                 m_HP += _heal.m_DirectHeal;
                 m_HP += (int)(m_BaseHP * _heal.m_PercentageHeal / 100.0f);
 
-                // Healing caps at base hp, but this branch does not refresh the UI.
+                // Healing caps at base hp.
                 if (m_HP > m_BaseHP)
                     m_HP = m_BaseHP;
+                UIFresh();
                 FENCE_STATE _s = ComputeState();
                 if (_s != m_State)
                 {
