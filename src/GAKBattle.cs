@@ -52,7 +52,7 @@ public class GAKBattle : NormalFight {
 		else
 		{
 			// 冷却期已经过了.
-			if( Random.Range( 0 , 100 ) <= WeaponSkillConstant.Gold_HeadShot_Ratio )
+			if( Random.Range( 0 , 100 ) < WeaponSkillConstant.Gold_HeadShot_Ratio )
 			{
 				DeadlyTimes = Time.time;
 				return true;
