@@ -406,7 +406,7 @@ public class GashaponManager : MonoBehaviour
     void EndTeachNode_Again()
     {
 		ServerLoading.instance.Show();
-        C2SManager.m_pIns.PostTeachingNode(-1, null, EndTeachNode_Fail);
+        C2SManager.m_pIns.PostTeachingNode(-1, EndTeachNode_Success, EndTeachNode_Fail);
     }
 
     /// <summary>
@@ -523,7 +523,7 @@ public class GashaponManager : MonoBehaviour
         foreach (XmlNode xn in xmlnodeWeapon.ChildNodes)
         {
             _id = ((XmlElement)xn).GetAttribute("id");
-            _p = float.Parse(((XmlElement)xn).GetAttribute(@"probability"));
+            _p = float.Parse(((XmlElement)xn).GetAttribute(@"probability"), System.Globalization.CultureInfo.InvariantCulture);
 
             _range = new List<float>();
             _range.Add(_carryp);
