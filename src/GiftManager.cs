@@ -59,6 +59,8 @@ public class GiftManager : MonoBehaviour
         clickEvent = _event;
         currentIndex = _index;
         giftPanel.SetActive(true);
+        par_Begain.SetActive(false);
+        par_Super.SetActive(false);
         switch (_index)
         {
             case 1:
@@ -80,8 +82,8 @@ public class GiftManager : MonoBehaviour
                 {
                     InitGiftUI(GiftTwo_Nums, GiftTwo_Describe);
                     InitGiftItem(1, 0, 3);
-                    // The particle objects are switched on here and never switched off in this
-                    // class.
+                    // The particle objects are switched on here and switched off each time a
+                    // gift panel opens.
                     par_Begain.SetActive(true);
                 }
                 else
