@@ -26,7 +26,6 @@ public class Hurricane : ZombieItemBase {
         // The lifetime end triggers Dead once; GetDamage can also call Dead later.
         if (!isDead && Time.time >= maxDuration)
         {
-            isDead = true;
             Dead();
         }
 
@@ -181,6 +180,9 @@ public class Hurricane : ZombieItemBase {
 
     private void Dead()
     {
+        if (isDead)
+            return;
+        isDead = true;
         BattleRunningData.instance.birdHurricanes.Remove(this.gameObject);
         tag = "InDeadList";
         StartCoroutine(DeadAnim());
@@ -202,8 +204,8 @@ public class Hurricane : ZombieItemBase {
     public override void MSG_Game(MessageBase msg)
     {
        
-        // Only near shotgun hits knock it back, and not while a knockback is still running.
-        if (msg.m_MsgType == MESSAGE_TYPE.MSG_SHOTGUN && !isback)
+        // Only near shotgun hits knock it back, only while moving, and not while a knockback is still running.
+        if (msg.m_MsgType == MESSAGE_TYPE.MSG_SHOTGUN && !isback && stateIndex == 2)
         {
             if (!((MsgShotgun)msg).isFar)
                 StartCoroutine(ShotBack());
@@ -225,7 +227,7 @@ public class Hurricane : ZombieItemBase {
             yield return new WaitForFixedUpdate();
             i++;
         }
-        // Movement resumes in state 2 even if it had reached the fence.
+        // Movement resumes in state 2.
         yield return new WaitForSeconds(Random.Range(2, 3));
         stateIndex = 2;
         isback = false;
