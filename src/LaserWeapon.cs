@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class LaserWeapon : WeaponFight{
 
@@ -14,6 +15,7 @@ public class LaserWeapon : WeaponFight{
 	
 	private Collider[] colliders;
 	private string hitEnemyName;
+	private List<string> poppedNames = new List<string>();
 	private Vector3 lastPoint;
 	
 	public Lighting[] popLightings;
@@ -174,6 +176,8 @@ public class LaserWeapon : WeaponFight{
 				for( int i = 0 ; i < popLightings.Length ; i ++ )
 					popLightings[i].SetEnable( false );
 
+				poppedNames.Clear();
+				poppedNames.Add( hitEnemyName );
 				PopShoot( lastPoint );
 				
 			}
@@ -202,13 +206,14 @@ public class LaserWeapon : WeaponFight{
 			
 			if( colliders[i].transform.tag == "Enemy" )
 			{
-				// Every hop excludes only the enemy first hit, so a chain can bounce back to an
-				// earlier hop target.
-				if( colliders[i].transform.parent == null && colliders[i].name == hitEnemyName )
+				// Every hop excludes the enemy first hit and all earlier hop targets.
+				if( colliders[i].transform.parent == null && poppedNames.Contains( colliders[i].name ) )
 					continue;
 				
-				if( colliders[i].transform.parent != null && colliders[i].transform.parent.name == hitEnemyName )
+				if( colliders[i].transform.parent != null && poppedNames.Contains( colliders[i].transform.parent.name ) )
 					continue;
+				
+				poppedNames.Add( colliders[i].transform.parent == null ? colliders[i].name : colliders[i].transform.parent.name );
 				
 				msgLaser.count = popindex + 1;
 				msgLaser.isHeadShoot = false;
