@@ -62,12 +62,14 @@ public class NBombSkill : MonoBehaviour
             audio.volume = GameRunningData.m_pIns.volum_Audio;
         }
 
-        // Sub-stage 0 forces the stock to exactly one bomb; the highlight state above was chosen
-        // from the stock before this override.
+        // Sub-stage 0 forces the stock to exactly one bomb; the highlight is then shown for that
+        // bomb.
         if (GameRunningData.m_pIns.currentSubStage == 0)
         {
             GameRunningData.m_pIns.userInfo.NBombNum = 1;
             numText.Text = "x" + GameRunningData.m_pIns.userInfo.NBombNum;
+            bling.gameObject.SetActive(true);
+            bling.Play();
         }
     }
 
