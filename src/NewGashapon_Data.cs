@@ -104,7 +104,7 @@ public class NewGashapon_Data : MonoBehaviour {
         int curStage = 0;
         // -1 marks "not sent", since zero is a valid draw count.
         int unopCount = -1;
-        int gem = 0;
+        int gem = -1;
         int gold = 0;
         int friendValue = 0;
         int fatigue = 0;
@@ -164,8 +164,8 @@ public class NewGashapon_Data : MonoBehaviour {
         }
 
         UserInfo info = GameRunningData.m_pIns.userInfo;
-        // A zero value is treated as absent, so a real zero balance from the server is never
-        // written back.
+        // Apart from gem, a zero value is treated as absent, so a real zero balance from the
+        // server is never written back.
         if (curStage != 0)
         {
             GameRunningData.m_pIns.userInfo.ProbabilityUp_CurPhase = curStage;
@@ -174,7 +174,7 @@ public class NewGashapon_Data : MonoBehaviour {
         {
             GameRunningData.m_pIns.userInfo.UniqueOne_Times = unopCount;
         }
-        if (gem != 0)
+        if (gem != -1)
         {
             GameRunningData.m_pIns.userInfo.gem = gem;
         }
