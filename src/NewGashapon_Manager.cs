@@ -196,7 +196,7 @@ public class NewGashapon_Manager : MonoBehaviour {
         {
             toMove = movingAnim_ToLeft;
             atMove = movingAnim_AtLeft;
-            movingObjs[curMoveIndex].gameObject.SetActive(false);
+            movingObjs[curMoveIndex].Play(toMove);
             curMoveIndex = (curMoveIndex + 1) % movingObjs.Count;
         }
         else if (_serial == 1)
@@ -211,7 +211,7 @@ public class NewGashapon_Manager : MonoBehaviour {
             {
                 curMoveIndex = curMoveIndex - 1;
             }
-            movingObjs[lastMoveIndex].gameObject.SetActive(false);
+            movingObjs[lastMoveIndex].Play(toMove);
         }
 
         movingObjs[curMoveIndex].gameObject.SetActive(true);
