@@ -49,7 +49,7 @@ public class OpenBoxListener : MonoBehaviour {
 			friendValue.Text = string.Empty;
 			break;
 		case DROP_TYPE.FriendValue:
-			coins.Text = dropItem.dropItem;
+			coins.Text = string.Empty;
 			friendValue.Text = dropItem.dropItem;
 			break;
 		case DROP_TYPE.Gem:
