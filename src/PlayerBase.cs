@@ -63,8 +63,8 @@ public class PlayerBase : MonoBehaviour {
 	/// </summary>
 	void InitWeapons ()
 	{
-		// With no carried weapons, currentEquips and currentWeapon stay unset and only the reserve
-		// weapon is set up.
+		// With no carried weapons, currentEquips stays unset and the reserve weapon becomes the
+		// current weapon.
 		if (GameRunningData.m_pIns.package.currentEquips.Count > 0)
 		{
 			currentEquips = new WeaponFight[GameRunningData.m_pIns.package.currentEquips.Count];
@@ -102,6 +102,12 @@ public class PlayerBase : MonoBehaviour {
 		reserveWapon.InitData ();
 		//加载武器的动画
 		WeaponManager.Instance.ChangeStyle(reserveWapon.weapon,reserveWapon.gameObject.GetComponent<EasyMotion2D.SpriteAnimation>());
+		if (currentWeapon == null)
+		{
+			currentWeapon = reserveWapon;
+			weaponObj = currentWeapon.transform.parent.gameObject;
+			ChooseShootAnim (currentWeapon.shootType,currentWeapon.shootSpeed);
+		}
 	}
 
 	/// <summary>
@@ -343,11 +349,16 @@ public class PlayerBase : MonoBehaviour {
 		StartCoroutine (IPlayerBuffer(_color,_duration));
 	}
 	
+	// Counts the buffs played, so only the latest one's timer ends the effect.
+	private int bufferPlays;
+
 	private IEnumerator IPlayerBuffer (WEAPON_COLOR _color,float _duration)
 	{
+		int play = ++bufferPlays;
 		playerBuffer.PlayAnim (_color);
 		yield return new WaitForSeconds (_duration);
-		playerBuffer.PlayAnim (WEAPON_COLOR.NONE);
+		if (play == bufferPlays)
+			playerBuffer.PlayAnim (WEAPON_COLOR.NONE);
 	}
 	
 	public void ChangeWeaponByIndex (string _index)
