@@ -337,7 +337,7 @@ public class ResultManager : MonoBehaviour
     {
         Pic_Victory.gameObject.SetActive(false);
         // The success path removes the tutorial weapons and sets tutorial progress to 1. A failure
-        // shows a dialog and retries with the current progress.
+        // shows a dialog and retries with node 1.
         C2SManager.m_pIns.PostTeachingNode(1, new EventResult(UploadDataSuccess), new EventResult(UploadDataFailed));
     }
     private void UploadDataSuccess(params string[] str)
@@ -354,9 +354,8 @@ public class ResultManager : MonoBehaviour
     }
     private void UploadDataAgain()
     {
-        // On a retry the stored tutorial progress is posted, not the fixed node 1 used on the
-        // first try.
-        C2SManager.m_pIns.PostTeachingNode(GameRunningData.m_pIns.userInfo.tutorialProgress, new EventResult(UploadDataSuccess), new EventResult(UploadDataFailed));
+        // On a retry the fixed node 1 is posted again, as on the first try.
+        C2SManager.m_pIns.PostTeachingNode(1, new EventResult(UploadDataSuccess), new EventResult(UploadDataFailed));
     }
 
     public void DestroyTheThreeWeaponsForTutorial()
@@ -681,7 +680,7 @@ public class ResultManager : MonoBehaviour
             }
         }
 		
-        if (currentSubStage < GameRunningData.m_pIns.userInfo.stageProgress)
+        if (count == 1 && currentSubStage < GameRunningData.m_pIns.userInfo.stageProgress)
         {
             ProfileManager.GetSingleton().SetInt("JumpStage",0);
             if (count == 1 && beforeProgress % 2 != 0)
@@ -731,13 +730,13 @@ public class ResultManager : MonoBehaviour
         // 30 makes a second. At the top level the loop stops and the experience is kept uncapped.
         while (nowExp >= nextLevelEXP)
         {
-            if (lastLevel >= maxLevel)
+            if (GameRunningData.m_pIns.userInfo.level >= maxLevel)
             {
                 isMaxLevel = true;
                 break;
             }
-            // lastLevel is not changed in this loop, so the max-level check only compares the
-            // starting level.
+            // lastLevel is not changed in this loop, so the max-level check reads the current
+            // level.
             nowExp -= nextLevelEXP;
             GameRunningData.m_pIns.userInfo.level++;
             GameRunningData.m_pIns.isUserLevelUp = true;
@@ -951,12 +950,12 @@ public class ResultManager : MonoBehaviour
                     break;
 
                 case DROP_TYPE.Coin:
-                    // Friend-value drops are added to boxCoins the same way coins are.
+                    // Coin drops are added to boxCoins.
                     boxCoins += int.Parse(boxlist[i].dropItem);
                     break;
 
                 case DROP_TYPE.FriendValue:
-                    boxCoins += int.Parse(boxlist[i].dropItem);
+                    GameRunningData.m_pIns.userInfo.friendPoint += int.Parse(boxlist[i].dropItem);
                     break;
 
                 case DROP_TYPE.Gem:
@@ -1068,6 +1067,7 @@ public class ResultManager : MonoBehaviour
                 //滚动文本智能达到上限，不检测经验值
                 if (isMaxLevel)
                 {
+                    isLevelUp = GameRunningData.m_pIns.userInfo.level > lastLevel;
                     UIState = ResultUIState.LevelUp;
                 }
                 else
@@ -1090,6 +1090,7 @@ public class ResultManager : MonoBehaviour
                         Text_NeedExp.Text = string.Empty + (nextLevelEXP - nowExp);
                         Bar_EXP.Value = (float)nowExp / (float)nextLevelEXP;
                         GetExpAnimation.gameObject.SetActive(false);
+                        isLevelUp = isLevelUp || GameRunningData.m_pIns.userInfo.level > lastLevel;
                         UIState = ResultUIState.LevelUp;
                     }
                     else
