@@ -105,7 +105,7 @@ public class RewardAnalyseDataSource : MonoBehaviour {
     {
         if (singleton == null)
         {
-            singleton = new RewardAnalyseDataSource();
+            singleton = new GameObject("RewardAnalyseDataSource").AddComponent<RewardAnalyseDataSource>();
 
         }
         return singleton;
