@@ -31,7 +31,7 @@ public class RewardStaticData : MonoBehaviour
 	/// </summary>
 	public static RewardStaticData GetSingleton()
 	{
-		if (RewardStaticData.singleton == null)
+		if (object.ReferenceEquals(RewardStaticData.singleton, null))
 		{
 			RewardStaticData.singleton = new RewardStaticData();
 		}
