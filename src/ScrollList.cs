@@ -146,6 +146,11 @@ public class ScrollList : MonoBehaviour
         {
             ds.DestoryIt();
         }
+        foreach (DisplaySpirit ds in hiddenPool)
+        {
+            ds.DestoryIt();
+        }
+        hiddenPool.Clear();
         indexMapping.Clear();
         spirits.Clear();
     }
@@ -204,11 +209,16 @@ public class ScrollList : MonoBehaviour
         {
             spirits.Remove(temp[i]);
         }
+        indexMapping.Clear();
+        for (int i = 0; i < spirits.Count; i++)
+        {
+            indexMapping.Add(spirits[i].index, i);
+        }
     }
 
     /// <summary>
-    /// Swaps each named item into slot i; relies on indexMapping, which is not updated between
-    /// swaps until RefushChildernPosition.
+    /// Swaps each named item into slot i; relies on indexMapping, which is updated after each
+    /// swap.
     /// </summary>
     public void MoveToHead(params string[] strs)
     {
@@ -218,6 +228,8 @@ public class ScrollList : MonoBehaviour
             temp = spirits[i];
             spirits[i] = GetItem(strs[i]);
             spirits[indexMapping[strs[i]]] = temp;
+            indexMapping[temp.index] = indexMapping[strs[i]];
+            indexMapping[strs[i]] = i;
         }
         RefushChildernPosition();
     }
