@@ -380,6 +380,7 @@ public class ScrollListManager : MonoBehaviour {
     public void DeleteOneFriend(string _id)
     {
         GameRunningData.m_pIns.friends.Remove(_id);
+        GameRunningData.m_pIns.friendsDic.Remove(_id);
         friendList.RemoveItem(friendList.GetItem(_id));
     }
 
