@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 public class ServerTime : MonoBehaviour
@@ -20,13 +21,14 @@ public class ServerTime : MonoBehaviour
     }
     #region Attr
     string curServerTime;
-    string localtime;
+    public string localtime;
     #endregion
 
     #region Other method
     float waitTime = 20.0f;
     float yieldWait = 0.5f;
     private string dateString = string.Empty;
+    private string dateLocalString = string.Empty;
     private int requestTimes = 3;
 
     /// <summary>
@@ -38,7 +40,7 @@ public class ServerTime : MonoBehaviour
     {
         StartCoroutine(RequestServerTime());
         curServerTime = dateString;
-        localtime = DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss");
+        localtime = dateLocalString;
         return dateString;
     }
 
@@ -65,12 +67,14 @@ public class ServerTime : MonoBehaviour
 	    else if (wwwPost.text.StartsWith("DATE:"))
 	    {
 			dateString = wwwPost.text.Replace("DATE:", string.Empty);
+            dateLocalString = DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
             Debug.Log("Get Server Time:" + dateString);
 	    }
 	    else
 	    {
 		    dateString = string.Empty;
 	    }
+        wwwPost.Dispose();
         // An empty result retries up to three more times. The counter is never reset, so this
         // instance makes at most four requests in total.
         if (dateString == string.Empty && requestTimes > 0)
@@ -89,12 +93,12 @@ public class ServerTime : MonoBehaviour
         }
 		try
 		{
-	        var serTime = Convert.ToDateTime(curServerTime);
+	        var serTime = Convert.ToDateTime(curServerTime, CultureInfo.InvariantCulture);
             var localtime2 = DateTime.Now;
             // Server time plus the local time elapsed since capture. For example, server 10:00:00
             // captured at local 09:58:00, with local now 09:59:30, gives 10:01:30. A parse failure
             // falls back to local time.
-            return serTime.Add(localtime2.Subtract(Convert.ToDateTime(localtime)));
+            return serTime.Add(localtime2.Subtract(Convert.ToDateTime(localtime, CultureInfo.InvariantCulture)));
 		}
 		catch
 		{

@@ -60,6 +60,9 @@ namespace UnityEngine
 			if (pending.Length > 0) Task.WaitAll(pending, millisecondsTimeout);
 		}
 
+		/// <summary>Nothing to release here: the request runs to its end on its own.</summary>
+		public void Dispose() { }
+
 		public bool isDone { get { return m_Done; } }
 
 		/// <summary>The reply body ("" until done).</summary>
