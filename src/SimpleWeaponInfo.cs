@@ -76,7 +76,11 @@ public class SimpleWeaponInfo : MonoBehaviour {
                 monopolize_Deac_2.Text = GlobalText.Monopolize_Description_2;
                 break;
             case EggWay.ProbabilityUp:
-
+                nameParent.Text = string.Empty;
+                name.Text = string.Empty;
+                monopolize_Deac_1.Text = string.Empty;
+                monopolize_Deac_2.Text = string.Empty;
+                normalGems_Deac_1.Text = string.Empty;
                 break;
         }
         weaponInfoParent.SetActive(true);
