@@ -177,7 +177,7 @@ public class SkillFactory_Alone : MonoBehaviour
 
     public static SkillFactory_Alone Instance()
     {
-        if (instance == null)
+        if (object.ReferenceEquals(instance, null))
         {
             instance = new SkillFactory_Alone();
         }
@@ -208,7 +208,7 @@ public class SkillFactory_Alone : MonoBehaviour
             skill.CD = int.Parse(element.GetAttribute("cd"));
             skill.Level = 0;
             skill.Init_MaxLv(int.Parse(element.GetAttribute("maxlv")));
-            skill.Init_SkillValue(float.Parse(element.GetAttribute("baseValue")), float.Parse(element.GetAttribute("upgradeCoe")));
+            skill.Init_SkillValue(float.Parse(element.GetAttribute("baseValue"), System.Globalization.CultureInfo.InvariantCulture), float.Parse(element.GetAttribute("upgradeCoe"), System.Globalization.CultureInfo.InvariantCulture));
 
             string _changeType = element.GetAttribute("changeType");
             // Only "1" means damage scaling; every other value, including an empty one, falls back
