@@ -47,7 +47,7 @@ public class SlotFreeLogic : MonoBehaviour {
         // The server time is captured together with the phone time so later ticks can add the
         // phone's elapsed time to it instead of trusting the phone clock.
         serverTime = ServerTime.m_pIns.GetServerTime();
-        serverLocalTime = System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss");
+        serverLocalTime = ServerTime.m_pIns.localtime;
         lastFreeTimeOne = GameRunningData.m_pIns.userInfo.lastSlot1Time;
         lastFreeTimeTwo = GameRunningData.m_pIns.userInfo.lastSlot2Time;
         lastFreeTimeThree = GameRunningData.m_pIns.userInfo.lastSlot3Time;
@@ -105,9 +105,9 @@ public class SlotFreeLogic : MonoBehaviour {
 
         // Each of these conversions throws if its stored string cannot be parsed, so the last-free
         // times must hold a DateTime-readable string.
-        DateTime localDatetime = System.Convert.ToDateTime(serverLocalTime);//最初获取到的时间（本地）
+        DateTime localDatetime = DateTime.ParseExact(serverLocalTime, "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);//最初获取到的时间（本地）
         DateTime firstDatetime = System.Convert.ToDateTime(lastFreeTimeOne);//上次免费储存的时间点
-        DateTime currentDatetime = System.Convert.ToDateTime(localCurTime);//当前时间（本地）
+        DateTime currentDatetime = DateTime.ParseExact(localCurTime, "MM/dd/yyyy HH:mm:ss", null);//当前时间（本地）
 
         //防止场景未加载玩
         if (UISlot.m_pIns == null || UISlot.m_pIns.Pic_SlotFree1 == null)
@@ -185,9 +185,9 @@ public class SlotFreeLogic : MonoBehaviour {
         System.DateTime serTime = new System.DateTime();
         System.DateTime.TryParse(serverTime, out serTime);
 
-        DateTime localDatetime = System.Convert.ToDateTime(serverLocalTime);//最初获取到的时间（本地）
+        DateTime localDatetime = DateTime.ParseExact(serverLocalTime, "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);//最初获取到的时间（本地）
         DateTime firstDatetime = System.Convert.ToDateTime(lastFreeTimeTwo);//上次免费储存的时间点
-        DateTime currentDatetime = System.Convert.ToDateTime(localCurTime);//当前时间（本地）
+        DateTime currentDatetime = DateTime.ParseExact(localCurTime, "MM/dd/yyyy HH:mm:ss", null);//当前时间（本地）
 
         //防止场景未加载玩
         if (UISlot.m_pIns == null || UISlot.m_pIns.Pic_SlotFree1 == null)
@@ -257,9 +257,9 @@ public class SlotFreeLogic : MonoBehaviour {
         System.DateTime serTime = new System.DateTime();
         System.DateTime.TryParse(serverTime, out serTime);
 
-        DateTime localDatetime = System.Convert.ToDateTime(serverLocalTime);//最初获取到的时间（本地）
+        DateTime localDatetime = DateTime.ParseExact(serverLocalTime, "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);//最初获取到的时间（本地）
         DateTime firstDatetime = System.Convert.ToDateTime(lastFreeTimeThree);//上次免费储存的时间点
-        DateTime currentDatetime = System.Convert.ToDateTime(localCurTime);//当前时间（本地）
+        DateTime currentDatetime = DateTime.ParseExact(localCurTime, "MM/dd/yyyy HH:mm:ss", null);//当前时间（本地）
 
         //防止场景未加载玩
         if (UISlot.m_pIns == null || UISlot.m_pIns.Pic_SlotFree1 == null)
@@ -312,8 +312,8 @@ public class SlotFreeLogic : MonoBehaviour {
     /// </summary>
     private void OnApplicationPause(bool pause)
     {
-        serverTime = ServerTime.m_pIns.GetServerTime();
-        if (serverTime == string.Empty)
+        string newServerTime = ServerTime.m_pIns.GetServerTime();
+        if (newServerTime == string.Empty)
         {
             Debug.LogError("获取服务器时间失败");
             slot1LeftTime.Text = "00:00:00";
@@ -323,7 +323,8 @@ public class SlotFreeLogic : MonoBehaviour {
         }
         // The anchor phone time is taken only after a successful server read, so the last good
         // anchor pair is kept when the read fails.
-        serverLocalTime = System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss");
+        serverTime = newServerTime;
+        serverLocalTime = ServerTime.m_pIns.localtime;
         ShopUIManager.instance.Processing_Mask.SetActive(false);
     }
 
