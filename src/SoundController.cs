@@ -116,6 +116,7 @@ public class SoundController : MonoBehaviour {
 
 				//若AudioManager存在，修改音量
 				if(AudioManager.m_pIns != null){
+					soundSources[i].volume = AudioManager.m_pIns.soundVolume;
                     VolumeUpdate(_soundName, soundSources[i]);
                 }
 
@@ -154,8 +155,8 @@ public class SoundController : MonoBehaviour {
 
     void VolumeUpdate(string _name , AudioSource _source)
     {
-        // Without the debug volume table the volume is left as it was, so a free source keeps
-        // whatever volume it last had.
+        // Without the debug volume table the volume is left as it was, so the source keeps
+        // the volume set before this call.
         if (DebugAudioVolum.singleton == null)
         {
             return;
