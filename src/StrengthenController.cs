@@ -295,7 +295,7 @@ public class StrengthenController : MonoBehaviour {
             // from its success callback.
             if (GameRunningData.m_pIns.userInfo.tutorialProgress > 0 && GameRunningData.m_pIns.userInfo.tutorialProgress == 12)      //Tutorial of strengthening
             {
-
+                isNormal = true;
                 C2SManager.m_pIns.PostTeachingNode(13, new EventResult(UploadTutorialForStrength_Success), new EventResult(UploadTutorialForStrength_Failed));
             }
             else
@@ -674,6 +674,7 @@ public class StrengthenController : MonoBehaviour {
 
         spirit.isSelected = false;
         weaponIndexs.Remove(_index);
+        numLimit_txt.SetColor(new Color(0f, 222f / 255f, 1f));
         // Rearrange material weapons
         for (int i = 0; i < weaponIndexs.Count; i++) {
             // Remove shifts later entries down, so the slots are rebuilt in order. For example,
