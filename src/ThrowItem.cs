@@ -70,7 +70,7 @@ public class ThrowItem : MonoBehaviour {
             float y = oriPosition.y + v0 * Mathf.Sin(angle) * t - g * t * t * 0.5f;
             gameObject.transform.position = new Vector2(x, y);
             CheckThrow();
-            yield return new WaitForSeconds(Time.deltaTime);
+            yield return null;
         }
         t = 0;
     }
