@@ -429,11 +429,10 @@ public class UIDialogManager : MonoBehaviour
                }
                return;
           }
-         if (curSingleDialogContentIndex > 0)
+         if (curSingleDialogContentIndex >= 0)
           {
-               // Uses the entry before the current index in contentInfo, so at index 0 nothing
-               // plays.
-               PlayCurDialogDisAppearAnim(curNodeDialogInfo.contentInfo[curSingleDialogContentIndex - 1].dialogBoxInfo.dialogDisappearType);
+               // Uses the closing animation of the entry being left.
+               PlayCurDialogDisAppearAnim(curSingleDialogContent.dialogBoxInfo.dialogDisappearType);
           }
           GetNextDialogIndex();
           // With contentNextTextIndex 3, contentInfo[3] is loaded and shown; with -1 the panel
