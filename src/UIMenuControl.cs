@@ -362,9 +362,9 @@ public class UIMenuControl : MonoBehaviour
                 }
             }
         }
-        // GetKey is true on every frame while the key is held, so Init is called once per frame
-        // for as long as Escape stays down.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key is pressed, so Init is called once per
+        // press of Escape.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             DialogManager.instance.Init(GlobalText.Dialog_Title_Exit, GlobalText.QuitGame_Content, QuitGame, null);
         }
@@ -620,9 +620,9 @@ public class UIMenuControl : MonoBehaviour
         //当玩家体力达到上限时，退出
         if (FTG_CurAPCounts >= FTG_MaxAPCounts)
         {
-            // Here the whole timer object is deactivated, while FTGLogic only clears its text.
-            // Nothing shown here turns it back on.
-            FTG_Time.gameObject.SetActive(false);
+            // As in FTGLogic, the timer text is cleared and its background hidden.
+            FTG_Time.Text = string.Empty;
+            obj_FTG_BG2.SetActive(false);
         }
     }
 
