@@ -103,7 +103,22 @@ public class UIMenu_ChapterActivity : MonoBehaviour
             {
 				// No multiplier differs from 1.0, so there is no bonus: hide everything and never
 				// start the countdown.
-				obj_Parent.SetActive(false);
+				if (obj_Parent != null)
+				{
+					obj_Parent.SetActive(false);
+				}
+				else
+				{
+					obj_AP.renderer.enabled = false;
+					obj_AP_1.renderer.enabled = false;
+					obj_Coin.renderer.enabled = false;
+					obj_Box.renderer.enabled = false;
+					pic_BG_1.renderer.enabled = false;
+					pic_BG_2.renderer.enabled = false;
+					text_BG_1.renderer.enabled = false;
+					text_BG_2.renderer.enabled = false;
+					text_Time.renderer.enabled = false;
+				}
                 isBeginningCountDown = false;
             }
         }
@@ -191,7 +206,7 @@ public class UIMenu_ChapterActivity : MonoBehaviour
                 tempTime = 0;
                 beginingTime -= 1;
                 // The value is truncated before display, so 3.7 hours shows as 3 hours.
-                CalculateActivityTime((int)beginingTime);
+                CalculateActivityTime(beginingTime);
             }
         }
         else
