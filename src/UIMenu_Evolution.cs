@@ -300,6 +300,7 @@ UIMenu_Equip.singleton.Root_Evolution.transform.localPosition = new Vector3(0,0,
 		// for another 0.2 seconds so that repeated taps do not stack animations.
 		int times = (int) (0.2 / Time.fixedDeltaTime);
 		float scaleRatio = (tragetScale - _trans.localScale.x) / times;
+		tragetScale = oriScale.x;
 		for(int i=0;i< times;i++){
 			tragetScale +=scaleRatio;
 			_trans.localScale = new Vector3(tragetScale,tragetScale,1);
