@@ -369,6 +369,7 @@ public class UIMenu_Gashapon : MonoBehaviour
 
             case UIGashaponState.Anim_CloseDoor:
                 isClickedScreen = false;
+                this.anim_CloseDoor.Play();
                 SoundController.m_pIns.PlaySoundByNameSolo("CloseDoor");
                 this.obj_ShieldLayer.active = true;
                 break;
