@@ -294,7 +294,7 @@ public class UIMenu_Sell:MonoBehaviour {
                 if (!GameRunningData.m_pIns.package.materials.ContainsKey(curSelectedIndex) ||
                     GameRunningData.m_pIns.package.materials[curSelectedIndex].Num <= 0)
                 {
-                    obj_MaterialParent.SetActive(false);
+                    CloseMaterialFrame();
                 }
             },
             delegate(string[] strs)
@@ -306,9 +306,11 @@ public class UIMenu_Sell:MonoBehaviour {
     bool IsInputValid()
     {
         // Accepts digits only. Signs, spaces and decimals are rejected and reset the field to "1".
-        // A digits-only value past int range still makes int.Parse throw.
+        // A digits-only value past int range is rejected the same way.
         Regex reg = new Regex("[^0-9]");
-        if (string.IsNullOrEmpty(textFieldCount.Text) || reg.IsMatch(textFieldCount.Text)) 
+        int parsedCount;
+        if (string.IsNullOrEmpty(textFieldCount.Text) || reg.IsMatch(textFieldCount.Text) ||
+            !int.TryParse(textFieldCount.Text, out parsedCount)) 
         {
             DialogManager.instance.Init( GlobalText.Reward_TipHead,GlobalText.Sell_RegularPression, null);
             textFieldCount.Text = "1";
