@@ -239,9 +239,9 @@ public class UIMenu_Stage : MonoBehaviour {
             && tutorial != GameConstant.Tutorial_Evolution_BeginningTeachNode)
         {
             // The daily prompt fires on the first menu entry after preload on a new day, or when a
-            // game-over choice of 3 or the new-player flag asks for it. Only DayOfYear is
-            // compared, so the same calendar day in another year counts as today.
-            if ((GameRunningData.m_pIns.lastSceen == "preload" && lastLoginTime.DayOfYear != DateTime.Now.DayOfYear)
+            // game-over choice of 3 or the new-player flag asks for it. The full date is
+            // compared, so the same calendar day in another year counts as a new day.
+            if ((GameRunningData.m_pIns.lastSceen == "preload" && lastLoginTime.Date != DateTime.Now.Date)
                 || GameRunningData.m_pIns.GameOverSelect == 3
                 || GameRunningData.m_pIns.IsTipNewPlayerGift)
             {
