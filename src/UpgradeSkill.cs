@@ -106,8 +106,9 @@ public class UpgradeSkill : MonoBehaviour
         {
             obj_equip[windLevel].SetActive(true);
         }
-        // Slot 0 starts checked, but curSelectSkill keeps its previous value. A first tap on
-        // another slot may therefore clear the wrong icon.
+        // Slot 0 starts checked, and curSelectSkill is reset to match it, so a first tap on
+        // another slot clears the right icon.
+        curSelectSkill = 0;
         obj_CheckedIcon[0].SetActive(true);
     }
     // 解锁技能的逻辑
