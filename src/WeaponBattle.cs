@@ -188,13 +188,14 @@ public class WeaponBattle : MonoBehaviour {
 
 			if(leftBullet + backGroundResume >= weapon.capacity){
 
+				leftBullet = weapon.capacity;
+
 				isReload = false;
 			}
 			else
 			{
-				// backGroundResume / capacity is integer division, so it adds 0 unless the resume
-				// reaches a full magazine.
-				float progress = 1.0f - reloadProgress + backGroundResume / weapon.capacity;
+				// backGroundResume / capacity takes off the fraction of a magazine refilled in the background.
+				float progress = 1.0f - reloadProgress - (float)backGroundResume / weapon.capacity;
 
 				isReload = true;
 
