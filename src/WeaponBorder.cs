@@ -62,6 +62,7 @@ public class WeaponBorder : MonoBehaviour {
 		// Experience cards show neither level nor skill level, and one-star weapons get no skill
 		// level label.
 		if(!_weapon.isExpCard){
+			levelText.gameObject.SetActive(true);
 			levelText.Text = "" + _weapon.Level;
 			if(_weapon.star > 1){
 				weaponSkillLevel.gameObject.SetActive(true);
