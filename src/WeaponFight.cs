@@ -268,7 +268,7 @@ public class WeaponFight : MonoBehaviour
 				{
 					character.StopMoveAnim();
 				}
-				if(isPress && index != -1)
+				if(isPress && index != -1 && index < Input.touchCount)
 				{
 					angel = character.changeWeaponDir(Camera.main.ScreenToWorldPoint(Input.GetTouch(index).position), out dir);
 					// Moving toward the aim point only happens when a single finger is down.
