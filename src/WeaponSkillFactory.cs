@@ -577,7 +577,8 @@ public class WeaponSkillFactory : MonoBehaviour
         SoundController.m_pIns.PlaySoundByNameSolo("buff");
         newPlayer.PlayerBufferAnim(WEAPON_COLOR.GREEN, duration);
         // Expiry resets mitigation to 0, not to an earlier value. A second cast inside the
-        // duration is ended by the first timer.
+        // duration replaces the pending timer.
+        CancelInvoke("RecoverMitigate");
         Invoke("RecoverMitigate", duration);
     }
 
@@ -650,10 +651,11 @@ public class WeaponSkillFactory : MonoBehaviour
 
     /// <summary>
     /// Recalculates damage from the weapon data, which drops every multiplier applied so far.
-    /// HalfHpRank is not reset here.
+    /// HalfHpRank is reset to 1 here.
     /// </summary>
     public void DamageResumeAll()
     {
+        HalfHpRank = 1f;
         foreach (WeaponBattle battle in player.currentEquipWeapons)
         {
             battle.weapon.UpdateDamage();
