@@ -136,9 +136,15 @@ public class WeaponSpirit : DisplaySpirit
 			experienceCardScript = obj_ExperienceCard.GetComponent<ExperienceCardSprite>();
 
 			obj_WeaponCard.SetActive(false);
+			obj_ExperienceCard.SetActive(true);
 			experienceCardScript.InitExperienceCard( weapon );
 			return;
 		}
+
+		if( obj_WeaponCard != null )
+			obj_WeaponCard.SetActive(true);
+		if( obj_ExperienceCard != null )
+			obj_ExperienceCard.SetActive(false);
 
 
 
