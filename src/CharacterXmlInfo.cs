@@ -39,7 +39,7 @@ public class CharacterXmlInfo : MonoBehaviour {
 	private static CharacterXmlInfo instance = null;
 	public static CharacterXmlInfo GetInstance()
 	{
-		if(instance == null)
+		if((object)instance == null)
 		{
 			return instance = new CharacterXmlInfo ();
 		}
