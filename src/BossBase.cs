@@ -980,11 +980,11 @@ public class BossBase : EnemySpuerBase {
     }
 
     /// <summary>
-    /// Crit chance is (critRatio+1)/3000 out of the roll 0..2999; a crit deals triple damage.
+    /// Crit chance is critRatio/3000 out of the roll 0..2999; a crit deals triple damage.
     /// </summary>
     public int DamageConstant(int _damage, int _critRatio, out bool isCritical)
     {
-        if (UnityEngine.Random.Range(0, 3000) <= _critRatio)
+        if (UnityEngine.Random.Range(0, 3000) < _critRatio)
         {
             isCritical = true;
             return _damage * 3;
