@@ -655,7 +655,7 @@ public class GameRunningData : MonoBehaviour
     {
         // The length test and the never-logged-in mark (NativeInitData's all-zero time) come
         // first, and || short-circuits, so Convert.ToDateTime never parses either.
-        if (userInfo.lastLoginTime.Length <= 0 || "0000-00-00 00:00:00" == userInfo.lastLoginTime || Convert.ToDateTime(userInfo.lastLoginTime).DayOfYear != DateTime.Now.DayOfYear)
+        if (userInfo.lastLoginTime.Length <= 0 || "0000-00-00 00:00:00" == userInfo.lastLoginTime || Convert.ToDateTime(userInfo.lastLoginTime).Date != DateTime.Now.Date)
         {
             StatisticsDialyAwardData.ClearAwardInfo_Daily();
             // Rolls a fresh set from GameConstant.DailyAward_TotalTasks and saves the reward
