@@ -96,6 +96,25 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void AFaceShownOnOneLineIsHiddenOnANextLineWithoutOne()
+	{
+		using (GameRun game = new GameRun())
+		{
+			// The story after the zero stage (tutorial progress 1) opens at line 12; line 16 shows
+			// the guide's laughing face, line 17 none.
+			GameRunningData.m_pIns.userInfo.tutorialProgress = 1;
+			EngineLoop.LoadSceneNow("Loading");
+			game.Do("wait 1").Do(TapScreen).Do(TapScreen).Do(TapScreen).Do(TapScreen);
+			Assert.Contains("text_Content: 只是风声。", game.Screen());
+			GameObject face = GameObject.Find("Face_Laugh");
+			Assert.True(face.activeSelf);
+			game.Do(TapScreen);
+			Assert.Contains("text_Content: 营地的围栏需要加固。", game.Screen());
+			Assert.False(face.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void SkipLeavesEachStagesPlotForItsBattle()
 	{
 		using (GameRun game = EnterMenuAt(1, -1))
