@@ -266,7 +266,7 @@ public class BattleTests
 
 	/// <summary>Gun hits: body, head (headshotDamage 2, the hero's x1.2), crit (x3), any colour alike,
 	/// the hero's attack (x1.05); a body hit knocks the zombie back. Elements: fire burns on, ice
-	/// halves the speed, thunder stuns; both wear off.</summary>
+	/// halves the speed, thunder stuns; both wear off, also after a knockback or a laser shotgun's slow.</summary>
 	[Fact]
 	public void TheDamageModel()
 	{
@@ -314,6 +314,24 @@ public class BattleTests
 			Assert.Equal(0f, zombie.m_MoveSpeed);
 			game.Do("wait 2.2");
 			Assert.Equal(40f, zombie.m_MoveSpeed);
+
+			// Ice that lands during a knockback still halves the speed when the knockback ends.
+			EnemyBase iced = Spawn(ENEMY_TYPE.ENEMY_ZOMBIE_01, 2, 200, 100000, 40);
+			bullet.SetAttribute(0, WEAPON_COLOR.RED, 100, -1);
+			bullet.isHeadShot = false;
+			iced.gameObject.SendMessage("MSG_Game", shot);
+			iced.gameObject.SendMessage("MSG_Game", new MsgSkillIce());
+			game.Do("wait 0.5");
+			Assert.Equal(20f, iced.m_MoveSpeed);
+
+			// A laser shotgun hit slows to 30 % for 5 s; a plain shotgun hit meanwhile does not make it last.
+			EnemyBase lasered = Spawn(ENEMY_TYPE.ENEMY_ZOMBIE_01, 6, 200, 100000, 40);
+			lasered.gameObject.SendMessage("MSG_Game", new MsgShotgun { damege = 1, isLaser = true, critRatio = -1 });
+			game.Do("wait 0.5");
+			Assert.Equal(12f, lasered.m_MoveSpeed);
+			lasered.gameObject.SendMessage("MSG_Game", new MsgShotgun { damege = 1, isFar = true, critRatio = -1 });
+			game.Do("wait 5");
+			Assert.Equal(40f, lasered.m_MoveSpeed);
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
