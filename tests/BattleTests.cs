@@ -150,6 +150,8 @@ public class BattleTests
 				// The beam stops at the first body; its jumps (each 10% weaker) reach the one beside it.
 				Assert.True(Loss(near, 5000) > 0);
 				Assert.True(Loss(far, 5000) > 0);
+				// A jump takes no enemy twice, so the neighbour loses less than the one the beam is on.
+				Assert.True(Loss(far, 5000) < Loss(near, 5000));
 				game.Do("release");
 				break;
 			}
