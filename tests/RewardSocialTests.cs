@@ -222,6 +222,18 @@ public class RewardSocialTests
 	}
 
 	[Fact]
+	public void ASoundPlaysAtTheSoundVolumeSet()
+	{
+		using (GameRun game = new GameRun())
+		{
+			game.EnterMenuPastTutorial();
+			game.Do("tap Button_Others_Dark", "tap Button_Music", "wait 0.1", "tap Button_AudioReduce", "wait 2", "tap Button_MusicAdd");
+			AudioSource played = Array.Find(SoundController.m_pIns.gameObject.GetComponents<AudioSource>(), source => source.isPlaying);
+			Assert.Equal(0.4f, played.volume, 3);
+		}
+	}
+
+	[Fact]
 	public void PasswordLengthIsCheckedAndTheBagExpansionCostsGems()
 	{
 		using (GameRun game = new GameRun())

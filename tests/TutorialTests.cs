@@ -188,6 +188,22 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void TheTutorialsStrengtheningTakesItsGoldAndUsesUpItsMaterial()
+	{
+		using (GameRun game = EnterMenuAt(4, 12))
+		{
+			game.Do(TapScreen).Do(TapScreen).Do("tap Button_Equip_Dark", "wait 1", "tap button_Strengthen", "wait 1").Do(TapScreen)
+				.Do("tap button_SelectBase", "wait 1", "tap Weapon_0", "wait 1").Do(TapScreen)
+				.Do("tap button_SelectItems", "wait 1", "tap Weapon_2", "wait 1", "tap button_ConfirmItems", "wait 1");
+			int gold = GameRunningData.m_pIns.userInfo.gold - int.Parse(GameRun.Line(game.Screen(), "consumeCoin_txt"));
+			game.Do("tap button_StartStrength", "wait 6");
+			Assert.Equal(gold, GameRunningData.m_pIns.userInfo.gold);
+			Assert.False(GameRunningData.m_pIns.package.weapons.ContainsKey(2));
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void TheGemDrawEndsTheChainAndTheMenuHasNoHighlightsAfterIt()
 	{
 		using (GameRun game = EnterMenuAt(5, 14, user => user.gem = GameConstant.Gashapon_costGem))
