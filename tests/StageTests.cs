@@ -181,6 +181,15 @@ public class StageTests
 	}
 
 	[Fact]
+	public void TheSameDateAYearLaterIsANewDayForTheGiftPrompt()
+	{
+		using (GameRun game = AtChapterOne(data => ProfileManager.GetSingleton().SetString("TodayFirstLoginTime", DateTime.Now.AddYears(-1).ToString())))
+		{
+			Assert.Contains("title_Line_1: " + GlobalText.Tips_NewGift_Line1, game.Screen());
+		}
+	}
+
+	[Fact]
 	public void WinningTheLastStageOfAChapterOpensTheNextChapter()
 	{
 		using (GameRun game = AtChapterOne(data => data.userInfo.stageProgress = 3))

@@ -213,6 +213,8 @@ public class WeaponTests
 			Assert.Equal(3, Bag.materials["0112"].Num);
 			game.Do("type textFieldCount 4", "tap button_SellMaterial", "tap Dialog_Yes");
 			Assert.Equal(3, Bag.materials["0112"].Num);
+			game.Do("type textFieldCount 99999999999", "tap button_SellMaterial", "tap Dialog_Yes");
+			Assert.Equal(3, Bag.materials["0112"].Num);
 			Assert.Equal(gold, GameRunningData.m_pIns.userInfo.gold);
 
 			game.Do("type textFieldCount 2", "tap button_SellMaterial", "wait 1");
