@@ -352,30 +352,20 @@ public class BattleTests
 			Assert.Equal(10, ComboManager.m_Ins.totalBonusCOins);
 			Assert.Equal(10, GameRunningData.m_pIns.userInfo.gold);
 			Assert.Contains("ComboNumber: 5", game.Screen());
-		}
-	}
 
-	[Fact]
-	public void KillsFarApartEarnNoComboBonus()
-	{
-		using (GameRun game = EnterStage(1, 1, CLEAR_MODE.Slaugther))
-		{
+			// Three kills, a pause past the combo time, then two more: no streak of five.
 			MsgDamage blast = new MsgDamage();
 			blast.m_DirectHarm = 100000;
-			// Three kills, a pause past the combo time, then two more: no streak of five.
+			game.Do("wait 4");
 			for (int i = 0; i < 5; i++)
 			{
 				Spawn(ENEMY_TYPE.ENEMY_ZOMBIE_01, 1 + i, 200, 100).gameObject.SendMessage("MSG_Game", blast);
 				if (i == 2) game.Do("wait 4");
 			}
 			game.Do("wait 0.1");
-			Assert.Equal(0, ComboManager.m_Ins.totalBonusCOins);
+			Assert.Equal(10, ComboManager.m_Ins.totalBonusCOins);
 		}
 	}
-
-	#endregion
-
-	#region modes
 
 	[Fact]
 	public void ASlaughterStageEndsAtItsKillCount()

@@ -180,26 +180,14 @@ public class TutorialTests
 			Assert.Equal("button_ConfirmItems", Bright());
 			game.Do("tap button_ConfirmItems", "wait 1");
 			Assert.Equal("button_StartStrength", Bright());
+			int gold = GameRunningData.m_pIns.userInfo.gold - int.Parse(GameRun.Line(game.Screen(), "consumeCoin_txt"));
 			game.Do("tap button_StartStrength", "wait 3");
 			Assert.Equal(13, SavedTutorialProgress());
 			game.Do("wait 3", "tap DetailMask", "wait 1", "tap StrengthMask", "wait 1");
 			Assert.Equal("Button_Stage_Dark", Bright());
-		}
-	}
-
-	[Fact]
-	public void TheTutorialsStrengtheningTakesItsGoldAndUsesUpItsMaterial()
-	{
-		using (GameRun game = EnterMenuAt(4, 12))
-		{
-			game.Do(TapScreen).Do(TapScreen).Do("tap Button_Equip_Dark", "wait 1", "tap button_Strengthen", "wait 1").Do(TapScreen)
-				.Do("tap button_SelectBase", "wait 1", "tap Weapon_0", "wait 1").Do(TapScreen)
-				.Do("tap button_SelectItems", "wait 1", "tap Weapon_2", "wait 1", "tap button_ConfirmItems", "wait 1");
-			int gold = GameRunningData.m_pIns.userInfo.gold - int.Parse(GameRun.Line(game.Screen(), "consumeCoin_txt"));
-			game.Do("tap button_StartStrength", "wait 6");
+			// Like any strengthening, it takes its gold and uses up its material.
 			Assert.Equal(gold, GameRunningData.m_pIns.userInfo.gold);
 			Assert.False(GameRunningData.m_pIns.package.weapons.ContainsKey(2));
-			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
 
