@@ -735,7 +735,7 @@ public class LotteryXMLInfo
                 // Scales the decimal to an int: 0.25 becomes 250,000,000 and 1.0 becomes
                 // 1,000,000,000, which still fits in an int. Dictionary.Add throws if an id is
                 // repeated within the same table.
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 LotteryFriendValueProDic.Add(weaponTyep, probability);
             }
         }
@@ -749,7 +749,7 @@ public class LotteryXMLInfo
             {
                 XmlElement itemElement = (XmlElement)node;
                 string weaponTyep = itemElement.GetAttribute("id");
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 LotteryGemProDic.Add(weaponTyep, probability);
             }
         }
@@ -763,7 +763,7 @@ public class LotteryXMLInfo
             {
                 XmlElement itemElement = (XmlElement)node;
                 string weaponTyep = itemElement.GetAttribute("id");
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 LotteryGem2ProDic.Add(weaponTyep, probability);
             }
         }
@@ -777,7 +777,7 @@ public class LotteryXMLInfo
             {
                 XmlElement itemElement = (XmlElement)node;
                 string weaponTyep = itemElement.GetAttribute("id");
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 MonopolizeLotteryProDic.Add(weaponTyep, probability);
             }
         }
