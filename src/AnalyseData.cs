@@ -431,8 +431,8 @@ public class AnalyseData
         {
             ids[i] = int.Parse(shopInfo[i]["IDS"]);
             gem[i] = int.Parse(shopInfo[i]["SHOW_NUM"]);
-            money[i] = float.Parse(shopInfo[i]["PRICE"]);
-            discount[i] = float.Parse(shopInfo[i]["GIVE"]);
+            money[i] = float.Parse(shopInfo[i]["PRICE"], System.Globalization.CultureInfo.InvariantCulture);
+            discount[i] = float.Parse(shopInfo[i]["GIVE"], System.Globalization.CultureInfo.InvariantCulture);
         }
         ShopController.instance.SetShopId(ids);
         ShopController.instance.SetGemNums(gem);
@@ -455,11 +455,11 @@ public class AnalyseData
                 info.type = int.Parse(chapter["TYPE"]);
                 info.BeginTime = chapter["BEGIN_TIME"];
                 info.EndTime = chapter["END_TIME"];
-                info.CoinMultiple = float.Parse(chapter["COIN_MULTIPLE"]);
-                info.ExpMultiple = float.Parse(chapter["EXP_MULTIPLE"]);
-                info.DropMultiple = float.Parse(chapter["DROP_MULTIPLE"]);
-                info.APMultiple = float.Parse(chapter["FATIGUE_MULTIPLE"]);
-                info.RareShowMultiple = float.Parse(chapter["RARE_SHOW_PRO_MUTIPLE"]);
+                info.CoinMultiple = float.Parse(chapter["COIN_MULTIPLE"], System.Globalization.CultureInfo.InvariantCulture);
+                info.ExpMultiple = float.Parse(chapter["EXP_MULTIPLE"], System.Globalization.CultureInfo.InvariantCulture);
+                info.DropMultiple = float.Parse(chapter["DROP_MULTIPLE"], System.Globalization.CultureInfo.InvariantCulture);
+                info.APMultiple = float.Parse(chapter["FATIGUE_MULTIPLE"], System.Globalization.CultureInfo.InvariantCulture);
+                info.RareShowMultiple = float.Parse(chapter["RARE_SHOW_PRO_MUTIPLE"], System.Globalization.CultureInfo.InvariantCulture);
                 info.stageLimitTimes = int.Parse(chapter["LIMIT_TIMES"]);
                 //ActivityName应对节日增加临，容错！
                 try {
