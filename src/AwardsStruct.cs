@@ -41,7 +41,7 @@ public class AwardsStruct
 				AwardsStruct award = new AwardsStruct();
 				award.taskID = int.Parse(element.GetAttribute("taskID"));
 				award.conditionKey = element.GetAttribute("conditionKey");
-				award.conditionValue = float.Parse(element.GetAttribute("conditionValue"));
+				award.conditionValue = float.Parse(element.GetAttribute("conditionValue"), System.Globalization.CultureInfo.InvariantCulture);
 				award.awardContent = element.GetAttribute("awardContent");
 				list.Add(award);
 			}
