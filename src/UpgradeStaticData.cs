@@ -27,7 +27,7 @@ public class UpgradeStaticData : MonoBehaviour
 
     public static UpgradeStaticData Instance()
     {
-        if (m_Instance == null)
+        if (object.ReferenceEquals(m_Instance, null))
         {
             m_Instance = new UpgradeStaticData();
         }
