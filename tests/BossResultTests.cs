@@ -288,5 +288,59 @@ public class BossResultTests
 		}
 	}
 
+	[Fact]
+	public void ATapDuringTheExpCountStillShowsTheLevelUp()
+	{
+		// Stage 2's 140 exp passes level 1's 155 only near the end of the count.
+		using (GameRun game = EnterStage(2, d => { d.userInfo.level = 1; d.userInfo.exp = 20; UnityEngine.Random.seed = 10; }))
+		{
+			Win(game);
+			WaitUntil(game, () => game.Screen().Contains("Text_GainCoins"), 5);
+			game.Do("touch 400 240", "release");
+			WaitUntil(game, () => game.Screen().Contains("Text_levelup"), 5);
+			Assert.Contains("Text_levelup: LV.1 -> 2", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void AFriendshipBoxAddsFriendPointsNotCoins()
+	{
+		using (GameRun game = EnterStage(2, d => UnityEngine.Random.seed = 10))
+		{
+			GameRunningData data = GameRunningData.m_pIns;
+			// A zombie carrying a box of 430 friend points, as chapter 15's stages give.
+			EnemyInfomation carrier = new EnemyInfomation(ENEMY_TYPE.ENEMY_ZOMBIE_01, WEAPON_COLOR.RED, 3, 0f);
+			carrier.postionX = 200;
+			carrier.hp = 10;
+			carrier.isSummon = true;
+			carrier.drop = 1;
+			carrier.dropItemId = "3;430";
+			EnemyManager.m_pInstance.CreateEnemy(carrier);
+			game.Do("wait 0.1");
+			int points = data.userInfo.friendPoint;
+			Win(game);
+			// Taps skip the counts up to the boxes, which open at once.
+			for (int i = 0; i < 100 && data.userInfo.friendPoint == points; i++)
+			{
+				game.Do("touch 400 240", "release", "wait 0.1");
+			}
+			game.Do("wait 1.5");
+			Assert.Equal(points + 430, data.userInfo.friendPoint);
+			string screen = game.Screen();
+			Assert.Contains("BoxFriendValue: 430", screen);
+			Assert.DoesNotContain("BoxCoins: 430", screen);
+		}
+	}
+
+	/// <summary>Clears each wave and calls the next until the stage is won.</summary>
+	static void Win(GameRun game)
+	{
+		for (int i = 0; i < 90 && !GameRunningData.m_pIns.isGameOver; i++)
+		{
+			KillAll();
+			game.Do("tap NextWave", "wait 1");
+		}
+	}
+
 	#endregion
 }
