@@ -655,7 +655,7 @@ public class GameRunningData : MonoBehaviour
     {
         // The length test and the never-logged-in mark (NativeInitData's all-zero time) come
         // first, and || short-circuits, so Convert.ToDateTime never parses either.
-        if (userInfo.lastLoginTime.Length <= 0 || "0000-00-00 00:00:00" == userInfo.lastLoginTime || Convert.ToDateTime(userInfo.lastLoginTime).DayOfYear != DateTime.Now.DayOfYear)
+        if (userInfo.lastLoginTime.Length <= 0 || "0000-00-00 00:00:00" == userInfo.lastLoginTime || Convert.ToDateTime(userInfo.lastLoginTime).Date != DateTime.Now.Date)
         {
             StatisticsDialyAwardData.ClearAwardInfo_Daily();
             // Rolls a fresh set from GameConstant.DailyAward_TotalTasks and saves the reward
@@ -735,7 +735,7 @@ public class LotteryXMLInfo
                 // Scales the decimal to an int: 0.25 becomes 250,000,000 and 1.0 becomes
                 // 1,000,000,000, which still fits in an int. Dictionary.Add throws if an id is
                 // repeated within the same table.
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 LotteryFriendValueProDic.Add(weaponTyep, probability);
             }
         }
@@ -749,7 +749,7 @@ public class LotteryXMLInfo
             {
                 XmlElement itemElement = (XmlElement)node;
                 string weaponTyep = itemElement.GetAttribute("id");
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 LotteryGemProDic.Add(weaponTyep, probability);
             }
         }
@@ -763,7 +763,7 @@ public class LotteryXMLInfo
             {
                 XmlElement itemElement = (XmlElement)node;
                 string weaponTyep = itemElement.GetAttribute("id");
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 LotteryGem2ProDic.Add(weaponTyep, probability);
             }
         }
@@ -777,7 +777,7 @@ public class LotteryXMLInfo
             {
                 XmlElement itemElement = (XmlElement)node;
                 string weaponTyep = itemElement.GetAttribute("id");
-                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability")) * Mathf.Pow(10, 9));
+                int probability = (int)((double)double.Parse(itemElement.GetAttribute("probability"), System.Globalization.CultureInfo.InvariantCulture) * Mathf.Pow(10, 9));
                 MonopolizeLotteryProDic.Add(weaponTyep, probability);
             }
         }

@@ -74,14 +74,14 @@ public class BossResultTests
 	[Fact]
 	public void TheBirdOfABossStageComesInRaisesHurricanesAndDiesToShotsDroppingItsBox()
 	{
-		// On this seed the stage's box draw (EnemyManager.DecideDrop) gives its boss the last box, 420
-		// coins, and no other.
+		// On this seed the stage's box draw (EnemyManager.DecideDrop) gives its boss the last box, a gem, and
+		// no other.
 		using (GameRun game = EnterStage(12, d => UnityEngine.Random.seed = 4))
 		{
 			// Every sixth stage is a boss stage.
 			Assert.Equal(CLEAR_MODE.BossMode, GameRunningData.m_pIns.GameMode);
 			EnemyManager enemies = EnemyManager.m_pInstance;
-			Assert.Equal("2;420", enemies.stageInfo.bosslist[0].dropItemId);
+			Assert.Equal("4;1", enemies.stageInfo.bosslist[0].dropItemId);
 
 			BossBase boss = CallTheBoss(game);
 			Assert.IsType<BirdZombie>(boss);
@@ -101,13 +101,13 @@ public class BossResultTests
 			Assert.True(GameRunningData.m_pIns.isGameOver);
 			game.Do("wait 2");
 			string screen = game.Screen();
-			Assert.Contains("DropBox: Normal box", screen);
+			Assert.Contains("DropBox: Gold box", screen);
 			Assert.Contains("VictoryText: Victory", screen);
-			Assert.Equal("2;420", Assert.Single(enemies.droplist).dropItemId);
+			Assert.Equal("4;1", Assert.Single(enemies.droplist).dropItemId);
 			game.Do("wait 3");
 			Assert.Empty(enemies.bossList);
 			Assert.True(boss == null);
-			Assert.Contains("BoxLabel: Normal box", game.Screen());
+			Assert.Contains("BoxLabel: Gold box", game.Screen());
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 	}
@@ -285,6 +285,60 @@ public class BossResultTests
 		finally
 		{
 			game.Dispose();
+		}
+	}
+
+	[Fact]
+	public void ATapDuringTheExpCountStillShowsTheLevelUp()
+	{
+		// Stage 2's 140 exp passes level 1's 155 only near the end of the count.
+		using (GameRun game = EnterStage(2, d => { d.userInfo.level = 1; d.userInfo.exp = 20; UnityEngine.Random.seed = 10; }))
+		{
+			Win(game);
+			WaitUntil(game, () => game.Screen().Contains("Text_GainCoins"), 5);
+			game.Do("touch 400 240", "release");
+			WaitUntil(game, () => game.Screen().Contains("Text_levelup"), 5);
+			Assert.Contains("Text_levelup: LV.1 -> 2", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void AFriendshipBoxAddsFriendPointsNotCoins()
+	{
+		using (GameRun game = EnterStage(2, d => UnityEngine.Random.seed = 10))
+		{
+			GameRunningData data = GameRunningData.m_pIns;
+			// A zombie carrying a box of 430 friend points, as chapter 15's stages give.
+			EnemyInfomation carrier = new EnemyInfomation(ENEMY_TYPE.ENEMY_ZOMBIE_01, WEAPON_COLOR.RED, 3, 0f);
+			carrier.postionX = 200;
+			carrier.hp = 10;
+			carrier.isSummon = true;
+			carrier.drop = 1;
+			carrier.dropItemId = "3;430";
+			EnemyManager.m_pInstance.CreateEnemy(carrier);
+			game.Do("wait 0.1");
+			int points = data.userInfo.friendPoint;
+			Win(game);
+			// Taps skip the counts up to the boxes, which open at once.
+			for (int i = 0; i < 100 && data.userInfo.friendPoint == points; i++)
+			{
+				game.Do("touch 400 240", "release", "wait 0.1");
+			}
+			game.Do("wait 1.5");
+			Assert.Equal(points + 430, data.userInfo.friendPoint);
+			string screen = game.Screen();
+			Assert.Contains("BoxFriendValue: 430", screen);
+			Assert.DoesNotContain("BoxCoins: 430", screen);
+		}
+	}
+
+	/// <summary>Clears each wave and calls the next until the stage is won.</summary>
+	static void Win(GameRun game)
+	{
+		for (int i = 0; i < 90 && !GameRunningData.m_pIns.isGameOver; i++)
+		{
+			KillAll();
+			game.Do("tap NextWave", "wait 1");
 		}
 	}
 

@@ -96,6 +96,25 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void AFaceShownOnOneLineIsHiddenOnANextLineWithoutOne()
+	{
+		using (GameRun game = new GameRun())
+		{
+			// The story after the zero stage (tutorial progress 1) opens at line 12; line 16 shows
+			// the guide's laughing face, line 17 none.
+			GameRunningData.m_pIns.userInfo.tutorialProgress = 1;
+			EngineLoop.LoadSceneNow("Loading");
+			game.Do("wait 1").Do(TapScreen).Do(TapScreen).Do(TapScreen).Do(TapScreen);
+			Assert.Contains("text_Content: 只是风声。", game.Screen());
+			GameObject face = GameObject.Find("Face_Laugh");
+			Assert.True(face.activeSelf);
+			game.Do(TapScreen);
+			Assert.Contains("text_Content: 营地的围栏需要加固。", game.Screen());
+			Assert.False(face.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void SkipLeavesEachStagesPlotForItsBattle()
 	{
 		using (GameRun game = EnterMenuAt(1, -1))
@@ -161,10 +180,14 @@ public class TutorialTests
 			Assert.Equal("button_ConfirmItems", Bright());
 			game.Do("tap button_ConfirmItems", "wait 1");
 			Assert.Equal("button_StartStrength", Bright());
+			int gold = GameRunningData.m_pIns.userInfo.gold - int.Parse(GameRun.Line(game.Screen(), "consumeCoin_txt"));
 			game.Do("tap button_StartStrength", "wait 3");
 			Assert.Equal(13, SavedTutorialProgress());
 			game.Do("wait 3", "tap DetailMask", "wait 1", "tap StrengthMask", "wait 1");
 			Assert.Equal("Button_Stage_Dark", Bright());
+			// Like any strengthening, it takes its gold and uses up its material.
+			Assert.Equal(gold, GameRunningData.m_pIns.userInfo.gold);
+			Assert.False(GameRunningData.m_pIns.package.weapons.ContainsKey(2));
 		}
 	}
 
