@@ -828,12 +828,12 @@ public class C2SManager : MonoBehaviour
             if (item.taskID == int.Parse(taskID))
             {
                 int maxBagID = GameRunningData.m_pIns.package.MaxIndex + 1;
-                string[] str1 = item.awardContent.Split(';');
-                foreach (string item2 in str1)
+                string[] entries = item.awardContent.Split(';');
+                foreach (string entry in entries)
                 {
-                    if ((item2.Split(':'))[0].Length == 6)
+                    if ((entry.Split(':'))[0].Length == 6)
                     {
-                        _s += "BagID:" + maxBagID + ",WeaponID:" + GetWeaponID((item2.Split(':'))[0]) + ";";
+                        _s += "BagID:" + maxBagID + ",WeaponID:" + GetWeaponID((entry.Split(':'))[0]) + ";";
                         maxBagID++;
                     }
                 }

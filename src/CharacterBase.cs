@@ -151,21 +151,20 @@ public class CharacterBase : MonoBehaviour
 		}
 		// Vector3.Angle returns 0..180, so the sign comes from y. For example, a direction of
 		// (1,-1) gives -45 degrees.
-		float num = Vector3.Angle(new Vector3(1f, 0f, 0f), _dir);
+		float angle = Vector3.Angle(new Vector3(1f, 0f, 0f), _dir);
 		if (_dir.y < 0f)
 		{
-			num = -num;
+			angle = -angle;
 		}
 		for (int i = 0; i < this.Component_Charactor.Length; i++)
 		{
 			// Each part turns by a fraction of the aim angle. A rate of 0.5 at 60 degrees aim
 			// turns that part 30 degrees.
-			this.target = Quaternion.AngleAxis(num * this.componentRotationRate[i], Vector3.forward);
+			this.target = Quaternion.AngleAxis(angle * this.componentRotationRate[i], Vector3.forward);
 			if (this.Component_Charactor[i] != null)
 			{
 				this.Component_Charactor[i].transform.rotation = this.target;
-				float num2 = num * this.componentRotationRate[i];
-				this.recoil_LastAngle[i] = num2;
+				this.recoil_LastAngle[i] = angle * this.componentRotationRate[i];
 			}
 			else
 			{
@@ -285,9 +284,8 @@ public class CharacterBase : MonoBehaviour
 		this.isreload = true;
 		// realTime is the full reload length. Starting from _loadRatio of it lets a reload resume
 		// partway: at 0.4, the bar starts at 60%.
-		float temp = this.currentWeapon.weapon.reloadTime * _ratio;
-		float realTime = temp;
-		temp = _loadRatio * realTime;
+		float realTime = this.currentWeapon.weapon.reloadTime * _ratio;
+		float temp = _loadRatio * realTime;
 		this.reloadProgress = 0f;
 		this.ProgressBar_Reload.gameObject.SetActive(true);
 		this.Obj_ProgressBG.SetActive(true);

@@ -93,18 +93,18 @@ public class Character_Player : CharacterBase
 	{
 		// Neighbour indices wrap around. With 3 weapons and index 0, the previous one is 2 and the
 		// next one is 1.
-		int num = this.equipIndex - 1;
-		if (num < 0)
+		int prevIndex = this.equipIndex - 1;
+		if (prevIndex < 0)
 		{
-			num = this.currentEquipWeaponNumber - 1;
+			prevIndex = this.currentEquipWeaponNumber - 1;
 		}
-		int num2 = this.equipIndex + 1;
-		if (num2 >= this.currentEquipWeaponNumber)
+		int nextIndex = this.equipIndex + 1;
+		if (nextIndex >= this.currentEquipWeaponNumber)
 		{
-			num2 = 0;
+			nextIndex = 0;
 		}
-		WEAPON_COLOR color = this.currentEquipWeapons[num].weapon.Color;
-		WEAPON_COLOR color2 = this.currentEquipWeapons[num2].weapon.Color;
+		WEAPON_COLOR prevColor = this.currentEquipWeapons[prevIndex].weapon.Color;
+		WEAPON_COLOR nextColor = this.currentEquipWeapons[nextIndex].weapon.Color;
 		this.Pic_Blue.SetActive(false);
 		this.Pic_Red.SetActive(false);
 		this.Pic_Green.SetActive(false);
@@ -128,7 +128,7 @@ public class Character_Player : CharacterBase
 			return;
 		}
 		// The switch text takes the colour of the next weapon.
-		switch (color2)
+		switch (nextColor)
 		{
 		case WEAPON_COLOR.RED:
 			this.changeText.SetColor(MyColor.RED);

@@ -320,7 +320,7 @@ public class GameConstant_StandAlone : MonoBehaviour
     {
         // The tutorial weapons sit at large package keys so they stay apart from normal weapon
         // keys; a second call throws on the duplicate keys.
-        int flag = 100000;
+        int firstBagId = 100000;
 
         //创建对应的武器
         Weapon pistol = WeaponFactory.Instance().CreateWeapon("032560");
@@ -329,13 +329,13 @@ public class GameConstant_StandAlone : MonoBehaviour
 
         GameRunningData.m_pIns.package.currentEquips.Clear();
         //将武器以比较大的数字保存
-        GameRunningData.m_pIns.package.weapons.Add(flag, pistol);
-        GameRunningData.m_pIns.package.weapons.Add(flag + 1, shotgun);
-        GameRunningData.m_pIns.package.weapons.Add(flag + 2, crossbow);
+        GameRunningData.m_pIns.package.weapons.Add(firstBagId, pistol);
+        GameRunningData.m_pIns.package.weapons.Add(firstBagId + 1, shotgun);
+        GameRunningData.m_pIns.package.weapons.Add(firstBagId + 2, crossbow);
         //设置武器到当前上阵
-        GameRunningData.m_pIns.package.currentEquips.Add(flag);
-        GameRunningData.m_pIns.package.currentEquips.Add(flag + 1);
-        GameRunningData.m_pIns.package.currentEquips.Add(flag + 2);
+        GameRunningData.m_pIns.package.currentEquips.Add(firstBagId);
+        GameRunningData.m_pIns.package.currentEquips.Add(firstBagId + 1);
+        GameRunningData.m_pIns.package.currentEquips.Add(firstBagId + 2);
     }
 
     /// <summary>
@@ -343,11 +343,11 @@ public class GameConstant_StandAlone : MonoBehaviour
     /// </summary>
     public void DestroyTheThreeWeaponsForTutorial()
     {
-        int flag = 100000;
+        int firstBagId = 100000;
         //销毁对应的武器
-        GameRunningData.m_pIns.package.weapons.Remove(flag);
-        GameRunningData.m_pIns.package.weapons.Remove(flag + 1);
-        GameRunningData.m_pIns.package.weapons.Remove(flag + 2);
+        GameRunningData.m_pIns.package.weapons.Remove(firstBagId);
+        GameRunningData.m_pIns.package.weapons.Remove(firstBagId + 1);
+        GameRunningData.m_pIns.package.weapons.Remove(firstBagId + 2);
         GameRunningData.m_pIns.package.currentEquips.Clear();
         // After the tutorial the equipped list is reset to weapons 0 and 1.
         GameRunningData.m_pIns.package.currentEquips.Add(0);

@@ -262,13 +262,13 @@ public class RewardManager : MonoBehaviour
 			}
 			else
 			{
-				RewardSchedule rewardSchedule = new RewardSchedule();
-				RewardSchedule rewardSchedule2 = new RewardSchedule();
+				RewardSchedule schedule_Com = new RewardSchedule();
+				RewardSchedule schedule_Ing = new RewardSchedule();
 				// Both schedules are always added, even when their state is NONE, so the NONE list
 				// also gathers empty placeholders.
-				this.ComparerAchievementProgress(current.Key, current.Value, rewardSchedule, rewardSchedule2);
-				this.GetAchievementStateData(this.achievementAwardScheduleState, rewardSchedule);
-				this.GetAchievementStateData(this.achievementAwardScheduleState, rewardSchedule2);
+				this.ComparerAchievementProgress(current.Key, current.Value, schedule_Com, schedule_Ing);
+				this.GetAchievementStateData(this.achievementAwardScheduleState, schedule_Com);
+				this.GetAchievementStateData(this.achievementAwardScheduleState, schedule_Ing);
 			}
 		}
 	}
@@ -341,16 +341,16 @@ public class RewardManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Finds, among reward tiers not yet claimed, one tier the player has reached (num, index num3)
-	/// and one tier still ahead (num2, index num4). An id of 0 means none was found, so reward ids
-	/// are assumed nonzero.
+	/// Finds, among reward tiers not yet claimed, one tier the player has reached (reachedId, at
+	/// reachedIndex) and one tier still ahead (goalId, at goalIndex). An id of 0 means none was
+	/// found, so reward ids are assumed nonzero.
 	/// </summary>
 	private void GetAwardState(int _compareValue, List<RewardBase> _reward, RewardSchedule _schedule_Com, RewardSchedule _schedule_Ing)
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
+		int reachedId = 0;
+		int goalId = 0;
+		int reachedIndex = 0;
+		int goalIndex = 0;
 		Dictionary<GET_DATA_INFO_TYPE, int> awardGetInfoDic = GameRunningData.m_pIns.AwardGetInfoDic;
 		for (int i = 0; i < _reward.Count; i++)
 		{
@@ -360,55 +360,55 @@ public class RewardManager : MonoBehaviour
 			{
 				// The first unclaimed tier is already out of reach, so nothing is claimable and
 				// that tier is the next goal.
-				if (num == 0 && _compareValue < _reward[i].require)
+				if (reachedId == 0 && _compareValue < _reward[i].require)
 				{
-					num = 0;
-					num2 = _reward[i].id;
-					num4 = i;
+					reachedId = 0;
+					goalId = _reward[i].id;
+					goalIndex = i;
 					break;
 				}
 				// Progress is past the last tier's require, so the first unclaimed tier is
 				// claimable and no tier is left in progress.
 				if (_compareValue >= _reward[_reward.Count - 1].require)
 				{
-					num2 = 0;
-					num = _reward[i].id;
-					num3 = i;
+					goalId = 0;
+					reachedId = _reward[i].id;
+					reachedIndex = i;
 					break;
 				}
 				// Default pair: the first unclaimed tier as reached and the last tier as the goal.
 				// Later iterations narrow both.
-				if (num == 0 && num2 == 0)
+				if (reachedId == 0 && goalId == 0)
 				{
-					num = _reward[i].id;
-					num3 = i;
-					num2 = _reward[_reward.Count - 1].id;
-					num4 = _reward.Count - 1;
+					reachedId = _reward[i].id;
+					reachedIndex = i;
+					goalId = _reward[_reward.Count - 1].id;
+					goalIndex = _reward.Count - 1;
 				}
 				// Swaps in the next tier when it has been reached and has a lower id, so a lower
 				// id wins among reached tiers.
-				if (i + 1 <= _reward.Count - 1 && num > _reward[i + 1].id && _compareValue >= _reward[i + 1].require)
+				if (i + 1 <= _reward.Count - 1 && reachedId > _reward[i + 1].id && _compareValue >= _reward[i + 1].require)
 				{
-					num = _reward[i + 1].id;
-					num3 = i + 1;
+					reachedId = _reward[i + 1].id;
+					reachedIndex = i + 1;
 				}
-				else if (num2 > _reward[i].id && _compareValue < _reward[i].require)
+				else if (goalId > _reward[i].id && _compareValue < _reward[i].require)
 				{
-					num2 = _reward[i].id;
-					num4 = i;
+					goalId = _reward[i].id;
+					goalIndex = i;
 				}
 			}
 		}
-		if (num == 0)
+		if (reachedId == 0)
 		{
 			_schedule_Com.rewardState = REWARD_STATE.NONE;
 		}
 		else
 		{
 			_schedule_Com.rewardState = REWARD_STATE.COMPLETE;
-			_schedule_Com.reward = _reward[num3];
+			_schedule_Com.reward = _reward[reachedIndex];
 		}
-		if (num2 == 0)
+		if (goalId == 0)
 		{
 			_schedule_Ing.rewardState = REWARD_STATE.NONE;
 		}
@@ -418,8 +418,8 @@ public class RewardManager : MonoBehaviour
 			// curSchedule is the raw progress value, so the panel shows progress against the
 			// goal's require; for example 12 of 20.
 			_schedule_Ing.curSchedule = _compareValue;
-			_schedule_Ing.needSchedule = (int)_reward[num4].require;
-			_schedule_Ing.reward = _reward[num4];
+			_schedule_Ing.needSchedule = (int)_reward[goalIndex].require;
+			_schedule_Ing.reward = _reward[goalIndex];
 		}
 	}
 
@@ -430,35 +430,35 @@ public class RewardManager : MonoBehaviour
 	private void GetAwardState_WeaponStar(int _compareValue, List<RewardBase> _reward, List<RewardSchedule> rewardSchedule)
 	{
 		Dictionary<GET_DATA_INFO_TYPE, int> awardGetInfoDic = GameRunningData.m_pIns.AwardGetInfoDic;
-		bool flag = true;
+		bool allClaimed = true;
 		foreach (RewardBase current in _reward)
 		{
 			if (!awardGetInfoDic.ContainsKey(current.getRewardType) || awardGetInfoDic[current.getRewardType] < current.require)
 			{
-				flag = false;
+				allClaimed = false;
 				if (_compareValue >= current.id)
 				{
-					RewardSchedule rewardSchedule2 = new RewardSchedule();
-					rewardSchedule2.rewardState = REWARD_STATE.COMPLETE;
-					rewardSchedule2.reward = current;
-					rewardSchedule.Add(rewardSchedule2);
+					RewardSchedule schedule = new RewardSchedule();
+					schedule.rewardState = REWARD_STATE.COMPLETE;
+					schedule.reward = current;
+					rewardSchedule.Add(schedule);
 				}
 				else
 				{
-					RewardSchedule rewardSchedule3 = new RewardSchedule();
-					rewardSchedule3.rewardState = REWARD_STATE.CONTINUE;
-					rewardSchedule3.curSchedule = 0;
-					rewardSchedule3.needSchedule = 1;
-					rewardSchedule3.reward = current;
-					rewardSchedule.Add(rewardSchedule3);
+					RewardSchedule schedule = new RewardSchedule();
+					schedule.rewardState = REWARD_STATE.CONTINUE;
+					schedule.curSchedule = 0;
+					schedule.needSchedule = 1;
+					schedule.reward = current;
+					rewardSchedule.Add(schedule);
 				}
 			}
 		}
-		if (flag)
+		if (allClaimed)
 		{
-			RewardSchedule rewardSchedule4 = new RewardSchedule();
-			rewardSchedule4.rewardState = REWARD_STATE.NONE;
-			rewardSchedule.Add(rewardSchedule4);
+			RewardSchedule schedule = new RewardSchedule();
+			schedule.rewardState = REWARD_STATE.NONE;
+			rewardSchedule.Add(schedule);
 		}
 	}
 
@@ -472,13 +472,13 @@ public class RewardManager : MonoBehaviour
 			{
 			case GET_DATA_INFO_TYPE.ActivityAward_SignIn:
 			{
-				RewardSchedule rewardSchedule = new RewardSchedule();
-				RewardSchedule rewardSchedule2 = new RewardSchedule();
+				RewardSchedule schedule_Com = new RewardSchedule();
+				RewardSchedule schedule_Ing = new RewardSchedule();
 				// Sign-in reuses the achievement comparer; its switch has no SignIn case, so both
 				// schedules keep their default state.
-				this.ComparerAchievementProgress(current.Key, current.Value, rewardSchedule, rewardSchedule2);
-				this.GetAchievementStateData(this.activityAwardScheduleState, rewardSchedule);
-				this.GetAchievementStateData(this.activityAwardScheduleState, rewardSchedule2);
+				this.ComparerAchievementProgress(current.Key, current.Value, schedule_Com, schedule_Ing);
+				this.GetAchievementStateData(this.activityAwardScheduleState, schedule_Com);
+				this.GetAchievementStateData(this.activityAwardScheduleState, schedule_Ing);
 				break;
 			}
 			case GET_DATA_INFO_TYPE.ActivityAward_RestoreAP:
@@ -531,26 +531,25 @@ public class RewardManager : MonoBehaviour
 			break;
 		case GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays:
 		{
-			Dictionary<GET_DATA_INFO_TYPE, int> awardGetInfoDic2 = GameRunningData.m_pIns.AwardGetInfoDic;
-			foreach (RewardBase current2 in _reward)
+			foreach (RewardBase current in _reward)
 			{
 				// The threshold 3 is fixed here and does not use each reward's require.
-				if (awardGetInfoDic2.ContainsKey(GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays) && awardGetInfoDic2[GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays] >= 3)
+				if (awardGetInfoDic.ContainsKey(GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays) && awardGetInfoDic[GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays] >= 3)
 				{
 					_schedule.Add(new RewardSchedule
 					{
 						rewardState = REWARD_STATE.COMPLETE,
-						reward = current2
+						reward = current
 					});
 				}
-				else if (awardGetInfoDic2.ContainsKey(GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays))
+				else if (awardGetInfoDic.ContainsKey(GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays))
 				{
 					_schedule.Add(new RewardSchedule
 					{
 						rewardState = REWARD_STATE.CONTINUE,
-						curSchedule = awardGetInfoDic2[GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays],
-						needSchedule = (int)current2.require,
-						reward = current2
+						curSchedule = awardGetInfoDic[GET_DATA_INFO_TYPE.ActivityAward_TotalThreeDays],
+						needSchedule = (int)current.require,
+						reward = current
 					});
 				}
 				else
