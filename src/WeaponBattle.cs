@@ -222,7 +222,7 @@ public class WeaponBattle : MonoBehaviour {
 
 				leftBullet = capacity;
 				
-			}, 0.9f, 1.0f - reloadProgress);
+			}, Common.ManualReloadRatio, 1.0f - reloadProgress);
 
 			return;
 		}
