@@ -16,7 +16,7 @@ public class CharacterBehavior : MonoBehaviour {
 	/// Text advances one character each time limitTime_ShowText reaches this value; with moveSpeed
 	/// 100 and cold time 1, one character appears per 0.01 s of game time.
 	/// </summary>
-	public float chatColdTime = (float)1;
+	public float chatColdTime = 1.0f;
 	public float moveSpeed = 100.0f;
 
 	public bool isBeginningChat = false;

@@ -178,10 +178,10 @@ public class Character_Slider : MonoBehaviour {
 	private int GetNeedIndex(int _index)
 	{
 		// Wraps the index both ways. For example, with 5 characters -1 becomes 4 and 6 becomes 1.
-		_index %= (int)(characterLists.Count);
+		_index %= characterLists.Count;
 		if(_index < 0)
 		{
-			_index = _index + (int)(characterLists.Count);
+			_index = _index + characterLists.Count;
 		}
 		return _index;
 	}

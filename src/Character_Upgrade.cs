@@ -124,7 +124,7 @@ public class Character_Upgrade : MonoBehaviour
 
         // Uses grids keyed by character id, so CharacterShop_View must already have built a grid
         // for this character.
-        Character tmp_Character = (Character)GameRunningData.m_pIns.package.characters[_bagid];
+        Character tmp_Character = GameRunningData.m_pIns.package.characters[_bagid];
         Dictionary<string, CharacterGrid> _Grid=CharacterShop_View.instance.grids;
         title_Name.Text = tmp_Character.name;
         title_CurLevel.Text = tmp_Character.Level.ToString();
@@ -237,7 +237,7 @@ public class Character_Upgrade : MonoBehaviour
         //转换成游戏id
         int _bagId = System.Int32.Parse(_id);
         //当前升级的角色
-        Character tmp_Character = (Character)GameRunningData.m_pIns.package.
+        Character tmp_Character = GameRunningData.m_pIns.package.
 				characters [_bagId];
 
         // One-key upgrade charges no currency and is not gated by isOneOver.
@@ -292,7 +292,7 @@ public class Character_Upgrade : MonoBehaviour
         
         // Currency labels and buttons are hidden first, so at max level the panel shows no price
         // and no buttons.
-        Character tmp_Character = (Character)GameRunningData.m_pIns.package.characters[_bagid];
+        Character tmp_Character = GameRunningData.m_pIns.package.characters[_bagid];
         
         if (tmp_Character.IsMaxLevel())
         {

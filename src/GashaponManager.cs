@@ -576,7 +576,7 @@ public class GashaponManager : MonoBehaviour
             else
             {
                 DialogManager.instance.Init(GlobalText.User_Coin_NotEnough,GlobalText.Equip_WeaponSkill_TipNoEnoughCoins,
-                                                new DialogConfirmCallback(GoToCoin), (DialogRefuseCallback)null);
+                                                new DialogConfirmCallback(GoToCoin), null);
             }
         }
     }

@@ -98,7 +98,7 @@ public class NormalWeapon : WeaponBattle {
 
 	protected override void ShootAction(){
 
-		bullet = BulletManager.instance.CreateBullet(bulletType) as NormalBullet;
+		bullet = BulletManager.instance.CreateBullet(bulletType);
 
 		attackDir = dir;
 

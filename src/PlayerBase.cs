@@ -176,7 +176,7 @@ public class PlayerBase : MonoBehaviour {
 	private void ChooseShootAnim (int _index,float _speed)
 	{
 		
-		switch ((int)_index)
+		switch (_index)
 		{
 		case 0:
 			anim.Play("Idel0");

@@ -443,7 +443,7 @@ public class ScrollList : MonoBehaviour
         }
         // Hides the right arrow once the list is at or past the last page, counting a partial last
         // page as a page.
-        if (transform.localPosition.x <= (-width * ((spirits.Count % column != 0) ? (int)(spirits.Count / column) : (int)(spirits.Count / column) - 1) + width / 2))
+        if (transform.localPosition.x <= (-width * ((spirits.Count % column != 0) ? spirits.Count / column : spirits.Count / column - 1) + width / 2))
             weaponScrollBtn_Right.SetActive(false);
         else
             weaponScrollBtn_Right.SetActive(true);

@@ -49,7 +49,7 @@ public class ThrowManager : MonoBehaviour {
     private void CreateItem(EnemyBase _enemy, THROW_TYPE _type,Vector3 _position,Vector3 _scale,int _row,float _dis)
     {
         // itemSprite is indexed by THROW_TYPE minus 1, so THROW_TYPE values start at 1.
-        GameObject _obj = (GameObject)Instantiate((Object)itemSprite[(int)_type - 1], _position, Quaternion.identity);
+        GameObject _obj = (GameObject)Instantiate(itemSprite[(int)_type - 1], _position, Quaternion.identity);
         _obj.transform.localScale = _scale;
         ThrowItem _item = _obj.GetComponent<ThrowItem>();
         if (_item != null)

@@ -252,7 +252,7 @@ UIMenu_Equip.singleton.Root_Evolution.transform.localPosition = new Vector3(0,0,
 			spriteTexts[i].gameObject.SetActive(true);
 			if(GameRunningData.m_pIns.package.materials.ContainsKey(evolutionMaterials[i].id)){
 				int _nowNum = GameRunningData.m_pIns.package.materials[evolutionMaterials[i].id].Num;
-				spriteTexts[i].Text = (int)_nowNum+"/"+_needNum;
+				spriteTexts[i].Text = _nowNum+"/"+_needNum;
 				MaterialBase _material = MaterialReader.Instance().GetMaterialById(evolutionMaterials[i].id);
 				if(_nowNum < _needNum){
 					isEnough = false;
@@ -730,7 +730,6 @@ UIMenu_Equip.singleton.Root_Evolution.transform.localPosition = new Vector3(0,0,
 		// offers a link to the strengthen menu.
 		if(checkWeaponIfo.Level < checkWeaponIfo.GetMaxLv()){
 			DialogManager.instance.Init(GlobalText.WeaponEvolution_Title,GlobalText.WeaponEvolution_NotEnoughLv,
-			(DialogConfirmCallback)
 			delegate{
 				UIMenu_Equip.singleton.EnterStrengthMenu();
 			},null);

@@ -1158,14 +1158,14 @@ public class UIMenu_Stage : MonoBehaviour {
                                          new DialogConfirmCallback(delegate(){
                                             CoinShopController.instance.ShowShopPanel();
                                          }),
-                                         (DialogRefuseCallback)null);
+                                         null);
         }
         else
         {
             DialogManager.instance.Init(GlobalText.Battle_RefreshFriends,
                                          GlobalText.Battle_RefreshPrice + price + GlobalText.Battle_RefreshPrice_1, 
                                          new DialogConfirmCallback(Invoke_RefreshHelper),
-                                         (DialogRefuseCallback)null);
+                                         null);
         }
     }
 
@@ -1207,7 +1207,7 @@ public class UIMenu_Stage : MonoBehaviour {
                                                 {
                                                     CoinShopController.instance.ShowShopPanel();
                                                 }), 
-                                        (DialogRefuseCallback)null);
+                                        null);
             return false;
         }
         else if (_type == LansquenetType.SpecialTroop && gem < GameConstant.Lansquenet_CostGems)

@@ -100,10 +100,10 @@ public class WeaponConstant {
 	public static float GetDamageByLevelAndKind(float _damage,int _kind,int _lv){
 		switch(_kind){
 		case 1:
-			_damage += (float)5.0 * (_lv -1);
+			_damage += 5.0f * (_lv -1);
 			break;
 		case 2:
-			_damage += (float)7.5 * (_lv -1);
+			_damage += 7.5f * (_lv -1);
 			break;
 		case 3:
 			_damage += 10 * (_lv - 1);
