@@ -1,5 +1,5 @@
 /*
- * The battle (issue 5): shooting with each gun, reloads and weapon switches, enemies at the fence,
+ * The battle: shooting with each gun, reloads and weapon switches, enemies at the fence,
  * the damage model, the modes' win and loss rules, pause and speed, the combo bonus, and defeat
  * with the revive offer.
  */

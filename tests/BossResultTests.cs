@@ -1,5 +1,5 @@
 /*
- * Bosses, skills and victory (issue 6): a boss stage's boss coming in, using its skill and dying
+ * Bosses, skills and victory: a boss stage's boss coming in, using its skill and dying
  * with its drop; a boss killed by a skill ending the stage; the N-bomb; an element skill and its
  * cooldown; and the result screen back to the menu, kept after a restart.
  */

@@ -1,5 +1,5 @@
 /*
- * Characters, gashapon, slot machines and shops (issue 8): the character shop (buy, equip, upgrade),
+ * Characters, gashapon, slot machines and shops: the character shop (buy, equip, upgrade),
  * the draws and their items in the package, the slot machines' odds and free spins, the store's
  * packs (billing answers unpaid; one test answers the game's request paid itself) and the coin shop.
  */

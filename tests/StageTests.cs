@@ -1,5 +1,5 @@
 /*
- * Chapter and stage select to the battle (issue 4): the chapter map, a chapter's stages, the AP
+ * Chapter and stage select to the battle: the chapter map, a chapter's stages, the AP
  * check, the helper, the confirm panel with the stage popup, the loading scene and the battle.
  */
 using System;

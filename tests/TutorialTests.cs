@@ -1,5 +1,5 @@
 /*
- * The first-run tutorial (issue 10): a new player led from the first chapter into the first
+ * The first-run tutorial: a new player led from the first chapter into the first
  * stage; the story plot's lines, branch and skip; the menu steps between the stages (the draw and
  * the equip after stage 1, the strengthening and its gold after stage 3, the gem draw that ends
  * the chain after stage 4), each saved so that a restart resumes at it.
