@@ -103,22 +103,7 @@ public class UIMenu_ChapterActivity : MonoBehaviour
             {
 				// No multiplier differs from 1.0, so there is no bonus: hide everything and never
 				// start the countdown.
-				if (obj_Parent != null)
-				{
-					obj_Parent.SetActive(false);
-				}
-				else
-				{
-					obj_AP.renderer.enabled = false;
-					obj_AP_1.renderer.enabled = false;
-					obj_Coin.renderer.enabled = false;
-					obj_Box.renderer.enabled = false;
-					pic_BG_1.renderer.enabled = false;
-					pic_BG_2.renderer.enabled = false;
-					text_BG_1.renderer.enabled = false;
-					text_BG_2.renderer.enabled = false;
-					text_Time.renderer.enabled = false;
-				}
+				HideActivity();
                 isBeginningCountDown = false;
             }
         }
@@ -161,27 +146,36 @@ public class UIMenu_ChapterActivity : MonoBehaviour
 			isBeginningCountDown = false ;
 			isActivityEnding = true;
 			
-			// With a parent, hiding it is enough. Without one, each renderer is switched off
-			// separately.
 			if( obj_Parent != null)
 			{
 				Debug.Log("Shi Xiao!!!");
-				obj_Parent.SetActive(false);
 			}
-			else
-			{
-	            obj_AP.renderer.enabled = false;
-	            obj_AP_1.renderer.enabled = false;
-	            obj_Coin.renderer.enabled = false;
-	            obj_Box.renderer.enabled = false;
-	            pic_BG_1.renderer.enabled = false;
-	            pic_BG_2.renderer.enabled = false;
-	            text_BG_1.renderer.enabled = false;
-	            text_BG_2.renderer.enabled = false;
-	            text_Time.renderer.enabled = false;
-			}
+			HideActivity();
         }
     }
+
+	/// <summary>
+	/// With a parent, hiding it is enough. Without one, each renderer is switched off separately.
+	/// </summary>
+	private void HideActivity()
+	{
+		if( obj_Parent != null)
+		{
+			obj_Parent.SetActive(false);
+		}
+		else
+		{
+            obj_AP.renderer.enabled = false;
+            obj_AP_1.renderer.enabled = false;
+            obj_Coin.renderer.enabled = false;
+            obj_Box.renderer.enabled = false;
+            pic_BG_1.renderer.enabled = false;
+            pic_BG_2.renderer.enabled = false;
+            text_BG_1.renderer.enabled = false;
+            text_BG_2.renderer.enabled = false;
+            text_Time.renderer.enabled = false;
+		}
+	}
 
     void Update()
     {
