@@ -193,11 +193,7 @@ public class ScrollList : MonoBehaviour
         hiddenPool.Clear();
         // Mapping is rebuilt after the restore so GetItem finds every item before the new ones are
         // hidden.
-        indexMapping.Clear();
-        for (int i = 0; i < spirits.Count; i++)
-        {
-            indexMapping.Add(spirits[i].index, i);
-        }
+        RebuildIndexMapping();
         List<DisplaySpirit> temp = new List<DisplaySpirit>();
         for (int i = 0; i < indexs.Length; i++)
         {
@@ -209,6 +205,11 @@ public class ScrollList : MonoBehaviour
         {
             spirits.Remove(temp[i]);
         }
+        RebuildIndexMapping();
+    }
+
+    void RebuildIndexMapping()
+    {
         indexMapping.Clear();
         for (int i = 0; i < spirits.Count; i++)
         {
