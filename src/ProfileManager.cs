@@ -23,7 +23,6 @@
  * EntityTool.ListToProfile (one key per index); entries dropped since the last save are deleted.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
 using Newtonsoft.Json;
@@ -249,7 +248,7 @@ public class ProfileManager
 
 	public void SaveCurrentEquipWeapon()
 	{
-		SaveList(GameRunningData.m_pIns.package.currentEquips, Name_CurrentEquips, Key_Package);
+		EntityTool.ListToProfile(GameRunningData.m_pIns.package.currentEquips, Name_CurrentEquips, Key_Package);
 	}
 
 	/// <summary>
@@ -546,7 +545,7 @@ public class ProfileManager
 	public void SaveRewardSystem_ConfigData()
 	{
 		List<int> ids = GameRunningData.m_pIns.EveryDayTaskIDs ?? new List<int>();
-		SaveList(ids, Name_EveryDayTaskIDs, Key_Reward);
+		EntityTool.ListToProfile(ids, Name_EveryDayTaskIDs, Key_Reward);
 	}
 
 	public void ReadRewardSystem_ConfigData()
@@ -581,19 +580,6 @@ public class ProfileManager
 			}
 		}
 		EntityTool.Dictionary2Profile<T, E>(_dic, _name, _key);
-	}
-
-	/// <summary>
-	/// EntityTool.ListToProfile, then deletes the items of a longer earlier list, since the loaders
-	/// read on until the first missing index.
-	/// </summary>
-	private void SaveList(IList _list, string _name, string _key)
-	{
-		EntityTool.ListToProfile(_list, _name, _key);
-		for (int i = _list.Count; HasKey(_key + _name + i); i++)
-		{
-			DeleteKey(_key + _name + i);
-		}
 	}
 	#endregion
 }
