@@ -57,6 +57,7 @@ public class BossBase : EnemySpuerBase {
     void Awake()
     {
         isBoss = true;
+        color = WEAPON_COLOR.NONE;
         spriteRenderer = gameObject.GetComponent<EasyMotion2D.SpriteRenderer>();
         spriteAnimation = gameObject.GetComponent<SpriteAnimation>();
     }
@@ -78,8 +79,6 @@ public class BossBase : EnemySpuerBase {
 
         skillList = new List<BossSkillBase>();
         actions = new Queue<BossAction>();
-
-        color = WEAPON_COLOR.NONE;
 
         attactTraget = GameObject.Find("Fence");
         comboManager = GameObject.Find("ComboManager");
@@ -284,10 +283,6 @@ public class BossBase : EnemySpuerBase {
                 isdigitShow = true;
             }
         }
-
-        // This multiplier is also applied by the weapon handlers before calling here, so their
-        // damage is scaled by it twice.
-        nDamage = (int)(nDamage * WeaponSkillConstant.CharacterAttackRatio * BattleRunningData.instance.characterAttackUp);
 
         HP -= nDamage;
 

@@ -131,6 +131,25 @@ public class BossResultTests
 	}
 
 	[Fact]
+	public void ABossKeepsItsElementAndTakesTheCharactersAttackOnce()
+	{
+		using (GameRun game = EnterStage(12))
+		{
+			BossBase boss = CallTheBoss(game);
+			WEAPON_COLOR element = EnemyManager.m_pInstance.stageInfo.bosslist[0].color;
+			Assert.NotEqual(WEAPON_COLOR.NONE, element);
+			Assert.Equal(element, boss.color);
+
+			// A shotgun pellet of 100 that can't crit: the character's attack multiplies it once.
+			float attack = WeaponSkillConstant.CharacterAttackRatio * BattleRunningData.instance.characterAttackUp;
+			Assert.True(attack > 1);
+			int hp = boss.HP;
+			boss.SendMessage("MSG_Game", new MsgShotgun { damege = 100 });
+			Assert.Equal(hp - (int)(100 * attack), boss.HP);
+		}
+	}
+
+	[Fact]
 	public void ABossKilledByTheNBombDiesAndEndsTheStage()
 	{
 		using (GameRun game = EnterStage(6, d => d.userInfo.NBombNum = 1))
