@@ -376,12 +376,13 @@ public class GameConstant
 	        {
 	            keys.Add(pair.Key);
 	        }
-	        for (int i = 0; i < 3; i++)
+	        for (int i = 0; i < 3 && keys.Count > 0; i++)
 	        {
 	            int rangeInt = Random.Range(0, keys.Count);
 	            // A stranger used as a helper within the last friendHelperMaxCd minutes, as stored
-	            // under userId + "HelperTime" + key, is skipped, and stepping i back repeats that
-	            // draw. A timestamp that fails to parse is ignored, and the stranger is taken.
+	            // under userId + "HelperTime" + key, leaves the draw, and stepping i back repeats
+	            // that draw among the rest. A timestamp that fails to parse is ignored, and the
+	            // stranger is taken.
 	            string cacheStr = PlayerPrefs.GetString(GameRunningData.m_pIns.userInfo.userId + "HelperTime" + keys[rangeInt], "null");
 	            if (!"null".Equals(cacheStr))
 	            {
@@ -391,6 +392,7 @@ public class GameConstant
 	                    System.TimeSpan ts = System.DateTime.Now.Subtract(dt);
 	                    if (ts.TotalMinutes <= GameRunningData.m_pIns.friendHelperMaxCd)
 	                    {
+	                        keys.Remove(keys[rangeInt]);
 	                        i--;
 	                        continue;
 	                    }
@@ -415,9 +417,9 @@ public class GameConstant
 	                                                                      GameRunningData.m_pIns.helpPartnerDic);
 	        ScrollListManager.instance.HidePackageList(ScrollListManager.instance.helpPartnerList);
 
-	        // keys started with every cached stranger and lost the three that were picked. Fewer
-	        // than three left means the next call would take the fetch branch, so a stranger
-	        // request with an empty callback is sent now.
+	        // keys started with every cached stranger and lost those picked or cooling down. Fewer
+	        // than three left means the next call could not draw three, so a stranger request
+	        // with an empty callback is sent now.
 	        if(keys.Count<3){
 	            C2SManager.m_pIns.GetStrangerHelper(delegate(string[] result)
 	            {
