@@ -2,7 +2,7 @@
  * MaterialBase describes one crafting material whose id encodes its type, index and star rating.
  * Init decodes these values from a four-character id. The count is stored encoded through
  * DataEncry and read back through Num. GetPrice maps the star rating to a value, GetSaveId appends
- * the count to the id, and Clone copies the text fields and count before running Init on the copy.
+ * the count to the id, and Clone copies the text fields, runs Init on the copy, then copies the count.
  */
 using System.Xml.Serialization;
 using UnityEngine;
@@ -88,8 +88,8 @@ public class MaterialBase
         mat.describe = describe;
         mat.dropDescription = dropDescription;
         mat.name = name;
-        mat.Num = Num;
         mat.Init();
+        mat.Num = Num;
         return mat;
     }
 }
