@@ -598,9 +598,9 @@ public class AnalyseData
 
     public string GZipDecompress(string gzipedStr)
     {
-        // The input is turned back into bytes as UTF-8, so only text whose bytes survive that
-        // round trip can decompress.
-        byte[] pStr = Encoding.UTF8.GetBytes(gzipedStr);
+        // The input carries the gzip bytes one per character, so it is turned back into bytes
+        // as Latin-1, which maps each character below 256 to the byte of the same value.
+        byte[] pStr = Encoding.GetEncoding("ISO-8859-1").GetBytes(gzipedStr);
         Debug.Log(pStr);
         byte[] tempBytes = new byte[100];
         int len = 0;
