@@ -27,7 +27,7 @@ public class CharacterFactory : MonoBehaviour {
 	private static CharacterFactory instance = null;
 	public static CharacterFactory GetInstance()
 	{
-		if((object)instance == null)
+		if(object.ReferenceEquals(instance, null))
 		{
 			// Created with new, not AddComponent, so this instance is not attached to any
 			// GameObject.

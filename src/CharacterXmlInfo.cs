@@ -39,7 +39,7 @@ public class CharacterXmlInfo : MonoBehaviour {
 	private static CharacterXmlInfo instance = null;
 	public static CharacterXmlInfo GetInstance()
 	{
-		if((object)instance == null)
+		if(object.ReferenceEquals(instance, null))
 		{
 			return instance = new CharacterXmlInfo ();
 		}

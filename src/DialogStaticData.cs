@@ -35,7 +35,7 @@ public class DialogStaticData : MonoBehaviour
     private static DialogStaticData singleton = null;
     public static DialogStaticData GetSingleton()
     {
-        if ((object)singleton == null)
+        if (object.ReferenceEquals(singleton, null))
         {
             singleton = new DialogStaticData();
         }
